@@ -1,0 +1,908 @@
+using System.Collections;
+
+using UnityEngine;
+
+public partial class GameScript : MonoBehaviour
+{
+	void	SwapCombatChip(int slot)
+	{
+		GetComponent<AudioSource>().PlayOneShot((AudioClip) Resources.Load("Au/CLICK1"), Menuu.soundLevel/10f);
+		int a = holdingItem.id;
+		holdingItem.id = this.combatChips[slot];
+		this.combatChips[slot] = a;
+		RefreshCombatChipMenu();
+		RefreshHoldingSlot();
+		UpdateHP();
+		UpdateMana();
+	}
+
+	void	SwapItemStorage(int slot)
+	{
+		GetComponent<AudioSource>().PlayOneShot((AudioClip) Resources.Load("Au/CLICK1"), Menuu.soundLevel/10f);
+		int slot2 = (slot + ((this.curStoragePage * 30)));
+		Item a = this.holdingItem;
+		this.holdingItem = this.storage[slot2];
+		this.storage[slot2] = a;
+		RefreshSlotStorage(slot);
+		RefreshHoldingSlot();
+	}
+
+	void	SwapItem(int slot)
+	{
+		GetComponent<AudioSource>().PlayOneShot((AudioClip) Resources.Load("Au/CLICK1"), Menuu.soundLevel/10f);
+		if ((((slot == 36) && ((this.holdingItem.id < 300) || (this.holdingItem.id > 599))) || (((slot == 37) && ((this.holdingItem.id < 600) || (this.holdingItem.id > 699))) || (((slot == 38) && ((this.holdingItem.id < 700) || (this.holdingItem.id > 799))) || (((slot == 39) && ((this.holdingItem.id < 800) || (this.holdingItem.id > 899))) || ((((slot == 40) || (slot == 41)) && ((this.holdingItem.id < 900) || (this.holdingItem.id > 999))) || ((slot < 6) && ((this.holdingItem.id >= 1000) && ((this.droidCount >= 3) && (this.holdingItem.id < 1000))))))))))
+		{
+			Error(2);
+		}
+		else
+		{
+			Item a = this.holdingItem;
+			this.holdingItem = this.inventory[slot];
+			this.inventory[slot] = a;
+			RefreshSlot(slot);
+			RefreshHoldingSlot();
+			if (slot < 6)
+			{
+				if ((this.inventory[slot].id >= 1000) && (this.inventory[slot].id < 2000))
+				{
+					if ((this.holdingItem.id >= 1000) && (this.holdingItem.id < 2000))
+					{
+						print("swapped droids");
+						UpdateDroids();
+						this.droid[slot].SendMessage("SetStats", GetDroidStats(this.inventory[slot].id));
+					}
+					else
+					{
+						this.droidCount++;
+						UpdateDroids();
+						this.droid[slot].SendMessage("SetStats", GetDroidStats(this.inventory[slot].id));
+					}
+					this.activated[slot] = false;
+					this.droid[slot].SendMessage("Deactivate", SendMessageOptions.DontRequireReceiver);
+				}
+				else
+				{
+					if ((this.holdingItem.id >= 1000) && (this.holdingItem.id < 2000))
+					{
+						print("swapped out droid");
+						this.droidCount--;
+						UpdateDroids();
+						this.activated[slot] = false;
+						this.droid[slot].SendMessage("Deactivate", SendMessageOptions.DontRequireReceiver);
+					}
+				}
+			}
+			if (slot > 35)
+			{
+				Instantiate(Resources.Load("clickBurst"), new Vector3(this.invIcon[slot].transform.position.x, this.invIcon[slot].transform.position.y, 0), Quaternion.identity);
+				if (slot == 36)
+				{
+					GameScript.equippedIDs[0] = this.inventory[slot].id;
+				}
+				else
+				{
+					if (slot == 37)
+					{
+						GameScript.equippedIDs[1] = this.inventory[slot].id;
+					}
+					else
+					{
+						if (slot == 38)
+						{
+							GameScript.equippedIDs[2] = this.inventory[slot].id;
+						}
+						else
+						{
+							if (slot == 39)
+							{
+								GameScript.equippedIDs[3] = this.inventory[slot].id;
+							}
+							else
+							{
+								if (slot == 40)
+								{
+									GameScript.equippedIDs[4] = this.inventory[slot].id;
+								}
+								else
+								{
+									if (slot == 41)
+									{
+										GameScript.equippedIDs[5] = this.inventory[slot].id;
+									}
+								}
+							}
+						}
+					}
+				}
+				int b = 0;
+				int[] d = GetGearBaseStats(this.inventory[slot].id);
+				int[] e = GetGearBaseStats(this.holdingItem.id);
+				for (b = 0; b < 6; b++)
+				{
+					if (d[b] > 0)
+					{
+						GameScript.GEARSTAT[b] += (((GetItemLevel(this.inventory[slot].exp) - 1) + (((this.inventory[slot].tier * 3) + d[b]))));
+						this.txtPlayerStat[b].GetComponent<Animation>().Play();
+					}
+					if (e[b] > 0)
+					{
+						GameScript.GEARSTAT[b] -= (((GetItemLevel(this.holdingItem.exp) - 1) + (((this.holdingItem.tier * 3) + e[b]))));
+						this.txtPlayerStat[b].GetComponent<Animation>().Play();
+					}
+				}
+				RefreshStats();
+				UpdateHP();
+				UpdateEnergy();
+				UpdateMana();
+				Network.RemoveRPCs(MenuScript.playerAppearance.GetComponent<NetworkView>().viewID);
+				MenuScript.playerAppearance.GetComponent<NetworkView>().RPC("UA", RPCMode.AllBuffered, new object[] { GameScript.equippedIDs, 0, dead });
+			}
+			print(("droid count is " + this.droidCount));
+		}
+	}
+
+	IEnumerator CameraZoom2(int a)
+	{
+		if (a == 0)
+		{
+			while (Camera.main.orthographicSize > 14)
+			{
+				Camera.main.orthographicSize -= 0.5f;
+				yield return new WaitForSeconds(0.005f);
+			}
+			Camera.main.orthographicSize = 14;
+		}
+		else
+		{
+			while (Camera.main.orthographicSize < 16)
+			{
+				Camera.main.orthographicSize += 0.5f;
+				yield return new WaitForSeconds(0.005f);
+			}
+			Camera.main.orthographicSize = 16;
+		}
+	}
+
+	IEnumerator CameraZoom(int a)
+	{
+		if (a == 0)
+		{
+			while (Camera.main.orthographicSize > 12)
+			{
+				Camera.main.orthographicSize -= 0.2f;
+				yield return new WaitForSeconds(0.005f);
+			}
+			Camera.main.orthographicSize = 12;
+		}
+		else
+		{
+			while (Camera.main.orthographicSize < 14)
+			{
+				Camera.main.orthographicSize += 0.2f;
+				yield return new WaitForSeconds(0.005f);
+			}
+			Camera.main.orthographicSize = 14;
+		}
+	}
+
+	public void	NPCAtlas()
+	{
+		StartCoroutine(EnterTalking());
+		Talk(1, questline[0], 0);
+	}
+
+	public void	NPCHelpBot()
+	{
+		StartCoroutine(EnterTalking());
+		Talk(0, 0, 0);
+	}
+
+	public void	NPCHelpBot2()
+	{
+		StartCoroutine(EnterTalking());
+		Talk(2, 0, 0);
+	}
+
+	public void	NPCGafgard()
+	{
+		StartCoroutine(EnterTalking());
+		Talk(3, 0, 0);
+	}
+
+	public void	NPCFlora()
+	{
+		StartCoroutine(EnterTalking());
+		Talk(4, 0, 0);
+	}
+
+	public void	NPCHedwig()
+	{
+		StartCoroutine(EnterTalking());
+		Talk(5, 0, 0);
+	}
+
+	public void	NPCKylocke()
+	{
+		StartCoroutine(EnterTalking());
+		Talk(6, 0, 0);
+	}
+
+	void	RandomEvent()
+	{
+		int a = Random.Range(0, 10);
+		if (a == 0)
+		{
+			StartCoroutine(SpacePirates());
+			return;
+		}
+	}
+
+	IEnumerator	SpacePirates()
+	{
+		yield return new WaitForSeconds(Random.Range(30, 60));
+		if (inInstance)
+		{
+			GetComponent<NetworkView>().RPC("EPICTEXT", RPCMode.All, 10);
+		}
+		yield return new WaitForSeconds(Random.Range(30, 50));
+		if (inInstance)
+		{
+			GetComponent<NetworkView>().RPC("EPICTEXT", RPCMode.All, 11);
+			if (Network.isServer)
+			{
+				Network.Instantiate(Resources.Load("e/pirate"), new Vector3(MenuScript.player.transform.position.x, (MenuScript.player.transform.position.y + 20), 0), Quaternion.identity, 0);
+				yield return new WaitForSeconds(3);
+				Network.Instantiate(Resources.Load("e/pirate"), new Vector3(MenuScript.player.transform.position.x, MenuScript.player.transform.position.y + 20, 0), Quaternion.identity, 0);
+				yield return new WaitForSeconds(3);
+				Network.Instantiate(Resources.Load("e/pirate"), new Vector3(MenuScript.player.transform.position.x, MenuScript.player.transform.position.y + 20, 0), Quaternion.identity, 0);
+			}
+		}
+	}
+
+	public void	Talk(int a, int b, int c)
+	{
+		if (inventoryOpen && a != -1)
+		{
+			inventoryMain.SetActive(false);
+			inventoryOpen = false;
+		}
+		talkingPortrait.GetComponent<Renderer>().material = ((Material) Resources.Load(("mat/por/portrait" + a)));
+		curA = a;
+		curB = b;
+		curC = c;
+		print(("Talking " + a + "  " + b + "  " + c));
+		if (a == 99)
+		{
+			txtTalkingName[0].text = "Lenny";
+			if (c == 0)
+			{
+				curC++;
+				if (b == 0)
+				{
+					menuTalking.SendMessage("Set", "LOOK OUT! Urugorak is heading your way and he looks\nhungry!!!");
+				}
+				else
+				{
+					if (b == 1)
+					{
+						menuTalking.SendMessage("Set", "I'd be careful touching those vines if I were you.");
+					}
+					else
+					{
+						if (b == 2)
+						{
+							menuTalking.SendMessage("Set", "I'm picking up a massive heat source in the area. Be\ncareful.");
+						}
+						else
+						{
+							if (b == 3)
+							{
+								menuTalking.SendMessage("Set", "Oh no, it's a Hivemind! RUN TO THE PORTALS!!!");
+							}
+							else
+							{
+								if (b == 4)
+								{
+									menuTalking.SendMessage("Set", "Some say these caverns are home to Rock Scarabs.");
+								}
+								else
+								{
+									if (b == 5)
+									{
+										menuTalking.SendMessage("Set", "Don't mine all the way through the ore deposits. Rock\nScarabs don't like that.");
+									}
+									else
+									{
+										if (b == 6)
+										{
+											menuTalking.SendMessage("Set", "A Rock Scarab! GET OUTTA THERE!!!");
+										}
+										else
+										{
+											if (b == 7)
+											{
+												menuTalking.SendMessage("Set", "Shroomys may seem nice, but I wouldn't get too close.\nCan you believe some folks keep em as pets?");
+											}
+											else
+											{
+												if (b == 8)
+												{
+													menuTalking.SendMessage("Set", "Oh no... Report's coming in now about a Bully Shroom in\nthe area. Quit killing his friends!");
+												}
+												else
+												{
+													if (b == 9)
+													{
+														menuTalking.SendMessage("Set", "YOU'RE DONE FOR!!! GET TO THE PORTALS NOW!");
+													}
+													else
+													{
+														if (b == 10)
+														{
+															menuTalking.SendMessage("Set", ("Hey " + Menuu.curName + ", something doesn't feel right..."));
+														}
+														else
+														{
+															if (b == 11)
+															{
+																menuTalking.SendMessage("Set", "Space Pirates! They've come to steal your loot!!!");
+															}
+														}
+													}
+												}
+											}
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+			else
+			{
+				StartCoroutine(ExitTalking());
+			}
+		}
+		else
+		{
+			if (a == 0)
+			{
+				txtTalkingName[0].text = "HelpBot XVII";
+				if (c == 0)
+				{
+					menuTalking.SendMessage("Set", "GOOD EVENING, MASTER. HELPBOT IS HERE TO HELP.");
+					curC++;
+				}
+				else
+				{
+					if (c == 1)
+					{
+						menuTalking.SendMessage("Set", "YOU CAN OPEN YOUR INVENTORY WITH THE (TAB) KEY. TO\nACCESS THE MENU AND VIEW OTHER CONTROLS, JUST HIT\nTHE (ESC) KEY.");
+						curC++;
+					}
+					else
+					{
+						if (c == 2)
+						{
+							menuTalking.SendMessage("Set", "PLZ DON'T DIE LIKE THE OTHERS, MASTER.");
+							curC++;
+						}
+						else
+						{
+						}
+					}
+				}
+			}
+			else
+			{
+				if (a == 1)
+				{
+					txtTalkingName[0].text = "Captain Atlas";
+					if (b == 0)
+					{
+						if (c == 0)
+						{
+							menuTalking.SendMessage("Set", "This damn Aether Reactor ain't workin' anymore. Looks\nlike I'll need a brand new Aether Crystal to get this\nup and running again.");
+							curC++;
+						}
+						else
+						{
+							StartCoroutine(ExitTalking());
+						}
+					}
+				}
+				else
+				{
+					if (a == 2)
+					{
+						txtTalkingName[0].text = "WorkBot MMXII";
+						if (c == 0)
+						{
+							menuTalking.SendMessage("Set", "HELLO, MASTER. WORKBOT IS HERE TO WORK.");
+							curC++;
+						}
+						else
+						{
+							if (c == 1)
+							{
+								menuTalking.SendMessage("Set", "TIP: YOU CAN VIEW YOUR UNLOCKED RECIPES BY CLICKING\nON THE BUTTON IN THE TOP RIGHT CORNER OF THE CRAFTING\nMENU.");
+								curC++;
+							}
+							else
+							{
+								if (c == 2)
+								{
+									menuTalking.SendMessage("Set", "ALSO, YOU CAN QUICK CRAFT ITEMS AND GEAR THAT YOU'VE\nALREADY UNLOCKED BY CLICKING ON THEIR RECIPES.");
+									curC++;
+								}
+								else
+								{
+									StartCoroutine(ExitTalking());
+								}
+							}
+						}
+					}
+					else
+					{
+						if (a == 3)
+						{
+							txtTalkingName[0].text = "Gafgard";
+							if (c == 0)
+							{
+								menuTalking.SendMessage("Set", "So you wanna be a Galactic Cadet, huh?");
+								curC++;
+							}
+							else
+							{
+								if (c == 1)
+								{
+									menuTalking.SendMessage("Set", "Here's a tip for ya, newbie. Jump with SPACE and\ndash with E or Q. Jump Dashing is a lot faster than \nwalkin' around everywhere.");
+									curC++;
+								}
+								else
+								{
+									if (c == 2)
+									{
+										menuTalking.SendMessage("Set", "And don't forget to enter combat mode. Right click\nto pull out your weapon, and hit the 1-5 keys to use your\nCombat Chips.");
+										curC++;
+									}
+									else
+									{
+										StartCoroutine(ExitTalking());
+									}
+								}
+							}
+						}
+						else
+						{
+							if (a == 4)
+							{
+								txtTalkingName[0].text = "Flora";
+								if (c == 0)
+								{
+									menuTalking.SendMessage("Set", "Being a Cadet is tough work, are you sure this is\nthe life for you?");
+									curC++;
+								}
+								else
+								{
+									if (c == 1)
+									{
+										menuTalking.SendMessage("Set", "Just be sure to put your items in the Storage Chest.\nEven if you get killed out there, other cadets will\nbe able to access anything you've stored.");
+										curC++;
+									}
+									else
+									{
+										if (c == 2)
+										{
+											if (GameScript.questline[1] == 0)
+											{
+												menuTalking.SendMessage("Set", "Here, have a Health Pack. Maybe it will save you\none day.");
+												curC++;
+											}
+											else
+											{
+												StartCoroutine(ExitTalking());
+											}
+										}
+										else
+										{
+											if (c == 3)
+											{
+												if (GameScript.questline[1] == 0)
+												{
+													GameScript.questline[1] = 1;
+													PlayerPrefs.SetInt("quest1", 1);
+													Item a0 = new Item(60, 1, 0, GetRandomTier(), 0, new int[] { Random.Range(0, 5), Random.Range(0, 5), Random.Range(0, 5) });
+													int[] b0 = new int[] { a0.id, a0.q, a0.exp, a0.tier, a0.corrupted, a0.aspect[0], a0.aspect[1], a0.aspect[2] };
+													if (Network.isServer)
+													{
+														GameObject x = (GameObject) Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position, Quaternion.identity, 0);
+														x.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, new object[] { b0 });
+													}
+													else
+													{
+														GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, new object[] { b0, MenuScript.player.transform.position });
+													}
+													StartCoroutine(ExitTalking());
+												}
+												else
+												{
+													StartCoroutine(ExitTalking());
+												}
+											}
+											else
+											{
+											}
+										}
+									}
+								}
+							}
+							else
+							{
+								if (a == 5)
+								{
+									txtTalkingName[0].text = "Minister Odin";
+									if (Menuu.curAllegiance == 1)
+									{
+										if (c == 0)
+										{
+											menuTalking.SendMessage("Set", "Greetings, true believer.");
+											curC++;
+										}
+										else
+										{
+											if (c == 1)
+											{
+												menuTalking.SendMessage("Set", "The Divine prophet himself seeks your audience.\nSearch for him in the Hollow Caverns system.");
+												curC++;
+											}
+											else
+											{
+												StartCoroutine(ExitTalking());
+											}
+										}
+									}
+									else
+									{
+										if (c == 0)
+										{
+											menuTalking.SendMessage("Set", "Oh you poor soul. You do not seem to be a follower of\nFaust.");
+											curC++;
+										}
+										else
+										{
+											if (c == 1)
+											{
+												menuTalking.SendMessage("Set", "He has seen them. We are closer now more than ever to\nthe Grand Ascension.");
+												curC++;
+											}
+											else
+											{
+												StartCoroutine(ExitTalking());
+											}
+										}
+									}
+								}
+								else
+								{
+									if (a == 6)
+									{
+										txtTalkingName[0].text = "Kylocke";
+										if (c == 0)
+										{
+											menuTalking.SendMessage("Set", "HOWDY HO, FELLOW TRAVELER. YOU SURE LOOK TASTY\nTODAY.");
+											curC++;
+										}
+										else
+										{
+											if (c == 1)
+											{
+												menuTalking.SendMessage("Set", "COME TRY YOUR LUCK AT SOME MYSTERY GIFTS AND OOH\nWOW I'D SURE LOVE TO EAT YOU UP.");
+												curC++;
+											}
+											else
+											{
+												if (c == 2)
+												{
+													menuTalking.SendMessage("Set", "THERE'S A 1/100 CHANCE YOU'LL GET THE MOST POWERFUL\nARMOR IN ALL OF THE GALAXY. THE FABLED 4TH AGE ARMOR!");
+													curC++;
+												}
+												else
+												{
+													StartCoroutine(ExitTalking());
+												}
+											}
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+		txtTalkingName[1].text = txtTalkingName[0].text;
+	}
+
+	IEnumerator	EnterTalking2()
+	{
+		menuTalking.GetComponent<Animation>()["talkingMenu"].speed = 1;
+		menuTalking.GetComponent<Animation>().Play();
+		menuTalking.SetActive(true);
+		yield return new WaitForSeconds(5);
+		menuTalking.SetActive(false);
+	}
+
+	IEnumerator	EnterTalking()
+	{
+		if (this.holdingItem.id != 0)
+		{
+			DropItem();
+		}
+		blackBar[0].SetActive(true);
+		blackBar[1].SetActive(true);
+		inventoryBar.GetComponent<Animation>()["actionbr"].speed = 1;
+		blackBar[0].GetComponent<Animation>()["black1"].speed = 1;
+		blackBar[1].GetComponent<Animation>()["black2"].speed = 1;
+		menuTalking.GetComponent<Animation>()["talkingMenu"].speed = 1;
+		blackBar[0].GetComponent<Animation>().Play();
+		blackBar[1].GetComponent<Animation>().Play();
+		menuTalking.GetComponent<Animation>().Play();
+		StartCoroutine(CameraZoom(0));
+		menuTalking.SetActive(true);
+		Cursor.visible = true;
+		inventoryBar.GetComponent<Animation>().Play();
+		talking = true;
+		yield return null;
+	}
+
+	IEnumerator	ExitTalking()
+	{
+		if (exitTalking == false)
+		{
+			exitTalking = true;
+			MenuScript.player.SendMessage("CM");
+			blackBar[0].GetComponent<Animation>()["black1"].speed = -1;
+			blackBar[0].GetComponent<Animation>()["black1"].time = (blackBar[0].GetComponent<Animation>()["black1"].length);
+			blackBar[1].GetComponent<Animation>()["black2"].speed = -1;
+			blackBar[1].GetComponent<Animation>()["black2"].time = (blackBar[1].GetComponent<Animation>()["black2"].length);
+			menuTalking.GetComponent<Animation>()["talkingMenu"].speed = -1;
+			menuTalking.GetComponent<Animation>()["talkingMenu"].time = (menuTalking.GetComponent<Animation>()["talkingMenu"].length);
+			inventoryBar.GetComponent<Animation>()["actionbr"].speed = -1;
+			inventoryBar.GetComponent<Animation>()["actionbr"].time = (inventoryBar.GetComponent<Animation>()["actionbr"].length);
+			blackBar[0].GetComponent<Animation>().Play();
+			blackBar[1].GetComponent<Animation>().Play();
+			menuTalking.GetComponent<Animation>().Play();
+			yield return new WaitForSeconds(0.2f);
+			StartCoroutine(CameraZoom(1));
+			Cursor.visible = true;
+			inventoryBar.GetComponent<Animation>().Play();
+			yield return new WaitForSeconds(0.15f);
+			blackBar[0].SetActive(false);
+			blackBar[1].SetActive(false);
+			menuTalking.SetActive(false);
+			talking = false;
+			exitTalking = false;
+		}
+	}
+
+	IEnumerator	EnterCombatMode()
+	{
+		if (buildMode)
+		{
+			ExitBuildMode();
+		}
+		int i = 0;
+		while (i < 6)
+		{
+			this.combatChipObj[i].GetComponent<Animation>().Rewind();
+			i++;
+		}
+		if (talking)
+		{
+			ExitTalking();
+		}
+		MenuScript.player.SendMessage("CM");
+		GetComponent<AudioSource>().PlayOneShot((AudioClip) Resources.Load("Au/combat"), Menuu.soundLevel/10f);
+		this.blackBar[0].SetActive(true);
+		this.blackBar[1].SetActive(true);
+		this.inventoryBar.GetComponent<Animation>()["actionbr"].speed = 1;
+		this.blackBar[0].GetComponent<Animation>()["black1"].speed = 1;
+		this.blackBar[1].GetComponent<Animation>()["black2"].speed = 1;
+		this.blackBar[0].GetComponent<Animation>().Play();
+		this.blackBar[1].GetComponent<Animation>().Play();
+		yield return new WaitForSeconds(0.2f);
+		this.combatMode = true;
+		StartCoroutine(CameraZoom(0));
+		Cursor.visible = false;
+		this.inventoryBar.GetComponent<Animation>().Play();
+		this.actionCursor.SetActive(true);
+		this.skillBar.SetActive(true);
+		print("entered combat mode");
+		Network.RemoveRPCs(MenuScript.playerAppearance.GetComponent<NetworkView>().viewID);
+		MenuScript.playerAppearance.GetComponent<NetworkView>().RPC("UA", RPCMode.AllBuffered, new object[] { GameScript.equippedIDs, 1, dead });
+		yield return new WaitForSeconds(0.15f);
+		this.combatSwitching = false;
+	}
+
+	public void	ExitCM()
+	{
+		StartCoroutine(ExitCombatMode());
+	}
+
+	public void	ExitCM2()
+	{
+		MenuScript.player.SendMessage("CM");
+		GetComponent<AudioSource>().PlayOneShot((AudioClip) Resources.Load("Au/combat2"), Menuu.soundLevel/10f);
+		this.combatMode = false;
+		Cursor.visible = true;
+		this.actionCursor.SetActive(false);
+		this.skillBar.SetActive(false);
+		Network.RemoveRPCs(MenuScript.playerAppearance.GetComponent<NetworkView>().viewID);
+		MenuScript.playerAppearance.GetComponent<NetworkView>().RPC("UA", RPCMode.AllBuffered, new object[] { GameScript.equippedIDs, 0, dead });
+		this.combatSwitching = false;
+	}
+
+	public void	ExitCM3()
+	{
+		MenuScript.player.SendMessage("CM");
+		GetComponent<AudioSource>().PlayOneShot((AudioClip) Resources.Load("Au/combat2"), Menuu.soundLevel/10f);
+		this.blackBar[0].GetComponent<Animation>()["black1"].speed = -1;
+		this.blackBar[0].GetComponent<Animation>()["black1"].time = (this.blackBar[0].GetComponent<Animation>()["black1"].length);
+		this.blackBar[1].GetComponent<Animation>()["black2"].speed = -1;
+		this.blackBar[1].GetComponent<Animation>()["black2"].time = (this.blackBar[1].GetComponent<Animation>()["black2"].length);
+		this.inventoryBar.GetComponent<Animation>()["actionbr"].speed = -1;
+		this.inventoryBar.GetComponent<Animation>()["actionbr"].time = (this.inventoryBar.GetComponent<Animation>()["actionbr"].length);
+		this.blackBar[0].GetComponent<Animation>().Play();
+		this.blackBar[1].GetComponent<Animation>().Play();
+		this.combatMode = false;
+		StartCoroutine(CameraZoom(1));
+		Cursor.visible = true;
+		this.actionCursor.SetActive(false);
+		this.skillBar.SetActive(true);
+		this.inventoryBar.GetComponent<Animation>().Play();
+		print("exited combat mode");
+		Network.RemoveRPCs(MenuScript.playerAppearance.GetComponent<NetworkView>().viewID);
+		MenuScript.playerAppearance.GetComponent<NetworkView>().RPC("UA", RPCMode.AllBuffered, new object[] { GameScript.equippedIDs, 0, dead });
+		this.blackBar[0].SetActive(false);
+		this.blackBar[1].SetActive(false);
+		this.combatSwitching = false;
+	}
+
+	IEnumerator	ExitCombatMode()
+	{
+		MenuScript.player.SendMessage("CM");
+		GetComponent<AudioSource>().PlayOneShot((AudioClip) Resources.Load("Au/combat2"), Menuu.soundLevel/10f);
+		this.blackBar[0].GetComponent<Animation>()["black1"].speed = -1;
+		this.blackBar[0].GetComponent<Animation>()["black1"].time = (this.blackBar[0].GetComponent<Animation>()["black1"].length);
+		this.blackBar[1].GetComponent<Animation>()["black2"].speed = -1;
+		this.blackBar[1].GetComponent<Animation>()["black2"].time = (this.blackBar[1].GetComponent<Animation>()["black2"].length);
+		this.inventoryBar.GetComponent<Animation>()["actionbr"].speed = -1;
+		this.inventoryBar.GetComponent<Animation>()["actionbr"].time = (this.inventoryBar.GetComponent<Animation>()["actionbr"].length);
+		this.blackBar[0].GetComponent<Animation>().Play();
+		this.blackBar[1].GetComponent<Animation>().Play();
+		yield return new WaitForSeconds(0.2f);
+		this.combatMode = false;
+		StartCoroutine(CameraZoom(1));
+		Cursor.visible = true;
+		this.actionCursor.SetActive(false);
+		this.skillBar.SetActive(false);
+		this.inventoryBar.GetComponent<Animation>().Play();
+		print("exited combat mode");
+		Network.RemoveRPCs(MenuScript.playerAppearance.GetComponent<NetworkView>().viewID);
+		MenuScript.playerAppearance.GetComponent<NetworkView>().RPC("UA", RPCMode.AllBuffered, new object[] { GameScript.equippedIDs, 0, dead });
+		yield return new WaitForSeconds(0.15f);
+		this.blackBar[0].SetActive(false);
+		this.blackBar[1].SetActive(false);
+		this.combatSwitching = false;
+	}
+
+	void	UpdateMaxHP()
+	{
+	}
+
+	public void	UpdateHP()
+	{
+		int a = GetFinalStat(0);
+		GameScript.maxhp = ((2 + GameScript.playerLevel) + a);
+		int hp = GameScript.hp;
+		if (GameScript.hp > GameScript.maxhp)
+		{
+			hp = GameScript.maxhp;
+		}
+		this.barHP.transform.localScale = new Vector3((hp * 0.01f), this.barHP.transform.localScale.y, this.barHP.transform.localScale.z);
+		this.barHPback.transform.localScale = new Vector3(((GameScript.maxhp * 0.01f) + 0.015f), this.barHPback.transform.localScale.y, this.barHPback.transform.localScale.z);
+		this.txtHP[0].text = ("" + GameScript.hp + "/" + GameScript.maxhp + "");
+		this.txtHP[1].text = this.txtHP[0].text;
+	}
+
+	public void	UpdateEnergy()
+	{
+		int getFinalStat = GetFinalStat(2);
+		if (getFinalStat < GetFinalStat(3))
+		{
+			getFinalStat = GetFinalStat(3);
+		}
+		GameScript.maxenergy = ((5 + GameScript.playerLevel) + getFinalStat);
+		if (GameScript.energy > GameScript.maxenergy)
+		{
+			GameScript.energy = GameScript.maxenergy;
+		}
+		this.barEnergy.transform.localScale = new Vector3((GameScript.energy * 0.015f), this.barEnergy.transform.localScale.y, this.barHP.transform.localScale.z);
+		this.barEnergyback.transform.localScale = new Vector3(((GameScript.maxenergy * 0.015f) + 0.015f), this.barEnergyback.transform.localScale.y, this.barHPback.transform.localScale.z);
+		this.txtEnergy[0].text = ("" + GameScript.energy + "/" + GameScript.maxenergy + "");
+		this.txtEnergy[1].text = this.txtEnergy[0].text;
+	}
+
+	public void	UpdateMana()
+	{
+		int getFinalStat = GetFinalStat(4);
+		if (getFinalStat < GetFinalStat(5))
+		{
+			getFinalStat = GetFinalStat(5);
+		}
+		GameScript.maxmana = ((3 + GameScript.playerLevel) + getFinalStat);
+		if (GameScript.mana > GameScript.maxmana)
+		{
+			GameScript.mana = GameScript.maxmana;
+		}
+		this.barMana.transform.localScale = new Vector3((GameScript.mana * 0.015f), this.barMana.transform.localScale.y, this.barHP.transform.localScale.z);
+		this.barManaback.transform.localScale = new Vector3(((GameScript.maxmana * 0.015f) + 0.015f), this.barManaback.transform.localScale.y, this.barHPback.transform.localScale.z);
+		this.txtMana[0].text = ("" + GameScript.mana + "/" + GameScript.maxmana + "");
+		this.txtMana[1].text = this.txtMana[0].text;
+	}
+
+	void	Quit()
+	{
+		print("quit1");
+		StartCoroutine(Quit2());
+	}
+
+	IEnumerator	Quit2()
+	{
+		Debug.Log("quit2");
+		Camera.main.cullingMask = 0;
+		yield return new WaitForEndOfFrame();
+		yield return new WaitForEndOfFrame();
+		yield return new WaitForEndOfFrame();
+		Debug.Log("quit22");
+		Quit3();
+	}
+
+	void	Quit3()
+	{
+		Debug.Log("quit3");
+		int a = (int) Menuu.musicLevel;
+		int b = (int) Menuu.soundLevel;
+		PlayerPrefs.SetInt("musicLevel", a);
+		PlayerPrefs.SetInt("soundLevel", b);
+		Time.timeScale = 1;
+		if (GameScript.dead)
+		{
+			print("erasing character");
+			EraseCharacter(Menuu.curChar);
+			SaveGame();
+		}
+		else
+		{
+			for (int i = 0; i < 6; i++)
+			{
+				GameScript.GEARSTAT[i] = 0;
+			}
+			if (GameScript.inInstance == false)
+			{
+				SaveGame();
+			}
+			else
+			{
+				SaveGame();
+				PlayerPrefs.SetInt((Menuu.curChar + "hp"), GameScript.hp);
+				PlayerPrefs.SetInt((Menuu.curChar + "mana"), GameScript.mana);
+			}
+		}
+		Network.Destroy(MenuScript.player);
+		GameScript.pausing = false;
+		Network.Disconnect();
+	}
+}
