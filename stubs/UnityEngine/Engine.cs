@@ -44,6 +44,8 @@ namespace UnityEngine
 
 		public static IEnumerable<GameObject> Objects { get { return objects.Where(o => o); } }
 		public static GameObject Find(string name) { return objects.FirstOrDefault(o => o && o.name == name); }
+		/// <summary>The component if the object holds it; unlike GetComponent, adds none.</summary>
+		public static T Existing<T>(GameObject go) where T : Component { return go.Peek<T>(); }
 
 		// ---- input: a key or button name (KeyCode name, "Mouse0", "Inventory" ...) ----
 		/// <summary>Down for one frame: down in the next frame, up in the one after.</summary>

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -87,6 +88,7 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return Find(type) ?? AddComponent(type); }
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 		public Component GetComponent(string type) { return GetComponent(Engine.TypeNamed(type)); }
+		public T[] GetComponents<T>() where T : Component { return components.OfType<T>().Where(c => !c.destroyed).ToArray(); }
 		internal T Peek<T>() where T : Component { return (T)Find(typeof(T)); }
 
 		public void SetActive(bool value)
