@@ -715,6 +715,40 @@ menuRecipe.GetComponent<Renderer>().material = (Material)Resources.Load("mat/r" 
 RefreshRecipeUnlock();
 }
 
+void RefreshRecipeUnlock()
+{
+int p;
+int r;
+for (p = 0; p < 10; p++)
+{
+for (r = 0; r < 12; r++)
+{
+PlayerPrefs.SetInt("0p" + p + "r" + r, recipeUnlocked0[p, r]);
+}
+}
+for (p = 0; p < 2; p++)
+{
+for (r = 0; r < 12; r++)
+{
+PlayerPrefs.SetInt("1p" + p + "r" + r, recipeUnlocked1[p, r]);
+}
+}
+for (r = 0; r < 12; r++)
+{
+if (craftType == 0)
+{
+recipeLock[r].SetActive(recipeUnlocked0[curRecipePage, r] == 0);
+}
+else
+{
+if (craftType == 1)
+{
+recipeLock[r].SetActive(recipeUnlocked1[curRecipePage, r] == 0);
+}
+}
+}
+}
+
 string GetRecipeName1(int a)
 {
 string baseString = string.Empty;

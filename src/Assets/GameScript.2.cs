@@ -687,6 +687,18 @@ public partial class GameScript : MonoBehaviour
 		}
 	}
 
+	public void	LeaveNPC()
+	{
+		if (inventoryOpen)
+		{
+			CloseAllMenus();
+		}
+		else if (talking)
+		{
+			StartCoroutine(ExitTalking());
+		}
+	}
+
 	IEnumerator	EnterCombatMode()
 	{
 		if (buildMode)

@@ -497,6 +497,92 @@ public partial class GameScript : MonoBehaviour
         }//alchemy
     }//cft chk
 
+    void Craft()
+    {
+        if (canCraft)
+        {
+            craftValue += 10;
+            if (craftValue >= 100)
+            {
+                Item c;
+                if (craftType == 0)
+                {
+                    c = geartobecrafted;
+                }
+                else if (craftType == 1)
+                {
+                    c = alchemytobecrafted;
+                }
+                else
+                {
+                    c = GetCookingCrafted();
+                }
+                craftValue = 0;
+                craft[3] = c;
+                for (int i = 0; i < 3; i++)
+                {
+                    craft[i].q--;
+                    RefreshSlotCraft(i);
+                }
+                RefreshSlotCraft(3);
+                GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/create"), Menuu.soundLevel / 10.0f);
+                if (c.id != 53) // ashen dust is no recipe
+                {
+                    CheckRecipeStatus(c.id, c.q);
+                }
+                CraftCheck();
+            }
+        }
+    }
+
+    Item GetGearCrafted()
+    {
+        int x1 = craft[0].id, x2 = craft[1].id, x3 = craft[2].id;
+        print("a:" + x1 + " b:" + x2 + " c:" + x3);
+        int t = x1 % 10; // tier, the same for all three
+        if (t < 1 || t > 3)
+        {
+            return new Item(53, 1, 0, 0, 0, new int[3]);
+        }
+        // 0: 10x, 1: 11x, 2: 12x, 3: 13x emblems; the set lacks one of the four (QuickCraft's recipes)
+        int e1 = (x1 - 100) / 10, e2 = (x2 - 100) / 10, e3 = (x3 - 100) / 10;
+        int missing = 6 - e1 - e2 - e3;
+        // the order picks the gear, in GetAlchemyCrafted's order: abc, acb, bac, bca, cab, cba
+        int order;
+        if (e1 < e2 && e1 < e3)
+        {
+            order = (e2 < e3) ? 0 : 1;
+        }
+        else if (e1 > e2 && e1 > e3)
+        {
+            order = (e2 < e3) ? 4 : 5;
+        }
+        else
+        {
+            order = (e2 < e3) ? 2 : 3;
+        }
+        int n = 2 * (t - 1);
+        int id;
+        if (missing == 3 || missing == 1) // sword, lance, gun, cannon, gauntlet, staff
+        {
+            id = 300 + order * 50 + n + (missing == 1 ? 1 : 0);
+        }
+        else // shield, helm, helm, armor, armor, droid
+        {
+            int k = (missing == 0) ? 1 : 0;
+            switch (order)
+            {
+                case 0: id = 600 + n + k; break;
+                case 1: id = 700 + 2 * n + 2 * k; break;
+                case 2: id = 701 + 2 * n + 2 * k; break;
+                case 3: id = 800 + 2 * n + 2 * k; break;
+                case 4: id = 801 + 2 * n + 2 * k; break;
+                default: id = 1000 + n + k; break;
+            }
+        }
+        return new Item(id, 1, 0, GetRandomTier(), 0, new int[] { UnityEngine.Random.Range(0, 5), UnityEngine.Random.Range(0, 5), UnityEngine.Random.Range(0, 5) });
+    }
+
     Item GetAlchemyCrafted()
     {
         Item a = EmptyItem();

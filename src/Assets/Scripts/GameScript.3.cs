@@ -537,6 +537,15 @@ public partial class GameScript : MonoBehaviour {
             loopBox.SendMessage("Cease");
         }
     }
+    void ForgeEmblem(int slot) {
+        GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/emblem"), Menuu.soundLevel / 10f);
+        holdingItem = new Item(GetEmblemID(inventory[slot].id), 1, 0, 0, 0, new int[] { 0, 0, 0 });
+        inventory[slot].q -= 10;
+        RefreshSlot(slot);
+        RefreshHoldingSlot();
+        EmblemForging();
+        emblemAgain = true;
+    }
     public void Storage() {
         curStoragePage = 0;
         StartCoroutine(RefreshStoragePage(0));
@@ -552,6 +561,14 @@ public partial class GameScript : MonoBehaviour {
             else {
                 storageButton[i].GetComponent<Renderer>().enabled = true;
             }
+        }
+    }
+
+    void SelectPage(int p) {
+        if (p <= storageLevel) {
+            GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/CLICK1"), Menuu.soundLevel / 10f);
+            curStoragePage = p;
+            StartCoroutine(RefreshStoragePage(p));
         }
     }
 
