@@ -210,9 +210,9 @@ public partial class GameScript : MonoBehaviour
 	public GameObject menuEmblemForge;
 	
 	
-	public GameObject[] invIcon= new GameObject[36];
-	public GameObject[] invIconBack= new GameObject[36];
-	public TextMesh[] txtQ= new TextMesh[36];		
+	public GameObject[] invIcon= new GameObject[42];
+	public GameObject[] invIconBack= new GameObject[42];
+	public TextMesh[] txtQ= new TextMesh[42];		
 	public bool[] activated = new bool[6];
 	
 	private Item[] inventory= new Item[42];

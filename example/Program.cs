@@ -1,0 +1,146 @@
+// The start: does the host's part that Unity would do. It builds the two levels and the prefabs that carry
+// the game's scripts, loads level 0, runs frames, and turns typed commands into input.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Program
+{
+	/// <summary>Level 0, the menu; level 1, the ship and planets; the prefabs whose scripts are in src/.</summary>
+	public static void Setup()
+	{
+		Engine.RegisterLevel(0, () => {
+			GameObject menu = new GameObject("Menu");
+			menu.AddComponent<Menuu>();
+			menu.AddComponent<MenuScript>();
+		});
+		Engine.RegisterLevel(1, () => {
+			GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
+			cam.AddComponent<Camera>();
+			cam.AddComponent<GameScript>();
+			cam.AddComponent<SpawnerScript>();
+		});
+		Engine.RegisterPrefab("player", p => p.AddComponent<PlayerScript>());
+		Engine.RegisterPrefab("txtGet", p => p.AddComponent<TextGet>());
+		Engine.RegisterPrefab("txtGet2", p => p.AddComponent<TextGet>());
+		Engine.RegisterPrefab("txtSkill", p => p.AddComponent<TextGet>());
+		for (int i = 0; i < 5; i++) {
+			int worth = new[] { 1, 5, 10, 15, 20 }[i];
+			Engine.RegisterPrefab("exp/exp" + i, p => p.AddComponent<EXPScript>().exp = worth);
+		}
+		Engine.RegisterPrefab("e/slimey", p => p.AddComponent<Slimey>());
+		Engine.RegisterPrefab("e/shroomy2", p => p.AddComponent<Shroomy2>());
+		Engine.RegisterPrefab("e/slugmother", p => p.AddComponent<SlugmotherScript>());
+		Engine.RegisterPrefab("e/glibglob", p => p.AddComponent<GlibglobScript>());
+		Engine.RegisterPrefab("e/spider", p => p.AddComponent<SpiderScript>());
+		Engine.RegisterPrefab("e/sploopy", p => p.AddComponent<Sploopy>());
+		Engine.RegisterPrefab("e/millipede", p => p.AddComponent<Millipede>());
+		Engine.RegisterPrefab("e/scarab", p => p.AddComponent<ScarabScript>());
+		Engine.RegisterPrefab("haz/slimeball", p => p.AddComponent<Slimeball>());
+		Engine.RegisterPrefab("z/entrance", p => p.AddComponent<EntranceScript>());
+		Engine.RegisterPrefab("z/chunk", p => p.AddComponent<Chunk>());
+		Engine.RegisterPrefab("obj/itemStand", p => p.AddComponent<ItemStandScript>());
+	}
+
+	public static void Main()
+	{
+		Setup();
+		Application.LoadLevel(0);
+		Engine.Run(10);
+		string line;
+		while ((line = Console.ReadLine()) != null) {
+			string[] w = Words(line);
+			if (w.Length == 0) continue;
+			if (w[0] == "quit") break;
+			try { Command(w); }
+			catch (Exception e) { Console.WriteLine("? " + e.Message); }
+		}
+	}
+
+	static void Command(string[] w)
+	{
+		string arg = w.Length > 1 ? w[1] : null;
+		switch (w[0]) {
+		case "press": Engine.Press(arg); Engine.Run(2); break;
+		case "hold": Engine.Hold(arg); Engine.Run(1); break;
+		case "release": Engine.Release(arg); Engine.Run(1); break;
+		case "click": Point(w); Engine.Press("Mouse0"); Engine.Run(2); break;
+		case "rclick": Point(w); Engine.Press("Mouse1"); Engine.Run(2); break;
+		case "point": Point(w); Engine.Run(1); break;
+		case "mouse": Input.mousePosition = new Vector3(Number(w[1]), Number(w[2]), 0); Engine.Run(1); break;
+		case "wait": Engine.RunFor(Number(arg)); break;
+		case "spawn": Spawn(w); Engine.Run(1); break;
+		case "touch": {
+			GameObject obj = Named(arg), other = Named(w[2]);
+			if (obj && other) Engine.Call(obj, "OnTriggerEnter", other.GetComponent<Collider>());
+			Engine.Run(1);
+			break;
+		}
+		case "send": {
+			GameObject obj = Named(arg);
+			if (obj && !Engine.Call(obj, w[2], w.Skip(3).Select(Value).ToArray())) Console.WriteLine("nothing on " + arg + " takes " + w[2]);
+			Engine.Run(1);
+			break;
+		}
+		case "show": Show(Named(string.Join(" ", w.Skip(1)))); break;
+		default: Console.WriteLine("unknown command: " + w[0]); break;
+		}
+	}
+
+	// Words split at spaces; "a name with spaces" in double quotes is one word.
+	static string[] Words(string line)
+	{
+		return line.Split('"').SelectMany((part, i) => i % 2 == 1 ? new[] { part } : part.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries)).ToArray();
+	}
+
+	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+	static object Value(string s)
+	{
+		int i; float f;
+		if (int.TryParse(s, out i)) return i;
+		if (float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) return f;
+		return s;
+	}
+
+	static GameObject Named(string name)
+	{
+		GameObject go = Engine.Find(name);
+		if (!go) Console.WriteLine("no object named " + name);
+		return go;
+	}
+
+	// The pointer on an object: a blank one is made when the scene lacks it.
+	static void Point(string[] w)
+	{
+		GameObject go = Engine.Find(w[1]) ?? new GameObject(w[1]);
+		if (w.Length > 2) go.tag = w[2];
+		if (w.Length > 3) go.layer = int.Parse(w[3]);
+		Engine.pointed = go;
+		if (Camera.main) Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
+	}
+
+	static void Spawn(string[] w)
+	{
+		GameObject go = new GameObject(w[1]);
+		if (w.Length > 3) go.transform.position = new Vector3(Number(w[2]), Number(w[3]), 0);
+		go.AddComponent(Type.GetType(w[1] + ", Assembly-CSharp", true));
+	}
+
+	static void Show(GameObject go)
+	{
+		if (!go) return;
+		Renderer r = Engine.Existing<Renderer>(go);
+		TextMesh t = Engine.Existing<TextMesh>(go);
+		Console.WriteLine(go.name + ": " + (go.activeSelf ? "active" : "inactive") + " at " + go.transform.position
+			+ (r ? ", material " + r.material.name : "") + (t ? ", text \"" + t.text + "\"" : ""));
+		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+			foreach (FieldInfo f in mb.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
+				object v = f.GetValue(mb);
+				if (v is string || (v != null && v.GetType().IsPrimitive)) Console.WriteLine("  " + f.Name + " = " + v);
+				else if (v is int[]) Console.WriteLine("  " + f.Name + " = [" + string.Join(", ", (int[])v) + "]");
+			}
+	}
+}
