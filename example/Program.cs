@@ -45,13 +45,16 @@ public static class Program
 		Engine.RegisterPrefab("obj/itemStand", p => p.AddComponent<ItemStandScript>());
 	}
 
-	public static void Main()
+	public static void Main() { Run(Console.In); }
+
+	/// <summary>Starts the game at level 0, then runs one command a line until quit or the end of the input.</summary>
+	public static void Run(TextReader input)
 	{
 		Setup();
 		Application.LoadLevel(0);
 		Engine.Run(10);
 		string line;
-		while ((line = Console.ReadLine()) != null) {
+		while ((line = input.ReadLine()) != null) {
 			string[] w = Words(line);
 			if (w.Length == 0) continue;
 			if (w[0] == "quit") break;

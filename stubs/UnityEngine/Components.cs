@@ -300,9 +300,18 @@ namespace UnityEngine
 				return values;
 			}
 		}
+		static bool dirty;
 		static void Set(string key, string value)
 		{
 			Values[key] = value;
+			dirty = true;
+			if (!Engine.inFrame) Save();
+		}
+		/// <summary>Writes the file; the engine calls it at the end of each frame.</summary>
+		public static void Save()
+		{
+			if (!dirty) return;
+			dirty = false;
 			File.WriteAllLines(loadedFrom, values.Select(kv => kv.Key + "\t" + kv.Value.Replace("\\", "\\\\").Replace("\n", "\\n")));
 		}
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }

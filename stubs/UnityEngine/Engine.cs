@@ -81,6 +81,7 @@ namespace UnityEngine
 			ResumeCoroutines(false);
 			ResumeCoroutines(true);
 			inFrame = false;
+			PlayerPrefs.Save();
 
 			foreach (KeyValuePair<Object, float> d in doomed.ToList())
 				if (d.Value <= Time.time + 1e-4f) { doomed.Remove(d); DestroyNow(d.Key); }
