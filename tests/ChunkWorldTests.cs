@@ -1,0 +1,53 @@
+using UnityEngine;
+using Xunit;
+
+public class ChunkWorldTests : Scene
+{
+	[Fact]
+	public void TilePlacedInBuildModeIsStillThereAfterSaveAndRestart()
+	{
+		// a saved character with 5 floor tiles (id 2000) in hotbar slot 0
+		PlayerPrefs.SetInt("0isChar", 1);
+		PlayerPrefs.SetInt("0starting", 1);
+		PlayerPrefs.SetInt("0id", 2000);
+		PlayerPrefs.SetInt("0q", 5);
+		Engine.RegisterLevel(0, () => { GameObject menu = new GameObject("Menu"); menu.AddComponent<Menuu>(); menu.AddComponent<MenuScript>(); });
+		Engine.RegisterLevel(1, () =>
+		{
+			GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
+			cam.SetActive(false);
+			cam.AddComponent<Camera>();
+			GameScript g = cam.AddComponent<GameScript>();
+			cam.AddComponent<SpawnerScript>();
+			// in the scene, the tile manager is one object: the grid it holds is the one its messages change
+			g.TileManager = g.chunkWorldObj;
+			cam.SetActive(true);
+		});
+		Engine.RegisterPrefab("player", p => p.AddComponent<PlayerScript>());
+		Application.LoadLevel(0);
+		Engine.Run(5);
+		GameScript game = Engine.Find("Main Camera").GetComponent<GameScript>();
+
+		Engine.Press("UseItem1");
+		Engine.Run(2);
+		Assert.True(GameScript.buildMode);
+		game.hoverBuild.transform.position = new Vector3(2, -2, 0);
+		Engine.Press("Mouse0");
+		Engine.Run(2);
+		Assert.Equal(2000, game.chunkWorldObj.GetComponent<ChunkWorld>().grid[16, 15]);
+
+		Engine.Press("Cancel");
+		Engine.Run(2);
+		Engine.Press("Cancel");
+		Engine.Run(2);
+		Engine.pointed = new GameObject("bQuit");
+		Engine.Press("Mouse0");
+		Engine.RunFor(1);
+		Engine.Run(10);
+
+		game = Engine.Find("Main Camera").GetComponent<GameScript>();
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(2000, game.chunkWorldObj.GetComponent<ChunkWorld>().grid[16, 15]);
+		Assert.Equal(new Vector3(2, -2, 0), game.chunkWorldObj.transform.GetChild(0).position);
+	}
+}
