@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,21 @@ public abstract class Scene : IDisposable
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
 		Engine.Reset();
+	}
+
+	/// <summary>The start as the example makes it: level 0, whose menu starts a single-player game on level 1.</summary>
+	protected static GameScript StartGame()
+	{
+		Program.Setup();
+		Application.LoadLevel(0);
+		Engine.Run(5);
+		return Engine.Find("Main Camera").GetComponent<GameScript>();
+	}
+
+	/// <summary>A field that the scripts keep to themselves.</summary>
+	protected static T Field<T>(object owner, string name)
+	{
+		return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
 	}
 
 	public void Dispose()

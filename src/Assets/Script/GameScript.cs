@@ -105,7 +105,7 @@ public partial class GameScript : MonoBehaviour {
 						Item package2 = new Item(package.item.id,inventory[i].q-9999,0,0,0,new int[3] {0,0,0});
 						inventory[i].q = 9999;
 						Package package3 = new Package(package2,package.obj);
-						StartCoroutine(AddItem(package3));
+						AddItem(package3);
 					}
 					
 					RefreshSlot(i);
