@@ -1,0 +1,32 @@
+using UnityEngine;
+using Xunit;
+
+public class SyncAndIconTests : Scene
+{
+	[Fact]
+	public void AnEnemysModeSetOnTheServerPlaysOnItsBody()
+	{
+		Network.InitializeServer(1, 25000, false);
+		GameObject enemy = new GameObject("e");
+		EnemyScript script = enemy.AddComponent<EnemyScript>();
+		NetworkR2 sync = enemy.AddComponent<NetworkR2>();
+		sync.mode = 5;
+		Engine.Run(1);
+		Assert.Equal("5", script.b.GetComponent<Animation>().playing);
+		sync.mode = 1;
+		Engine.Run(1);
+		Assert.Equal("1", script.b.GetComponent<Animation>().playing);
+	}
+
+	[Fact]
+	public void ATier3ItemsIconBackIsAnimatedAndAPlainOneIsNot()
+	{
+		GameScript game = StartGame();
+		game.SendMessage("AddItem", new Package(new Item(301, 1, 0, 3, 0, new int[3]), new GameObject("i")));
+		game.SendMessage("AddItem", new Package(new Item(302, 1, 0, 1, 0, new int[3]), new GameObject("i")));
+		Engine.Run(1);
+		Assert.Equal(1, ((AnimIcon)game.invIconBack[1].GetComponent("AnimIcon")).anim);
+		Assert.True(game.invIconBack[1].GetComponent<Animation>().isPlaying);
+		Assert.False(game.invIconBack[2].GetComponent<Animation>().isPlaying);
+	}
+}
