@@ -1,0 +1,91 @@
+using UnityEngine;
+using Xunit;
+
+public class GameScriptCraftTests : Scene
+{
+	// A saved character whose first inventory slots hold these items (LoadGame reads them).
+	static void Save(params int[] idAndQ)
+	{
+		PlayerPrefs.SetInt("0starting", 1);
+		for (int i = 0; i < idAndQ.Length / 2; i++)
+		{
+			PlayerPrefs.SetInt(i + "id", idAndQ[2 * i]);   // LoadGame's key: curChar + i + "id", summed
+			PlayerPrefs.SetInt(i + "q", idAndQ[2 * i + 1]);
+		}
+	}
+
+	static void Click(string name, string tag = "Untagged", int layer = 16)
+	{
+		Engine.pointed = new GameObject(name) { tag = tag, layer = layer };
+		Engine.Press("Mouse0");
+		Engine.Run(2);
+	}
+
+	static string Icon(GameObject g) { return g.GetComponent<Renderer>().material.name; }
+
+	[Fact]
+	public void ThreeEmblemsMakeAGearWithTheCraftBar()
+	{
+		Save(101, 1, 111, 1, 121, 1);
+		GameScript gs = StartGame();
+		gs.GearForge();
+		for (int i = 0; i < 3; i++)
+		{
+			Click("" + i);            // take the emblem from the inventory
+			Click("" + i, "craft");   // put it in the forge
+		}
+		Assert.Equal("i0", Icon(gs.invIcon[0]));
+		Assert.Equal("i121", Icon(gs.craftIcon[2]));
+
+		Click("bCraft", "Untagged", 0);
+		Assert.Equal("i101", Icon(gs.craftIcon[0]));   // one press does not fill the bar
+		int presses = 1;
+		for (; presses < 30 && Icon(gs.craftIcon[0]) == "i101"; presses++)
+		{
+			Click("bCraft", "Untagged", 0);
+		}
+
+		Assert.InRange(presses, 10, 15);
+		Assert.Equal("i300", Icon(gs.craftIcon[3]));  // planet, herb, eyeball in order: a sword
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.Equal("i0", Icon(gs.craftIcon[i]));
+		}
+		Assert.Equal(1, PlayerPrefs.GetInt("0p0r0"));
+		Assert.False(gs.recipeLock[0].activeSelf);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void TenMaterialsForgeAnEmblem()
+	{
+		Save(2, 12);
+		GameScript gs = StartGame();
+		gs.EmblemForge();
+		Click("bEmblem", "Untagged", 0);
+		Click("0");                 // forge from the stack of Orichalcum
+		Assert.Equal("i102", Icon(gs.holdingItemIcon));
+		Assert.Equal("2", gs.txtQ[0].text);
+		Click("5");                 // place the emblem
+		Assert.Equal("i102", Icon(gs.invIcon[5]));
+		Assert.True(gs.cursorEmblemForge.activeSelf);   // and forge again
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void ALockedStoragePageIsRefused()
+	{
+		Save();
+		PlayerPrefs.SetInt("storage30id", 2);
+		PlayerPrefs.SetInt("storage30q", 5);
+		PlayerPrefs.SetInt("storage150id", 3);
+		PlayerPrefs.SetInt("storage150q", 5);
+		GameScript gs = StartGame();
+		gs.Storage();
+		Click("page5", "Untagged", 0);
+		Assert.Equal("i0", Icon(gs.storageIcon[0]));
+		Click("page1", "Untagged", 0);
+		Assert.Equal("i2", Icon(gs.storageIcon[0]));
+		Assert.Empty(Engine.errors);
+	}
+}
