@@ -40,6 +40,7 @@ public static class Program
 		Engine.RegisterPrefab("e/millipede", p => p.AddComponent<Millipede>());
 		Engine.RegisterPrefab("e/scarab", p => p.AddComponent<ScarabScript>());
 		Engine.RegisterPrefab("haz/slimeball", p => p.AddComponent<Slimeball>());
+		Engine.RegisterPrefab("proj/gadget", p => p.AddComponent<GadgetScript>());
 		Engine.RegisterPrefab("z/entrance", p => p.AddComponent<EntranceScript>());
 		Engine.RegisterPrefab("z/chunk", p => p.AddComponent<Chunk>());
 		Engine.RegisterPrefab("obj/itemStand", p => p.AddComponent<ItemStandScript>());

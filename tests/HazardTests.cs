@@ -28,4 +28,19 @@ public class HazardTests : Scene
 		Assert.False(ball);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void APlayersGadgetFiresThreeShotsHalfASecondApartThenGoes()
+	{
+		StartGame();
+		MenuScript.player.SendMessage("GadgetSpawn");
+		GameObject gadget = Engine.Find("gadget(Clone)");
+		Assert.NotNull(Engine.Existing<GadgetScript>(gadget));
+		Engine.RunFor(1.1f);
+		Assert.Equal(2, Engine.Objects.Count(o => o.name == "gadgetShot(Clone)"));
+		Engine.RunFor(0.5f);
+		Assert.Equal(3, Engine.Objects.Count(o => o.name == "gadgetShot(Clone)"));
+		Assert.False(gadget);
+		Assert.Empty(Engine.errors);
+	}
 }
