@@ -1,0 +1,123 @@
+using UnityEngine;
+using Xunit;
+
+public class EffectTests : Scene
+{
+	[Fact]
+	public void APickedUpItemsNameAndCountFloatUpOverThePlayer()
+	{
+		GameScript game = StartGame();
+		game.SendMessage("AddItem", new Package(new Item(51, 20, 0, 0, 0, new int[3]), new GameObject("i(Clone)")));
+		TextGet txt = Engine.Find("txtGet(Clone)").GetComponent<TextGet>();
+		Assert.Equal("World Fragment x20", txt.txt[0].text);
+		Assert.Equal(txt.txt[0].text, txt.txt[1].text);
+		float y = txt.transform.position.y;
+		Engine.Run(10);
+		Assert.True(txt.transform.position.y > y);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void ALevelUpRaisesTheTraitsBannerAndLowersItAgain()
+	{
+		GameScript game = StartGame();
+		foreach (GameObject g in game.statUp) g.AddComponent<StatUp>();	// the HUD's banners, as the scene holds them
+		GameObject up = game.statUp[Menuu.curTrait0].GetComponent<StatUp>().up;
+		up.SetActive(false);
+		game.AddExp(10);	// level 2: an even level raises both traits
+		Assert.True(up.activeSelf);
+		Assert.Equal(1, up.GetComponent<Animation>()["up"].speed);
+		Engine.RunFor(2.5f);
+		Assert.Equal(-1, up.GetComponent<Animation>()["up"].speed);
+		Assert.True(up.activeSelf);
+		Engine.RunFor(0.5f);
+		Assert.False(up.activeSelf);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void DustRisesOnlyWhenRunningOnTheGroundAndTheBoosterOnAFastClimb()
+	{
+		GameObject ground = new GameObject("ground") { layer = 11 };
+		ground.AddComponent<BoxCollider>();
+		ground.transform.position = new Vector3(0, -1, 0);
+		ground.transform.localScale = new Vector3(100, 1, 1);
+		DustScript d = new GameObject("player").AddComponent<DustScript>();
+		for (int i = 0; i < 10; i++) { d.transform.position += new Vector3(0.1f, 0, 0); Engine.Run(1); }
+		Assert.True(d.dust.isPlaying);
+		Assert.False(d.booster.isPlaying);
+
+		d.dust.Stop();
+		for (int i = 0; i < 10; i++) { d.transform.position += new Vector3(0.1f, 0.5f, 0); Engine.Run(1); }
+		Assert.False(d.dust.isPlaying);
+		Assert.True(d.booster.isPlaying);
+	}
+
+	[Fact]
+	public void ASignScrollsItsTextureAndWrapsAtTen()
+	{
+		Renderer r = new GameObject("sign").AddComponent<SignScript>().GetComponent<Renderer>();
+		Engine.RunFor(1f);
+		Assert.InRange(r.material.mainTextureOffset.x, 0.45f, 0.55f);
+		Engine.RunFor(19.1f);
+		Assert.InRange(r.material.mainTextureOffset.x, 0f, 0.2f);
+	}
+
+	[Fact]
+	public void ASquareLightsUnderThePointerAndFlashesWhenHit()
+	{
+		SquareScript sq = new GameObject("square").AddComponent<SquareScript>();
+		Renderer r = sq.GetComponent<Renderer>();
+		Engine.Call(sq.gameObject, "OnMouseEnter");
+		Assert.Equal("materialHovering", r.material.name);
+		Assert.Equal("hover", sq.GetComponent<AudioSource>().played[0]);
+		Engine.Call(sq.gameObject, "OnMouseExit");
+		Assert.Equal("materialNormal", r.material.name);
+
+		sq.SendMessage("Hit");
+		Assert.Equal("materialSelected", r.material.name);
+		Assert.Equal("square2", sq.GetComponent<Animation>().playing);
+		Engine.RunFor(0.25f);
+		Assert.Equal("materialNormal", r.material.name);
+	}
+
+	[Fact]
+	public void TheTargetArrowPointsAtTheMissionTarget()
+	{
+		GameObject arrow = new GameObject("arrow");
+		arrow.AddComponent<TargetArrowScript>();
+		arrow.transform.position = new Vector3(2, 1, 0);
+		PlayerScript.missionTarget = new GameObject("boss").transform;
+		PlayerScript.missionTarget.position = new Vector3(2, 6, 0);
+		Engine.Run(1);
+		Assert.Equal(90f, arrow.transform.eulerAngles.z, 2);
+		PlayerScript.missionTarget = null;
+	}
+
+	[Fact]
+	public void AnObjectWithDestroyScriptGoesAfterItsWait()
+	{
+		GameObject burst = new GameObject("burst");
+		burst.AddComponent<DestroyScript>().wait = 1f;
+		Engine.RunFor(0.9f);
+		Assert.True(burst);
+		Engine.RunFor(0.2f);
+		Assert.False(burst);
+	}
+
+	[Fact]
+	public void TheCinematicTypesOnePhraseACallAfterASecond()
+	{
+		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+		Cinematic cin = new GameObject("cinematic").AddComponent<Cinematic>();
+		cin.SendMessage("WriteCode");
+		Engine.RunFor(0.9f);
+		Assert.Equal("", cin.mainText.text);
+		Engine.RunFor(1f);
+		Assert.Equal("COLLECT RESOURCES\nFOR CRAFTING", cin.mainText.text);
+		cin.SendMessage("WriteCode");
+		Engine.RunFor(2f);
+		Assert.Equal("SAVE THE GALAXY", cin.mainText.text);
+		Assert.Empty(Engine.errors);
+	}
+}
