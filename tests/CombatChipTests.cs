@@ -1,0 +1,59 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 8: combat mode, its skills, the chip menu and the stats that chips give.</summary>
+public class CombatChipTests : Scene
+{
+	[Fact]
+	public void RightClickEntersCombatModeWhereTheHotbarCastsTheChipsSkill()
+	{
+		GameScript game = StartGame();
+		int maxmana = GameScript.maxmana;
+		game.SendMessage("AddChip", new PackageChip { id = 6, obj = new GameObject("drop") });   // +3 Intelligence
+		Assert.Equal(maxmana + 3, GameScript.maxmana);
+		Assert.Equal(GameScript.mana + "/" + (maxmana + 3), game.txtMana[0].text);
+		GameScript.mana = 5;
+
+		Engine.Press("Mouse1");
+		Engine.RunFor(0.5f);
+		Assert.True(game.combatMode);
+		Assert.True(game.skillBar.activeSelf);
+
+		Engine.Press("UseItem1");   // chip 1, Swiftness: 5 mana, +7 speed
+		Engine.Run(2);
+		Assert.Equal(0, GameScript.mana);
+		Assert.Equal(16, Field<int>(MenuScript.player.GetComponent<PlayerScript>(), "spd"));
+		Assert.NotNull(Engine.Find("txtSkill(Clone)"));
+
+		Engine.Press("Cancel");
+		Engine.RunFor(0.5f);
+		Assert.False(game.combatMode);
+		Assert.False(game.skillBar.activeSelf);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void AChipMovedOutOfTheBarInTheChipMenuNoLongerGivesItsStat()
+	{
+		GameScript game = StartGame();
+		int[] chips = Field<int[]>(game, "combatChips");
+		int maxmana = GameScript.maxmana;
+		game.SendMessage("AddChip", new PackageChip { id = 6, obj = new GameObject("drop") });
+		Assert.Equal(6, chips[1]);
+		MenuScript.player.SendMessage("SetCurrentNPC", 17);   // the chip terminal
+		MenuScript.player.SendMessage("W", (object)0);
+		Engine.Press("Up");
+		Engine.Run(3);
+		Assert.True(game.menuCombat.activeSelf);
+
+		foreach (string slot in new[] { "1", "6" }) {
+			Engine.pointed = new GameObject(slot) { tag = "combat", layer = 16 };
+			Engine.Press("Mouse0");
+			Engine.Run(2);
+		}
+		Assert.Equal(0, chips[1]);
+		Assert.Equal(6, chips[6]);
+		Assert.Equal(GameScript.mana + "/" + maxmana, game.txtMana[0].text);
+		Assert.Empty(Engine.errors);
+	}
+}

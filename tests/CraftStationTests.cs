@@ -1,0 +1,58 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 6: the alchemy and cooking stations (the emblem forge is in GameScriptCraftTests).</summary>
+public class CraftStationTests : Scene
+{
+	static void Click(GameObject target)
+	{
+		Engine.pointed = target;
+		Engine.Press("Mouse0");
+		Engine.Run(2);
+	}
+
+	// The player stands at a station (the scene's trigger tells the player which) and presses Up.
+	static void UseStation(int id)
+	{
+		MenuScript.player.SendMessage("SetCurrentNPC", id);
+		MenuScript.player.SendMessage("W", (object)0);
+		Engine.Press("Up");
+		Engine.Run(3);
+	}
+
+	[Fact]
+	public void AlchemyTurnsAPlantABugAndAMonsterPartIntoAPotionAndUnlocksItsRecipe()
+	{
+		GameScript game = StartGame();
+		Item[] craft = Field<Item[]>(game, "craft");
+		GameObject drop = new GameObject("i(Clone)");
+		foreach (int id in new[] { 11, 21, 31 })
+			game.SendMessage("AddItem", new Package(new Item(id, 2, 0, 0, 0, new int[3]), drop));
+		UseStation(12);
+		Assert.Equal("Alchemy Station", game.txtCraftName[0].text);
+
+		for (int i = 0; i < 3; i++) {
+			Click(new GameObject("" + (i + 1)) { layer = 16 });             // inventory slots 1-3
+			Click(new GameObject("" + i) { tag = "craft", layer = 16 });    // onto the craft slots
+		}
+		Assert.Equal(new[] { 11, 21, 31 }, new[] { craft[0].id, craft[1].id, craft[2].id });
+		for (int i = 0; i < 12 && craft[3].id == 0; i++) Click(new GameObject("bCraftAlch"));
+
+		Assert.Equal(60, craft[3].id);
+		Assert.InRange(craft[3].q, 1, 3);
+		Assert.Equal(1, craft[0].q);
+		Assert.Equal(1, Field<int[,]>(game, "recipeUnlocked1")[0, 0]);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void TheCookingStationOpensTheInventoryForCooking()
+	{
+		GameScript game = StartGame();
+		UseStation(11);
+		Assert.Equal(2, Field<int>(game, "craftType"));
+		Assert.True(game.inventoryMain.activeSelf);
+		Assert.True(GameScript.inventoryOpen);
+		Assert.Empty(Engine.errors);
+	}
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job 12: Escape pauses; the pause menu sets music and sound levels and fullscreen, and resumes.</summary>
+public class PauseMenuTests : Scene
+{
+	static void Click(string button)
+	{
+		Engine.pointed = new GameObject(button);
+		Engine.Press("Mouse0");
+		Engine.Run(2);
+	}
+
+	[Fact]
+	public void ThePauseMenuStopsTimeSetsTheLevelsAndFullscreenAndResumes()
+	{
+		GameScript game = StartGame();
+		Engine.Press("Cancel");
+		Engine.Run(2);
+		Assert.True(GameScript.pausing);
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(game.menuPause.activeSelf);
+
+		Click("bHigherM");
+		Click("bLowerS");   // from 0 it wraps to 10
+		Assert.Equal("1", game.txtMusic[0].text);
+		Assert.Equal("10", game.txtSound[0].text);
+		Assert.Equal(10, PlayerPrefs.GetInt("soundLevel"));
+		Assert.Equal(1, PlayerPrefs.GetInt("musicLevel"));
+
+		Click("bFullscreen");
+		Assert.Equal("Fullscreen: ON", game.txtfullscreen[0].text);
+		Assert.Equal(1, PlayerPrefs.GetInt("fullscreen"));
+
+		Click("bResume");
+		Assert.False(GameScript.pausing);
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(game.menuPause.activeSelf);
+		Assert.Empty(Engine.errors);
+	}
+}
