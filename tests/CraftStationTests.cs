@@ -46,6 +46,26 @@ public class CraftStationTests : Scene
 	}
 
 	[Fact]
+	public void AlchemyRefusesAPartOfAnotherTier()
+	{
+		GameScript game = StartGame();
+		Item[] craft = Field<Item[]>(game, "craft");
+		GameObject drop = new GameObject("drop");
+		foreach (int id in new[] { 11, 22 })
+			game.SendMessage("AddItem", new Package(new Item(id, 1, 0, 0, 0, new int[3]), drop));
+		UseStation(12);
+		Click(new GameObject("1") { layer = 16 });
+		Click(new GameObject("0") { tag = "craft", layer = 16 });
+		Click(new GameObject("2") { layer = 16 });
+		Click(new GameObject("1") { tag = "craft", layer = 16 });
+
+		Assert.Equal(0, craft[1].id);
+		Assert.Equal(22, Field<Item>(game, "holdingItem").id);
+		Assert.NotNull(Engine.Find("txtError(Clone)"));
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void TheCookingStationOpensTheInventoryForCooking()
 	{
 		GameScript game = StartGame();
