@@ -20,7 +20,8 @@ public static class Program
 		Engine.RegisterLevel(1, () => {
 			GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
 			cam.AddComponent<Camera>();
-			cam.AddComponent<GameScript>();
+			GameScript game = cam.AddComponent<GameScript>();
+			game.TileManager = game.chunkWorldObj; // in the scene one object, the tile manager, that holds the grid
 			cam.AddComponent<SpawnerScript>();
 		});
 		Engine.RegisterPrefab("player", p => p.AddComponent<PlayerScript>());

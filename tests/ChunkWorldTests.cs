@@ -11,22 +11,7 @@ public class ChunkWorldTests : Scene
 		PlayerPrefs.SetInt("0starting", 1);
 		PlayerPrefs.SetInt("0id", 2000);
 		PlayerPrefs.SetInt("0q", 5);
-		Engine.RegisterLevel(0, () => { GameObject menu = new GameObject("Menu"); menu.AddComponent<Menuu>(); menu.AddComponent<MenuScript>(); });
-		Engine.RegisterLevel(1, () =>
-		{
-			GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
-			cam.SetActive(false);
-			cam.AddComponent<Camera>();
-			GameScript g = cam.AddComponent<GameScript>();
-			cam.AddComponent<SpawnerScript>();
-			// in the scene, the tile manager is one object: the grid it holds is the one its messages change
-			g.TileManager = g.chunkWorldObj;
-			cam.SetActive(true);
-		});
-		Engine.RegisterPrefab("player", p => p.AddComponent<PlayerScript>());
-		Application.LoadLevel(0);
-		Engine.Run(5);
-		GameScript game = Engine.Find("Main Camera").GetComponent<GameScript>();
+		GameScript game = StartGame();
 
 		Engine.Press("UseItem1");
 		Engine.Run(2);
