@@ -33,8 +33,8 @@ public static class Program
 		}
 		Engine.RegisterPrefab("e/slimey", p => p.AddComponent<Slimey>());
 		Engine.RegisterPrefab("e/shroomy2", p => p.AddComponent<Shroomy2>());
-		Engine.RegisterPrefab("e/slugmother", p => p.AddComponent<SlugmotherScript>());
-		Engine.RegisterPrefab("e/glibglob", p => p.AddComponent<GlibglobScript>());
+		Engine.RegisterPrefab("e/slugmother", p => p.AddComponent<SlugmotherScript>().isSlugmother = true);
+		Engine.RegisterPrefab("e/glibglob", p => p.AddComponent<GlibglobScript>().isGlibglob = true);
 		Engine.RegisterPrefab("e/spider", p => p.AddComponent<SpiderScript>());
 		Engine.RegisterPrefab("e/sploopy", p => p.AddComponent<Sploopy>());
 		Engine.RegisterPrefab("e/millipede", p => p.AddComponent<Millipede>());

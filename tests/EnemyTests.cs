@@ -1,0 +1,148 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests : Scene
+{
+	// An enemy as the planet's chunks spawn it, at an offset from the player.
+	static GameObject Spawn(string prefab, float dx, float dy)
+	{
+		return (GameObject)Network.Instantiate(Resources.Load(prefab), MenuScript.player.transform.position + new Vector3(dx, dy, 0), Quaternion.identity, 0);
+	}
+	// An enemy whose prefab the scripts never load: the object that a scene would hold.
+	static T Place<T>(float dx, float dy) where T : EnemyScript
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		go.transform.position = MenuScript.player.transform.position + new Vector3(dx, dy, 0);
+		return go.AddComponent<T>();
+	}
+	static void SeePlayer(GameObject enemy) { enemy.SendMessage("OnTriggerEnter", MenuScript.player.GetComponent<Collider>()); }
+	static int Count(string name) { return Engine.Objects.Count(o => o.name == name); }
+
+	[Fact]
+	public void AHitHurtsAndKnocksBackAndTheKillingHitDropsExpAndItemsThenTheBodyGoes()
+	{
+		StartGame();
+		GameObject slimey = Spawn("e/slimey", 5, 0);
+		EnemyScript enemy = slimey.GetComponent<EnemyScript>();
+		int kills = Menuu.characterStat[0];
+		enemy.canKnockback = true; // a hidden flag that no script sets: the prefab's serialized value is not known
+
+		slimey.SendMessage("TD", new float[] { 10, MenuScript.player.transform.position.x });
+		Assert.Equal(25, enemy.hp);
+		Assert.Equal(20f, enemy.r.velocity.x);
+		Assert.Equal(1, Count("txt(Clone)"));
+		Engine.RunFor(0.3f);
+		Assert.Equal(0f, enemy.r.velocity.x);
+
+		slimey.SendMessage("TD", new float[] { 30, -100 });
+		Assert.True(enemy.dead);
+		Assert.Equal(new Vector3(-400, 400, 0), slimey.transform.position);
+		Assert.Equal(kills + 1, Menuu.characterStat[0]);
+		Assert.Equal(12, Engine.Objects.Select(o => Engine.Existing<EXPScript>(o)).Where(x => x).Sum(x => x.exp));
+		Assert.True(Count("i(Clone)") >= 1);
+		Engine.RunFor(3.1f);
+		Assert.False(slimey);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void SlimeyHopsSlowlyTowardsThePlayerItSees()
+	{
+		StartGame();
+		GameObject slimey = Spawn("e/slimey", -6, 0);
+		SeePlayer(slimey);
+		Engine.RunFor(0.6f);
+		Slimey s = slimey.GetComponent<Slimey>();
+		Assert.Equal(3f, s.r.velocity.x);
+		Assert.Equal(180f, s.e.transform.rotation.eulerAngles.y, 1);
+	}
+
+	[Fact]
+	public void SpiderChargesTwiceAsFastAsASlimeyWithItsAttackAnimation()
+	{
+		StartGame();
+		GameObject spider = Spawn("e/spider", 6, 0);
+		SeePlayer(spider);
+		Engine.RunFor(0.6f);
+		SpiderScript s = spider.GetComponent<SpiderScript>();
+		Assert.Equal(-6f, s.r.velocity.x);
+		Assert.Equal("1", s.b.GetComponent<Animation>().playing);
+	}
+
+	[Fact]
+	public void Shroomy2PuffsItsFaceThenSpitsAProjectile()
+	{
+		StartGame();
+		GameObject shroomy = Spawn("e/shroomy2", 6, 0);
+		Shroomy2 s = shroomy.GetComponent<Shroomy2>();
+		SeePlayer(shroomy);
+		Engine.RunFor(5f);
+		Assert.Equal(1, Count("shroomProj(Clone)"));
+		Assert.Contains("shroomBreath", shroomy.GetComponent<AudioSource>().played);
+		Assert.Equal("s1", s.face.GetComponent<Renderer>().material.name);
+	}
+
+	[Fact]
+	public void SlugmothersEggBurstsOnTheFirstHitOnly()
+	{
+		StartGame();
+		GameObject mother = Spawn("e/slugmother", 6, 0);
+		EnemyScript s = mother.GetComponent<EnemyScript>();
+		mother.SendMessage("TD", new float[] { 1, -100 });
+		mother.SendMessage("TD", new float[] { 1, -100 });
+		Assert.Equal("slugBurst", s.slugEgg.GetComponent<Renderer>().material.name);
+		Assert.False(s.slugLarvae.activeSelf);
+		Assert.Equal(1, Count("eggBurst(Clone)"));
+		Assert.Equal(1, Count("sluglord(Clone)") + Count("i(Clone)"));
+	}
+
+	[Fact]
+	public void GlibglobsHeadFlinchesWhenHit()
+	{
+		StartGame();
+		GameObject glibglob = Spawn("e/glibglob", 6, 0);
+		GlibglobScript g = glibglob.GetComponent<GlibglobScript>();
+		glibglob.SendMessage("TD", new float[] { 1, -100 });
+		Assert.Equal("head2", g.head.GetComponent<Renderer>().material.name);
+		Engine.RunFor(0.6f);
+		Assert.Equal("head1", g.head.GetComponent<Renderer>().material.name);
+	}
+
+	[Fact]
+	public void GrompulusStopsAndLobsAnEggAtAPlayerInReach()
+	{
+		StartGame();
+		GrompulusScript g = Place<GrompulusScript>(6, 0);
+		SeePlayer(g.gameObject);
+		Engine.RunFor(2.2f);
+		Assert.Equal("1", g.b.GetComponent<Animation>().playing);
+		Engine.RunFor(0.4f);
+		Assert.Equal(1, Count("egg(Clone)"));
+		Assert.Contains("slugShot", g.GetComponent<AudioSource>().played);
+	}
+
+	[Fact]
+	public void OozeThatFallsOutOfTheWorldDiesWithoutDrops()
+	{
+		StartGame();
+		OozeScript ooze = Place<OozeScript>(0, -100);
+		Engine.Run(2);
+		Assert.True(ooze.dead);
+		Assert.DoesNotContain(Engine.Objects, o => Engine.Existing<EXPScript>(o) || o.name == "i(Clone)");
+		Engine.RunFor(3.1f);
+		Assert.False(ooze.gameObject);
+	}
+
+	[Fact]
+	public void SploopyFliesStraightAtThePlayer()
+	{
+		StartGame();
+		GameObject sploopy = Spawn("e/sploopy", -6, -8);
+		SeePlayer(sploopy);
+		Engine.Run(2);
+		Vector3 v = sploopy.GetComponent<Rigidbody>().velocity;
+		Assert.Equal(4.2f, v.x, 3);
+		Assert.Equal(5.6f, v.y, 3);
+	}
+}
