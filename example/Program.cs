@@ -37,12 +37,27 @@ public static class Program
 		Engine.RegisterPrefab("e/glibglob", p => p.AddComponent<GlibglobScript>().isGlibglob = true);
 		Engine.RegisterPrefab("e/spider", p => p.AddComponent<SpiderScript>());
 		Engine.RegisterPrefab("e/sploopy", p => p.AddComponent<Sploopy>());
-		Engine.RegisterPrefab("e/millipede", p => p.AddComponent<Millipede>());
-		Engine.RegisterPrefab("e/scarab", p => p.AddComponent<ScarabScript>());
+		Engine.RegisterPrefab("e/millipede", p => Worm(p, typeof(Millipede), 7));
+		Engine.RegisterPrefab("e/scarab", p => Worm(p, typeof(ScarabScript), 3));
 		Engine.RegisterPrefab("haz/slimeball", p => p.AddComponent<Slimeball>());
 		Engine.RegisterPrefab("z/entrance", p => p.AddComponent<EntranceScript>());
 		Engine.RegisterPrefab("z/chunk", p => p.AddComponent<Chunk>());
 		Engine.RegisterPrefab("obj/itemStand", p => p.AddComponent<ItemStandScript>());
+	}
+
+	// A worm boss as its scripts join it: a root whose WormDisassemble lets go of the parts, a main head
+	// (wormPart[1..length-1] are its body) and parts that each follow the one before and pass hits to the head.
+	static void Worm(GameObject root, Type script, int length)
+	{
+		WormDisassemble worm = root.AddComponent<WormDisassemble>();
+		foreach (GameObject blank in worm.parts) blank.transform.parent = null;
+		worm.parts = new GameObject[length];
+		for (int i = 0; i < length; i++) (worm.parts[i] = new GameObject(i == 0 ? "head" : "part" + i)).transform.parent = root.transform;
+		for (int i = 0; i < length; i++) {
+			Component c = worm.parts[i].AddComponent(script);
+			object[] values = { "wormDisassemble", root, "wormPart", worm.parts, "mainHead", worm.parts[0], "isMainHead", i == 0, "parent", i == 0 ? null : worm.parts[i - 1] };
+			for (int k = 0; k < values.Length; k += 2) script.GetField((string)values[k]).SetValue(c, values[k + 1]);
+		}
 	}
 
 	public static void Main() { Run(Console.In); }

@@ -1,0 +1,57 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WormBossTests : Scene
+{
+	static int Exp() { return Engine.Objects.Select(o => Engine.Existing<EXPScript>(o)).Where(x => x).Sum(x => x.exp); }
+
+	[Fact]
+	public void TheMillipedeComesApartIntoAWormWhoseBodyFollowsTheHeadAndDiesWhole()
+	{
+		GameScript game = StartGame();
+		GameScript.wormBossCounter = 5;
+		game.WormBoss();
+		GameObject root = Engine.Find("millipede(Clone)");
+		WormDisassemble worm = root.GetComponent<WormDisassemble>();
+		GameObject head = worm.parts[0], tail = worm.parts[6];
+		Assert.Equal(0, root.transform.childCount);
+		Assert.Null(tail.transform.parent);
+
+		Engine.RunFor(2f);
+		Vector3 tailWas = tail.transform.position;
+		Engine.RunFor(1f);
+		Assert.NotEqual(tailWas, tail.transform.position);
+		Assert.True(Vector3.Distance(head.transform.position, tail.transform.position) < 30f);
+
+		tail.SendMessage("TD", new float[] { 300, 0 });
+		Assert.Equal(110, Exp());
+		Assert.NotNull(Engine.Find("i(Clone)"));
+		Assert.All(worm.parts, p => Assert.Equal(-500f, p.transform.position.z));
+		Engine.RunFor(4.6f);
+		Assert.False(root);
+		Assert.All(worm.parts, p => Assert.False(p));
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void TheScarabLaysOrbsAsItBoostsAndTakesThemAlongWhenItDies()
+	{
+		StartGame();
+		GameObject root = (GameObject)Network.Instantiate(Resources.Load("e/scarab"), MenuScript.player.transform.position + new Vector3(0, 50, 0), Quaternion.identity, 0);
+		WormDisassemble worm = root.GetComponent<WormDisassemble>();
+		Engine.RunFor(5.1f);
+		GameObject[] orbs = Engine.Objects.Where(o => o.name == "scarabOrb(Clone)").ToArray();
+		Assert.Equal(2, orbs.Length);
+
+		worm.parts[2].SendMessage("TD", new float[] { 499, 0 });
+		Assert.Equal(0, Exp());
+		worm.parts[1].SendMessage("TD", new float[] { 1, 0 });
+		Assert.Equal(250, Exp());
+		Engine.RunFor(2.6f);
+		Assert.All(orbs, o => Assert.False(o));
+		Assert.False(root);
+		Assert.All(worm.parts, p => Assert.False(p));
+		Assert.Empty(Engine.errors);
+	}
+}
