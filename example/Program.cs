@@ -24,7 +24,7 @@ public static class Program
 			game.TileManager = game.chunkWorldObj; // in the scene one object, the tile manager, that holds the grid
 			cam.AddComponent<SpawnerScript>();
 		});
-		Engine.RegisterPrefab("player", p => p.AddComponent<PlayerScript>());
+		Engine.RegisterPrefab("player", Player);
 		Engine.RegisterPrefab("txtGet", p => p.AddComponent<TextGet>());
 		Engine.RegisterPrefab("txtGet2", p => p.AddComponent<TextGet>());
 		Engine.RegisterPrefab("txtSkill", p => p.AddComponent<TextGet>());
@@ -45,6 +45,26 @@ public static class Program
 		Engine.RegisterPrefab("z/entrance", p => p.AddComponent<EntranceScript>());
 		Engine.RegisterPrefab("z/chunk", p => p.AddComponent<Chunk>());
 		Engine.RegisterPrefab("obj/itemStand", p => p.AddComponent<ItemStandScript>());
+	}
+
+	// The player as GameScript.InitializeDroids finds it: PlayerScript, and under it the droid manager "DM" and
+	// droid0–5, inactive until the hotbar holds a droid, each knowing its slot and the player it follows.
+	static void Player(GameObject p)
+	{
+		p.AddComponent<PlayerScript>();
+		GameObject[] droids = new GameObject[6];
+		for (int i = 0; i < 6; i++) {
+			(droids[i] = new GameObject("droid" + i)).transform.parent = p.transform;
+			droids[i].SetActive(false);
+			DroidScript droid = droids[i].AddComponent<DroidScript>();
+			droid.id = i;
+			droid.player = p.transform;
+		}
+		GameObject dm = new GameObject("DM");
+		dm.transform.parent = p.transform;
+		DroidManager manager = dm.AddComponent<DroidManager>();
+		foreach (GameObject blank in manager.droid) UnityEngine.Object.Destroy(blank);
+		manager.droid = droids;
 	}
 
 	// A worm boss as its scripts join it: a root whose WormDisassemble lets go of the parts, a main head

@@ -3,15 +3,7 @@ using Xunit;
 
 public class DroidTests : Scene
 {
-	// The player's droids as its prefab holds them: a DroidManager over droid0–5, each droid carrying DroidScript
-	// with the player it follows.
-	static DroidManager Droids(GameScript game)
-	{
-		DroidManager dm = game.droidManager.AddComponent<DroidManager>();
-		dm.droid = game.droid;
-		foreach (GameObject d in game.droid) d.AddComponent<DroidScript>().player = MenuScript.player.transform;
-		return dm;
-	}
+	static DroidManager Droids(GameScript game) { return game.droidManager.GetComponent<DroidManager>(); }
 
 	[Fact]
 	public void MovingTheDroidToSlot2ShowsDroid2InItsLookAndGivesItItsStats()
@@ -43,11 +35,11 @@ public class DroidTests : Scene
 		Assert.True(game.activated[0]);
 		Assert.InRange(Vector3.Distance(droid.transform.position, new Vector3(target.x, target.y, 0)), 0f, 0.2f);
 
-		// The starting droid got no stats (placing a droid gives them): a bug spot needs none, ore needs mining.
-		Engine.Call(droid, "OnTriggerEnter", new GameObject("ore") { layer = 10 }.GetComponent<Collider>());
+		// The game gave the starting droid its stats at the start: it mines ore; what is not on layer 10 it passes.
+		Engine.Call(droid, "OnTriggerEnter", new GameObject("ore") { layer = 0 }.GetComponent<Collider>());
 		Assert.Empty(droid.GetComponent<AudioSource>().played);
-		Engine.Call(droid, "OnTriggerEnter", new GameObject("bugspot") { layer = 10 }.GetComponent<Collider>());
-		Assert.Equal("netSwing", droid.GetComponent<AudioSource>().played[0]);
+		Engine.Call(droid, "OnTriggerEnter", new GameObject("ore") { layer = 10 }.GetComponent<Collider>());
+		Assert.Equal("ore", droid.GetComponent<AudioSource>().played[0]);
 		Assert.True(droid.GetComponent<DroidScript>().e.GetComponent<Animation>().isPlaying);
 		Engine.RunFor(1f);
 		Assert.True(game.activated[0]);

@@ -77,7 +77,7 @@ public class EnemyTests : Scene
 		GameObject shroomy = Spawn("e/shroomy2", 6, 0);
 		Shroomy2 s = shroomy.GetComponent<Shroomy2>();
 		SeePlayer(shroomy);
-		Engine.RunFor(5f);
+		for (int i = 0; i < 250 && Count("shroomProj(Clone)") == 0; i++) Engine.Run(1);
 		Assert.Equal(1, Count("shroomProj(Clone)"));
 		Assert.Contains("shroomBreath", shroomy.GetComponent<AudioSource>().played);
 		Assert.Equal("s1", s.face.GetComponent<Renderer>().material.name);

@@ -24,6 +24,7 @@ public class MenuScript : MonoBehaviour {
 			player = (GameObject)Network.Instantiate(Resources.Load("player"), new Vector3(0, -4, 0), Quaternion.identity, 0);
 			player.layer = 8;
 			playerAppearance = player;
+			Camera.main.SendMessage("InitializeDroids");
 		}
 		else if (playing) {
 			Destroy(gameObject);
