@@ -172,7 +172,7 @@ public partial class GameScript : MonoBehaviour
 	public ParticleSystem sparks2;
 
 	public ParticleSystem sparks;
-	public GameObject[] particles = new GameObject[2];
+	public GameObject[] particles = new GameObject[3];
 	public TextMesh[] txtClass = new TextMesh[2];
 	public TextMesh[] txtPlayerStat = new TextMesh[12];
 	public TextMesh[] txtHP = new TextMesh[2];

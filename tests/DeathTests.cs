@@ -1,0 +1,52 @@
+using UnityEngine;
+using Xunit;
+
+public class DeathTests : Scene
+{
+	[Fact]
+	public void DamageToZeroHpShowsTheDeathMenuAndCloneStartsAgainOnTheShip()
+	{
+		GameScript game = StartGame();
+		Menuu.characterStat[0] = 2;
+		MenuScript.player.SendMessage("TD", 1);
+		Assert.Equal(GameScript.maxhp - 1, GameScript.hp);
+		Engine.RunFor(1);
+		MenuScript.player.SendMessage("TD", 99);
+		Assert.True(GameScript.dead);
+		Assert.Equal(0, GameScript.hp);
+		// Score: five per character stat but the second, 25 per level.
+		Assert.Equal("Score: 35", game.txtScore[0].text);
+		Engine.RunFor(2.5f);
+		Assert.True(game.menuDeath.activeSelf);
+		Assert.Equal("Starfarer has died.", game.txtDeathName[0].text);
+		Assert.Equal("2", game.txtDeathStat[0].text);
+		Assert.Equal(0, PlayerPrefs.GetInt("0isChar"));
+
+		Engine.pointed = new GameObject("bClone");
+		Engine.Press("Mouse0");
+		Engine.RunFor(3);
+		Assert.False(GameScript.dead);
+		Assert.False(game.menuDeath.activeSelf);
+		Assert.True(GameScript.hp > 0);
+		Assert.Equal(300, Field<Item[]>(game, "inventory")[36].id);
+		Assert.Equal(1, PlayerPrefs.GetInt("0isChar"));
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void MainMenuAfterDeathGoesBackToTheMenuWhichStartsANewCharacter()
+	{
+		StartGame();
+		MenuScript.player.SendMessage("TD", 99);
+		Engine.RunFor(2.5f);
+		Engine.pointed = new GameObject("bMainMenu");
+		Engine.Press("Mouse0");
+		Engine.RunFor(2);
+
+		Assert.True(Menuu.newchar);
+		Assert.False(GameScript.dead);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(300, Field<Item[]>(Engine.Find("Main Camera").GetComponent<GameScript>(), "inventory")[36].id);
+		Assert.Empty(Engine.errors);
+	}
+}
