@@ -41,7 +41,9 @@ public static class Program
 		Engine.RegisterPrefab("e/scarab", p => p.AddComponent<ScarabScript>());
 		Engine.RegisterPrefab("haz/slimeball", p => p.AddComponent<Slimeball>());
 		Engine.RegisterPrefab("z/entrance", p => p.AddComponent<EntranceScript>());
-		Engine.RegisterPrefab("z/chunk", p => p.AddComponent<Chunk>());
+		Engine.RegisterPrefab("z/chunk", p => p.AddComponent<Chunk>().sides = Enumerable.Range(0, 4).Select(i => { GameObject s = new GameObject("sides[" + i + "]"); s.transform.parent = p.transform; return s; }).ToArray());
+		Engine.RegisterPrefab("z/exit", p => p.AddComponent<EntranceScript>());
+		Engine.RegisterPrefab("portal", p => new GameObject("portalUA").transform.parent = p.transform);
 		Engine.RegisterPrefab("obj/itemStand", p => p.AddComponent<ItemStandScript>());
 	}
 
