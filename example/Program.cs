@@ -45,6 +45,7 @@ public static class Program
 		Engine.RegisterPrefab("z/exit", p => p.AddComponent<EntranceScript>());
 		Engine.RegisterPrefab("portal", p => new GameObject("portalUA").transform.parent = p.transform);
 		Engine.RegisterPrefab("obj/itemStand", p => p.AddComponent<ItemStandScript>());
+		Engine.RegisterPrefab("obj/chipStand", p => p.AddComponent<ItemStandScript>().isChipStand = true);
 	}
 
 	public static void Main() { Run(Console.In); }
