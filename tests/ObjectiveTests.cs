@@ -36,7 +36,7 @@ public class ObjectiveTests : Scene
 		GameScript.wormBossCounter = 5;
 		game.WormBoss();
 		Assert.Equal(-50, GameScript.wormBossCounter);
-		GameObject boss = Engine.Objects.Single(o => Engine.Existing<Millipede>(o));
+		GameObject boss = Engine.Objects.Single(o => o.name == "millipede(Clone)");
 		Assert.Equal(MenuScript.player.transform.position.y + 50, boss.transform.position.y);
 		Engine.RunFor(1);
 		Assert.Equal("Lenny", game.txtTalkingName[0].text);
