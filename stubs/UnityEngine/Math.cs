@@ -127,7 +127,7 @@ namespace UnityEngine
 	{
 		static System.Random rng = new System.Random();
 		public static void InitState(int seed) { rng = new System.Random(seed); }
-		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+		public static int Range(int min, int max) { return max < min ? min - rng.Next(0, min - max) : max == min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)(rng.Next(0, 1000001) / 1000000.0) * (max - min); }
 	}
 
