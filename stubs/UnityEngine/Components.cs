@@ -40,12 +40,10 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public float volume = 1;
 		/// <summary>The clips played, by name: a record, not sound.</summary>
 		public List<string> played = new List<string>();
 		public void PlayOneShot(AudioClip clip, float volumeScale) { played.Add(clip ? clip.name : null); }
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1); }
-		public void Play() { played.Add("(play)"); }
 		internal override void Copied() { played = new List<string>(); }
 	}
 
@@ -84,7 +82,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;
-		public float intensity = 1;
 	}
 
 	public class Camera : Behaviour
@@ -134,7 +131,7 @@ namespace UnityEngine
 	// ---- physics: contacts come from the host; rays test the boxes of active objects ----
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 	}
 	public class BoxCollider : Collider
 	{
@@ -205,10 +202,8 @@ namespace UnityEngine
 			}
 			return hit.collider != null;
 		}
-		public static void IgnoreLayerCollision(int layer1, int layer2) { }
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore) { }
 		public static void IgnoreCollision(Collider a, Collider b) { }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
 	}
 
 	// ---- time, input, application, assets, saves ----
@@ -236,9 +231,7 @@ namespace UnityEngine
 		public static bool GetButton(string name) { return Engine.held.Contains(name); }
 		public static bool GetButtonDown(string name) { return Engine.down.Contains(name); }
 		public static bool GetButtonUp(string name) { return Engine.up.Contains(name); }
-		public static bool GetMouseButton(int button) { return Engine.held.Contains("Mouse" + button); }
 		public static bool GetMouseButtonDown(int button) { return Engine.down.Contains("Mouse" + button); }
-		public static bool GetMouseButtonUp(int button) { return Engine.up.Contains("Mouse" + button); }
 	}
 
 	public static class Application
@@ -320,6 +313,5 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { string v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 	}
 }

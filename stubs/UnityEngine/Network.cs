@@ -77,11 +77,6 @@ namespace UnityEngine
 			return clone;
 		}
 		public static void Destroy(GameObject gameObject) { Object.Destroy(gameObject); }
-		public static void Destroy(NetworkViewID viewID)
-		{
-			foreach (GameObject go in Engine.objects)
-				if (go && go.Peek<NetworkView>() != null && go.Peek<NetworkView>().viewID.id == viewID.id) { Object.Destroy(go); return; }
-		}
 		// Buffered calls are kept for players who join later; none joins here, so there is nothing to forget.
 		public static void RemoveRPCs(NetworkViewID viewID) { }
 		public static void RemoveRPCs(NetworkPlayer player) { }

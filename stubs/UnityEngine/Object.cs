@@ -32,7 +32,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
 		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
@@ -140,7 +139,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutine(this, null); }
 	}
 
 	public class YieldInstruction { }

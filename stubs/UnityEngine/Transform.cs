@@ -33,7 +33,6 @@ namespace UnityEngine
 			foreach (Transform c in children) if (c.name == n) return c;
 			return null;
 		}
-		public Transform Find(string n) { return FindChild(n); }
 
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
 		static float Over(float a, float b) { return b == 0 ? 0 : a / b; }
@@ -61,6 +60,5 @@ namespace UnityEngine
 		{
 			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
 		}
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 	}
 }
