@@ -4,13 +4,6 @@ using Xunit;
 /// <summary>Job 6: the alchemy and cooking stations (the emblem forge is in GameScriptCraftTests).</summary>
 public class CraftStationTests : Scene
 {
-	static void Click(GameObject target)
-	{
-		Engine.pointed = target;
-		Engine.Press("Mouse0");
-		Engine.Run(2);
-	}
-
 	// The player stands at a station (the scene's trigger tells the player which) and presses Up.
 	static void UseStation(int id)
 	{
@@ -32,11 +25,11 @@ public class CraftStationTests : Scene
 		Assert.Equal("Alchemy Station", game.txtCraftName[0].text);
 
 		for (int i = 0; i < 3; i++) {
-			Click(new GameObject("" + (i + 1)) { layer = 16 });             // inventory slots 1-3
-			Click(new GameObject("" + i) { tag = "craft", layer = 16 });    // onto the craft slots
+			ClickSlot(i + 1);         // inventory slots 1-3
+			ClickSlot(i, "craft");    // onto the craft slots
 		}
 		Assert.Equal(new[] { 11, 21, 31 }, new[] { craft[0].id, craft[1].id, craft[2].id });
-		for (int i = 0; i < 12 && craft[3].id == 0; i++) Click(new GameObject("bCraftAlch"));
+		for (int i = 0; i < 12 && craft[3].id == 0; i++) Click("bCraftAlch");
 
 		Assert.Equal(60, craft[3].id);
 		Assert.InRange(craft[3].q, 1, 3);
@@ -54,10 +47,10 @@ public class CraftStationTests : Scene
 		foreach (int id in new[] { 11, 22 })
 			game.SendMessage("AddItem", new Package(new Item(id, 1, 0, 0, 0, new int[3]), drop));
 		UseStation(12);
-		Click(new GameObject("1") { layer = 16 });
-		Click(new GameObject("0") { tag = "craft", layer = 16 });
-		Click(new GameObject("2") { layer = 16 });
-		Click(new GameObject("1") { tag = "craft", layer = 16 });
+		ClickSlot(1);
+		ClickSlot(0, "craft");
+		ClickSlot(2);
+		ClickSlot(1, "craft");
 
 		Assert.Equal(0, craft[1].id);
 		Assert.Equal(22, Field<Item>(game, "holdingItem").id);

@@ -11,11 +11,11 @@ public class DroidTests : Scene
 		GameScript game = StartGame();
 		DroidManager dm = Droids(game);
 		Engine.Press("Inventory"); Engine.Run(2);
-		InventoryTests.Click("0");
+		ClickSlot(0);
 		Assert.False(dm.droid[0].activeSelf);
 		Assert.Equal(dm.transform, dm.droid[0].transform.parent);
 
-		InventoryTests.Click("1");
+		ClickSlot(1);
 		Assert.True(dm.droid[1].activeSelf);
 		Assert.Null(dm.droid[1].transform.parent);
 		Assert.Equal("d0h", dm.droidHead[1].GetComponent<Renderer>().material.name);

@@ -14,13 +14,6 @@ public class GameScriptCraftTests : Scene
 		}
 	}
 
-	static void Click(string name, string tag = "Untagged", int layer = 16)
-	{
-		Engine.pointed = new GameObject(name) { tag = tag, layer = layer };
-		Engine.Press("Mouse0");
-		Engine.Run(2);
-	}
-
 	static string Icon(GameObject g) { return g.GetComponent<Renderer>().material.name; }
 
 	[Fact]
@@ -31,18 +24,18 @@ public class GameScriptCraftTests : Scene
 		gs.GearForge();
 		for (int i = 0; i < 3; i++)
 		{
-			Click("" + i);            // take the emblem from the inventory
-			Click("" + i, "craft");   // put it in the forge
+			ClickSlot(i);            // take the emblem from the inventory
+			ClickSlot(i, "craft");   // put it in the forge
 		}
 		Assert.Equal("i0", Icon(gs.invIcon[0]));
 		Assert.Equal("i121", Icon(gs.craftIcon[2]));
 
-		Click("bCraft", "Untagged", 0);
+		Click("bCraft");
 		Assert.Equal("i101", Icon(gs.craftIcon[0]));   // one press does not fill the bar
 		int presses = 1;
 		for (; presses < 30 && Icon(gs.craftIcon[0]) == "i101"; presses++)
 		{
-			Click("bCraft", "Untagged", 0);
+			Click("bCraft");
 		}
 
 		Assert.InRange(presses, 10, 15);
@@ -62,11 +55,11 @@ public class GameScriptCraftTests : Scene
 		Save(2, 12);
 		GameScript gs = StartGame();
 		gs.EmblemForge();
-		Click("bEmblem", "Untagged", 0);
-		Click("0");                 // forge from the stack of Orichalcum
+		Click("bEmblem");
+		ClickSlot(0);               // forge from the stack of Orichalcum
 		Assert.Equal("i102", Icon(gs.holdingItemIcon));
 		Assert.Equal("2", gs.txtQ[0].text);
-		Click("5");                 // place the emblem
+		ClickSlot(5);               // place the emblem
 		Assert.Equal("i102", Icon(gs.invIcon[5]));
 		Assert.True(gs.cursorEmblemForge.activeSelf);   // and forge again
 		Assert.Empty(Engine.errors);
@@ -82,9 +75,9 @@ public class GameScriptCraftTests : Scene
 		PlayerPrefs.SetInt("storage150q", 5);
 		GameScript gs = StartGame();
 		gs.Storage();
-		Click("page5", "Untagged", 0);
+		Click("page5");
 		Assert.Equal("i0", Icon(gs.storageIcon[0]));
-		Click("page1", "Untagged", 0);
+		Click("page1");
 		Assert.Equal("i2", Icon(gs.storageIcon[0]));
 		Assert.Empty(Engine.errors);
 	}

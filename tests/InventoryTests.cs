@@ -28,16 +28,6 @@ public class InventoryTests : Scene
 		Assert.Empty(Engine.errors);
 	}
 
-	internal static void Click(string name, string tag = "inventory", int layer = 16, string button = "Mouse0")
-	{
-		GameObject go = Engine.Find(name) ?? new GameObject(name);
-		go.tag = tag;
-		go.layer = layer;
-		Engine.pointed = go;
-		Engine.Press(button);
-		Engine.Run(2);
-	}
-
 	[Fact]
 	public void TheSwordHoversUnequipsAndIsRefusedInTheHelmetSlotWithAnErrorText()
 	{
@@ -55,17 +45,17 @@ public class InventoryTests : Scene
 		Assert.True(game.hoverItem.activeSelf);
 		Assert.Equal("Aetherblade", game.itemName.text);
 
-		Click("36");
+		ClickSlot(36);
 		Assert.Equal(300, Field<Item>(game, "holdingItem").id);
 		Assert.Equal(0, inventory[36].id);
 		Assert.Equal(0, GameScript.equippedIDs[0]);
 
-		Click("37");
+		ClickSlot(37);
 		Assert.Equal("Cannot place that there!", Engine.Find("txtError(Clone)").GetComponent<ErrorText>().text);
 		Assert.Equal(0, inventory[37].id);
 		Assert.Equal(300, Field<Item>(game, "holdingItem").id);
 
-		Click("36");
+		ClickSlot(36);
 		Assert.Equal(300, inventory[36].id);
 		Assert.Equal(300, GameScript.equippedIDs[0]);
 		Assert.False(game.holdingItemObj.activeSelf);
@@ -86,16 +76,16 @@ public class InventoryTests : Scene
 		Engine.Press("Inventory");
 		Engine.Run(2);
 
-		Click("1", button: "Mouse1");
+		ClickSlot(1, button: "Mouse1");
 		Assert.Equal(5, inventory[1].q);
 		Assert.Equal(5, Field<Item>(game, "holdingItem").q);
 
-		Click("2", button: "Mouse1");
+		ClickSlot(2, button: "Mouse1");
 		Assert.Equal(5, inventory[2].id);
 		Assert.Equal(1, inventory[2].q);
 		Assert.Equal("4", game.holdingItemTxt.text);
 
-		Click("1");
+		ClickSlot(1);
 		Assert.Equal(9, inventory[1].q);
 		Assert.Equal(0, Field<Item>(game, "holdingItem").id);
 		Assert.False(game.holdingItemObj.activeSelf);
@@ -110,9 +100,9 @@ public class InventoryTests : Scene
 		Engine.Press("Inventory");
 		Engine.Run(2);
 
-		Click("0");
+		ClickSlot(0);
 		Assert.Equal(1000, Field<Item>(game, "holdingItem").id);
-		Click("dropZone", "Untagged", 17);
+		Click("dropZone", layer: 17);
 
 		Assert.True(Engine.Find("i(Clone)"));
 		Assert.Equal(0, Field<Item>(game, "holdingItem").id);

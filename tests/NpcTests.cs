@@ -15,13 +15,6 @@ public class NpcTests : Scene
 		Engine.Run(2);
 	}
 
-	static void Click(string name)
-	{
-		Engine.pointed = Engine.Find(name) ?? new GameObject(name);
-		Engine.Press("Mouse0");
-		Engine.Run(2);
-	}
-
 	[Fact]
 	public void KylockeTalksLineByLineOnClicksAndTheTalkEndsAfterTheLast()
 	{

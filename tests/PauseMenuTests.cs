@@ -4,13 +4,6 @@ using Xunit;
 /// <summary>Job 12: Escape pauses; the pause menu sets music and sound levels and fullscreen, and resumes.</summary>
 public class PauseMenuTests : Scene
 {
-	static void Click(string button)
-	{
-		Engine.pointed = new GameObject(button);
-		Engine.Press("Mouse0");
-		Engine.Run(2);
-	}
-
 	[Fact]
 	public void ThePauseMenuStopsTimeSetsTheLevelsAndFullscreenAndResumes()
 	{

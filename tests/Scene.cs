@@ -28,6 +28,20 @@ public abstract class Scene : IDisposable
 		return Engine.Find("Main Camera").GetComponent<GameScript>();
 	}
 
+	/// <summary>A mouse click with the pointer on the named object, made blank if the scene lacks it, as the example's `click`.</summary>
+	protected internal static void Click(string name, string tag = "Untagged", int layer = 0, string button = "Mouse0")
+	{
+		GameObject go = Engine.Find(name) ?? new GameObject(name);
+		go.tag = tag;
+		go.layer = layer;
+		Engine.pointed = go;
+		Engine.Press(button);
+		Engine.Run(2);
+	}
+
+	/// <summary>A click on an inventory, storage or craft slot: GameScript knows a slot by its layer, 16, and its number as name.</summary>
+	protected internal static void ClickSlot(int slot, string tag = "Untagged", string button = "Mouse0") { Click("" + slot, tag, 16, button); }
+
 	/// <summary>A field that the scripts keep to themselves.</summary>
 	protected static T Field<T>(object owner, string name)
 	{

@@ -12,23 +12,23 @@ public class StorageTests : Scene
 		game.SendMessage("Storage");	// what PlayerScript calls at the storage terminal
 		Assert.True(game.menuStorage.activeSelf);
 
-		InventoryTests.Click("page1", "Untagged", 0);
+		Click("page1");
 		Engine.Hold("LeftShift");
-		InventoryTests.Click("0");
+		ClickSlot(0);
 		Engine.Release("LeftShift");
 		Engine.Run(1);
 		Assert.Equal(0, inventory[0].id);
 		Assert.Equal(1000, storage[30].id);	// the first slot of page 1
 
-		InventoryTests.Click("0", "storage");
-		InventoryTests.Click("page0", "Untagged", 0);
-		InventoryTests.Click("4", "storage");
+		ClickSlot(0, "storage");
+		Click("page0");
+		ClickSlot(4, "storage");
 		Assert.Equal(0, storage[30].id);
 		Assert.Equal(1000, storage[4].id);
 		Assert.Equal("i1000", game.storageIcon[4].GetComponent<Renderer>().material.name);
 
 		Engine.Hold("LeftShift");
-		InventoryTests.Click("4", "storage");
+		ClickSlot(4, "storage");
 		Assert.Equal(0, storage[4].id);
 		Assert.Equal(1000, inventory[0].id);
 		Assert.Empty(Engine.errors);
