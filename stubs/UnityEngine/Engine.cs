@@ -284,7 +284,7 @@ namespace UnityEngine
 
 		// ---- Instantiate: a copy of the object, its children, their components and field values ----
 		static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
@@ -294,8 +294,8 @@ namespace UnityEngine
 			try { copy = CopyTree(source, null, map); }
 			finally { cloning = false; }
 			copy.name = source.name + "(Clone)";
-			copy.transform.position = position ?? source.transform.position;
-			copy.transform.rotation = rotation ?? source.transform.rotation;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			foreach (Object o in map.Values) if (o is Component) Remap((Component)o, map);
 			foreach (GameObject go in Tree(copy).ToList())
 				if (go.activeInHierarchy) foreach (Component c in go.components.ToList()) if (c is MonoBehaviour && !c.destroyed) Wake((MonoBehaviour)c);
