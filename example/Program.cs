@@ -103,6 +103,9 @@ public static class Program
 		}
 	}
 
+	/// <summary>One typed command, as a line of the session (the tests' way to walk, touch and bump as a player).</summary>
+	public static void Do(string line) { Command(Words(line)); }
+
 	static void Command(string[] w)
 	{
 		string arg = w.Length > 1 ? w[1] : null;
@@ -116,9 +119,16 @@ public static class Program
 		case "mouse": Input.mousePosition = new Vector3(Number(w[1]), Number(w[2]), 0); Engine.Run(1); break;
 		case "wait": Engine.RunFor(Number(arg)); break;
 		case "spawn": Spawn(w); Engine.Run(1); break;
-		case "touch": {
+		case "touch":
+		case "leave": {
 			GameObject obj = Named(arg), other = Named(w[2]);
-			if (obj && other) Engine.Call(obj, "OnTriggerEnter", other.GetComponent<Collider>());
+			if (obj && other) Engine.Call(obj, w[0] == "touch" ? "OnTriggerEnter" : "OnTriggerExit", other.GetComponent<Collider>());
+			Engine.Run(1);
+			break;
+		}
+		case "bump": {
+			GameObject obj = Named(arg), other = Named(w[2]);
+			if (obj && other) Engine.Call(obj, "OnCollisionEnter", new Collision { gameObject = other });
 			Engine.Run(1);
 			break;
 		}

@@ -9,8 +9,8 @@ public class ChunkWorldTests : Scene
 		// a saved character with 5 floor tiles (id 2000) in hotbar slot 0
 		PlayerPrefs.SetInt("0isChar", 1);
 		PlayerPrefs.SetInt("0starting", 1);
-		PlayerPrefs.SetInt("0id", 2000);
-		PlayerPrefs.SetInt("0q", 5);
+		PlayerPrefs.SetInt("00id", 2000);
+		PlayerPrefs.SetInt("00q", 5);
 		GameScript game = StartGame();
 
 		Engine.Press("UseItem1");

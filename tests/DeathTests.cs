@@ -34,9 +34,10 @@ public class DeathTests : Scene
 	}
 
 	[Fact]
-	public void MainMenuAfterDeathGoesBackToTheMenuWhichStartsANewCharacter()
+	public void MainMenuAfterDeathGoesBackToTheMenuWhichStartsANewCharacterWithoutTheDeadOnesItems()
 	{
-		StartGame();
+		Owns(7, 52, 500);
+		Assert.Equal(52, Field<Item[]>(StartGame(), "inventory")[7].id);
 		MenuScript.player.SendMessage("TD", 99);
 		Engine.RunFor(2.5f);
 		Engine.pointed = new GameObject("bMainMenu");
@@ -46,7 +47,9 @@ public class DeathTests : Scene
 		Assert.True(Menuu.newchar);
 		Assert.False(GameScript.dead);
 		Assert.Equal(1, Application.loadedLevel);
-		Assert.Equal(300, Field<Item[]>(Engine.Find("Main Camera").GetComponent<GameScript>(), "inventory")[36].id);
+		Item[] inventory = Field<Item[]>(Engine.Find("Main Camera").GetComponent<GameScript>(), "inventory");
+		Assert.Equal(300, inventory[36].id);
+		Assert.Equal(0, inventory[7].id);
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -20,9 +20,9 @@ public class ExampleTests : Scene
 
 		Assert.Contains("invIcon[7]: active at (0.0, 0.0, 0.0), material i1000", output.ToString());
 		Assert.Contains("Saving Game for character 0", output.ToString());
-		// SaveGame's keys: Menuu.curChar + slot + "id", the two ints added.
-		Assert.Equal(1000, PlayerPrefs.GetInt("7id"));
-		Assert.Equal(1, PlayerPrefs.GetInt("7q"));
-		Assert.Equal(0, PlayerPrefs.GetInt("0id"));
+		// SaveGame's keys: character, then slot, then "id", as EraseCharacter writes them.
+		Assert.Equal(1000, PlayerPrefs.GetInt("07id"));
+		Assert.Equal(1, PlayerPrefs.GetInt("07q"));
+		Assert.Equal(0, PlayerPrefs.GetInt("00id"));
 	}
 }

@@ -9,8 +9,8 @@ public class GameScriptCraftTests : Scene
 		PlayerPrefs.SetInt("0starting", 1);
 		for (int i = 0; i < idAndQ.Length / 2; i++)
 		{
-			PlayerPrefs.SetInt(i + "id", idAndQ[2 * i]);   // LoadGame's key: curChar + i + "id", summed
-			PlayerPrefs.SetInt(i + "q", idAndQ[2 * i + 1]);
+			PlayerPrefs.SetInt("0" + i + "id", idAndQ[2 * i]);   // LoadGame's key: curChar, slot, "id"
+			PlayerPrefs.SetInt("0" + i + "q", idAndQ[2 * i + 1]);
 		}
 	}
 

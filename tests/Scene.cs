@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -26,6 +27,18 @@ public abstract class Scene : IDisposable
 		Application.LoadLevel(0);
 		Engine.Run(5);
 		return Engine.Find("Main Camera").GetComponent<GameScript>();
+	}
+
+	/// <summary>A save file whose character 0 already owns these items, each given as slot, id, quantity: what the
+	/// player would bring to the game. The starting gear (the droid in slot 0, the weapon in slot 36) comes on top.</summary>
+	protected void Owns(params int[] slotIdQuantity)
+	{
+		List<string> lines = new List<string> { "0isChar\t1", "0name\tStarfarer", "0hp\t4", "0mana\t4" };
+		for (int k = 0; k + 2 < slotIdQuantity.Length; k += 3) {
+			lines.Add("0" + slotIdQuantity[k] + "id\t" + slotIdQuantity[k + 1]);
+			lines.Add("0" + slotIdQuantity[k] + "q\t" + slotIdQuantity[k + 2]);
+		}
+		File.WriteAllLines(prefsFile, lines);
 	}
 
 	/// <summary>A mouse click with the pointer on the named object, made blank if the scene lacks it, as the example's `click`.</summary>

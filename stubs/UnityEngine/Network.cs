@@ -38,11 +38,17 @@ namespace UnityEngine
 		{
 			if (mode == RPCMode.Others || mode == RPCMode.OthersBuffered) return;
 			if (mode == RPCMode.Server && !Network.isServer) return;
-			Engine.Call(gameObject, name, args ?? new object[] { null });
+			Deliver(name, args);
 		}
 		public void RPC(string name, NetworkPlayer target, params object[] args)
 		{
-			if (target == Network.player) Engine.Call(gameObject, name, args ?? new object[] { null });
+			if (target == Network.player) Deliver(name, args);
+		}
+		// An RPC that no script takes is logged, as SendMessage's is.
+		void Deliver(string name, object[] args)
+		{
+			if (!Engine.Call(gameObject, name, args ?? new object[] { null }))
+				Debug.LogError("RPC " + name + " has no receiver! (" + gameObject.name + ")");
 		}
 		internal override void Copied() { viewID = new NetworkViewID { id = ++lastID }; }
 	}

@@ -24,14 +24,14 @@ public partial class GameScript : MonoBehaviour {
             }
             //inv
             for (int i = 0; i < 42; i++) {
-                PlayerPrefs.SetInt(Menuu.curChar + i + "id", inventory[i].id);
-                PlayerPrefs.SetInt(Menuu.curChar + i + "q", inventory[i].q);
-                PlayerPrefs.SetInt(Menuu.curChar + i + "exp", inventory[i].exp);
-                PlayerPrefs.SetInt(Menuu.curChar + i + "tier", inventory[i].tier);
-                PlayerPrefs.SetInt(Menuu.curChar + i + "corrupted", inventory[i].corrupted);
-                PlayerPrefs.SetInt(Menuu.curChar + i + "a0", inventory[i].aspect[0]);
-                PlayerPrefs.SetInt(Menuu.curChar + i + "a1", inventory[i].aspect[1]);
-                PlayerPrefs.SetInt(Menuu.curChar + i + "a2", inventory[i].aspect[2]);
+                PlayerPrefs.SetInt(Menuu.curChar + "" + i + "id", inventory[i].id);
+                PlayerPrefs.SetInt(Menuu.curChar + "" + i + "q", inventory[i].q);
+                PlayerPrefs.SetInt(Menuu.curChar + "" + i + "exp", inventory[i].exp);
+                PlayerPrefs.SetInt(Menuu.curChar + "" + i + "tier", inventory[i].tier);
+                PlayerPrefs.SetInt(Menuu.curChar + "" + i + "corrupted", inventory[i].corrupted);
+                PlayerPrefs.SetInt(Menuu.curChar + "" + i + "a0", inventory[i].aspect[0]);
+                PlayerPrefs.SetInt(Menuu.curChar + "" + i + "a1", inventory[i].aspect[1]);
+                PlayerPrefs.SetInt(Menuu.curChar + "" + i + "a2", inventory[i].aspect[2]);
             }
             //gather
             for (int i = 0; i < 9; i++) {
@@ -103,14 +103,14 @@ public partial class GameScript : MonoBehaviour {
         }
         //inv
         for (int i = 0; i < 42; i++) {
-            inventory[i].id = PlayerPrefs.GetInt(Menuu.curChar + i + "id");
-            inventory[i].q = PlayerPrefs.GetInt(Menuu.curChar + i + "q");
-            inventory[i].exp = PlayerPrefs.GetInt(Menuu.curChar + i + "exp");
-            inventory[i].tier = PlayerPrefs.GetInt(Menuu.curChar + i + "tier");
-            inventory[i].corrupted = PlayerPrefs.GetInt(Menuu.curChar + i + "corrupted");
-            inventory[i].aspect[0] = PlayerPrefs.GetInt(Menuu.curChar + i + "a0");
-            inventory[i].aspect[1] = PlayerPrefs.GetInt(Menuu.curChar + i + "a1");
-            inventory[i].aspect[2] = PlayerPrefs.GetInt(Menuu.curChar + i + "a2");
+            inventory[i].id = PlayerPrefs.GetInt(Menuu.curChar + "" + i + "id");
+            inventory[i].q = PlayerPrefs.GetInt(Menuu.curChar + "" + i + "q");
+            inventory[i].exp = PlayerPrefs.GetInt(Menuu.curChar + "" + i + "exp");
+            inventory[i].tier = PlayerPrefs.GetInt(Menuu.curChar + "" + i + "tier");
+            inventory[i].corrupted = PlayerPrefs.GetInt(Menuu.curChar + "" + i + "corrupted");
+            inventory[i].aspect[0] = PlayerPrefs.GetInt(Menuu.curChar + "" + i + "a0");
+            inventory[i].aspect[1] = PlayerPrefs.GetInt(Menuu.curChar + "" + i + "a1");
+            inventory[i].aspect[2] = PlayerPrefs.GetInt(Menuu.curChar + "" + i + "a2");
         }
         //gather
         for (int i = 0; i < 9; i++) {
