@@ -23,6 +23,7 @@ public static class Program
 			GameScript game = cam.AddComponent<GameScript>();
 			game.TileManager = game.chunkWorldObj; // in the scene one object, the tile manager, that holds the grid
 			cam.AddComponent<SpawnerScript>();
+			Ship();
 		});
 		Engine.RegisterPrefab("player", Player);
 		Engine.RegisterPrefab("txtGet", p => p.AddComponent<TextGet>());
@@ -46,9 +47,29 @@ public static class Program
 		Engine.RegisterPrefab("z/chunk", p => p.AddComponent<Chunk>().sides = Enumerable.Range(0, 4).Select(i => { GameObject s = new GameObject("sides[" + i + "]"); s.transform.parent = p.transform; return s; }).ToArray());
 		Engine.RegisterPrefab("z/exit", p => p.AddComponent<EntranceScript>());
 		Engine.RegisterPrefab("portal", p => new GameObject("portalUA").transform.parent = p.transform);
-		Engine.RegisterPrefab("obj/itemStand", p => p.AddComponent<ItemStandScript>());
-		Engine.RegisterPrefab("obj/chipStand", p => p.AddComponent<ItemStandScript>().isChipStand = true);
+		Engine.RegisterPrefab("obj/itemStand", p => { p.AddComponent<ItemStandScript>(); Npc(p, 53); });
+		Engine.RegisterPrefab("obj/chipStand", p => { p.AddComponent<ItemStandScript>().isChipStand = true; Npc(p, 53); });
+		// What the player reaches with Up: build mode's special blocks 2100-2107 (Storage, Forge, Emblem, Combat,
+		// Alchemy, Computer, Portal, Ship Droid), the chests, the objective and the town's storage.
+		int[] blocks = { 8, 10, 9, 17, 12, 6, 3, 14 };
+		for (int i = 0; i < 8; i++) { int id = blocks[i]; Engine.RegisterPrefab("construct/t" + (2100 + i), p => Npc(p, id)); }
+		foreach (string chest in new[] { "obj/chest", "obj/chestGold" }) Engine.RegisterPrefab(chest, p => Npc(p, 16));
+		Engine.RegisterPrefab("objective/objective1", p => Npc(p, 50));
+		Engine.RegisterPrefab("npcStorage", p => Npc(p, 8));
 	}
+
+	// The ship's stations, doors and NPCs, each a trigger that gives the player the case of PlayerScript.Interact
+	// that Up runs there, and the gatherer that runs the six ship droids.
+	static void Ship()
+	{
+		object[] npcs = { "Teleporter", 3, "Door 4", 4, "Door 5", 5, "Planets Computer", 6, "Storage", 8, "Emblem Forge", 9,
+			"Gear Forge", 10, "Cooking Station", 11, "Alchemy Station", 12, "Gather Terminal", 14, "Chip Terminal", 17, "Door 18", 18,
+			"Door 19", 19, "HelpBot", 20, "Captain Atlas", 21, "WorkBot", 22, "Gafgard", 23, "Flora", 24, "Minister Odin", 25, "Kylocke", 26 };
+		for (int k = 0; k < npcs.Length; k += 2) Npc(new GameObject((string)npcs[k]), (int)npcs[k + 1]);
+		new GameObject("Ship Droids").AddComponent<GatherNPCScript>();
+	}
+
+	static void Npc(GameObject o, int id) { o.AddComponent<NPCScript>().id = id; }
 
 	// The player as GameScript.InitializeDroids finds it: PlayerScript, and under it the droid manager "DM" and
 	// droid0–5, inactive until the hotbar holds a droid, each knowing its slot and the player it follows.

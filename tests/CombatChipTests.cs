@@ -40,10 +40,7 @@ public class CombatChipTests : Scene
 		int maxmana = GameScript.maxmana;
 		game.SendMessage("AddChip", new PackageChip { id = 6, obj = new GameObject("drop") });
 		Assert.Equal(6, chips[1]);
-		MenuScript.player.SendMessage("SetCurrentNPC", 17);   // the chip terminal
-		MenuScript.player.SendMessage("W", (object)0);
-		Engine.Press("Up");
-		Engine.Run(3);
+		UseStation("Chip Terminal");
 		Assert.True(game.menuCombat.activeSelf);
 
 		foreach (string slot in new[] { "1", "6" }) {

@@ -1,16 +1,27 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 6: the alchemy and cooking stations (the emblem forge is in GameScriptCraftTests).</summary>
+/// <summary>Job 6: walking into a station, the alchemy and cooking stations (the emblem forge is in GameScriptCraftTests).</summary>
 public class CraftStationTests : Scene
 {
-	// The player stands at a station (the scene's trigger tells the player which) and presses Up.
-	static void UseStation(int id)
+	[Fact]
+	public void UpAtTheGearForgeOpensItLeavingClosesItAndUpElsewhereDoesNothing()
 	{
-		MenuScript.player.SendMessage("SetCurrentNPC", id);
-		MenuScript.player.SendMessage("W", (object)0);
-		Engine.Press("Up");
-		Engine.Run(3);
+		GameScript game = StartGame();
+		Program.Do("press Up");
+		Assert.False(GameScript.inventoryOpen);
+
+		UseStation("Gear Forge");
+		Assert.True(GameScript.inventoryOpen);
+		Assert.True(game.menuCraft.activeSelf);
+		Assert.Equal("Gear Forge", game.txtCraftName[0].text);
+
+		Program.Do("leave \"Gear Forge\" \"player(Clone)\"");
+		Assert.False(GameScript.inventoryOpen);
+		Assert.False(game.menuCraft.activeSelf);
+		Program.Do("wait 1");
+		Program.Do("press Up");
+		Assert.False(GameScript.inventoryOpen);
 	}
 
 	[Fact]
@@ -21,7 +32,7 @@ public class CraftStationTests : Scene
 		GameObject drop = new GameObject("i(Clone)");
 		foreach (int id in new[] { 11, 21, 31 })
 			game.SendMessage("AddItem", new Package(new Item(id, 2, 0, 0, 0, new int[3]), drop));
-		UseStation(12);
+		UseStation("Alchemy Station");
 		Assert.Equal("Alchemy Station", game.txtCraftName[0].text);
 
 		for (int i = 0; i < 3; i++) {
@@ -46,7 +57,7 @@ public class CraftStationTests : Scene
 		GameObject drop = new GameObject("drop");
 		foreach (int id in new[] { 11, 22 })
 			game.SendMessage("AddItem", new Package(new Item(id, 1, 0, 0, 0, new int[3]), drop));
-		UseStation(12);
+		UseStation("Alchemy Station");
 		ClickSlot(1);
 		ClickSlot(0, "craft");
 		ClickSlot(2);
@@ -62,7 +73,7 @@ public class CraftStationTests : Scene
 	public void TheCookingStationOpensTheInventoryForCooking()
 	{
 		GameScript game = StartGame();
-		UseStation(11);
+		UseStation("Cooking Station");
 		Assert.Equal(2, Field<int>(game, "craftType"));
 		Assert.True(game.inventoryMain.activeSelf);
 		Assert.True(GameScript.inventoryOpen);

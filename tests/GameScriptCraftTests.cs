@@ -21,7 +21,7 @@ public class GameScriptCraftTests : Scene
 	{
 		Save(101, 1, 111, 1, 121, 1);
 		GameScript gs = StartGame();
-		gs.GearForge();
+		UseStation("Gear Forge");
 		for (int i = 0; i < 3; i++)
 		{
 			ClickSlot(i);            // take the emblem from the inventory
@@ -54,7 +54,7 @@ public class GameScriptCraftTests : Scene
 	{
 		Save(2, 12);
 		GameScript gs = StartGame();
-		gs.EmblemForge();
+		UseStation("Emblem Forge");
 		Click("bEmblem");
 		ClickSlot(0);               // forge from the stack of Orichalcum
 		Assert.Equal("i102", Icon(gs.holdingItemIcon));
@@ -74,7 +74,7 @@ public class GameScriptCraftTests : Scene
 		PlayerPrefs.SetInt("storage150id", 3);
 		PlayerPrefs.SetInt("storage150q", 5);
 		GameScript gs = StartGame();
-		gs.Storage();
+		UseStation("Storage");
 		Click("page5");
 		Assert.Equal("i0", Icon(gs.storageIcon[0]));
 		Click("page1");

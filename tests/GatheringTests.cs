@@ -9,8 +9,6 @@ public class GatheringTests : Scene
 	{
 		GameScript game = StartGame();
 		Item[] gathered = Field<Item[]>(game, "gatherStorage");
-		new GameObject("gatherNPC").AddComponent<GatherNPCScript>();	// the ship's gatherer, as the example's `spawn GatherNPCScript`
-		Engine.Run(1);
 		Assert.Equal(1, gathered.Sum(i => i.q));
 
 		Engine.RunFor(14);	// a level-1 droid gathers every 12 s, give or take 1.5
@@ -24,7 +22,7 @@ public class GatheringTests : Scene
 		GameScript game = StartGame();
 		Engine.RegisterPrefab("txtError", p => p.AddComponent<ErrorText>());
 		Item[] inventory = Field<Item[]>(game, "inventory");
-		game.SendMessage("Gather");	// what PlayerScript calls at the gather terminal
+		UseStation("Gather Terminal");
 
 		ClickSlot(0, "sd");
 		Assert.Equal("Not enough Credits!", Engine.Find("txtError(Clone)").GetComponent<ErrorText>().text);

@@ -4,23 +4,12 @@ using Xunit;
 
 public class NpcTests : Scene
 {
-	// An NPC or stand is a scene trigger: it tells the player what it stands at; Up interacts.
-	static void Interact(int npc, GameObject obj = null)
-	{
-		PlayerScript player = MenuScript.player.GetComponent<PlayerScript>();
-		PlayerScript.curInteractObj = obj;
-		player.SetCurrentNPC(npc);
-		player.W(0);
-		Engine.Press("Up");
-		Engine.Run(2);
-	}
-
 	[Fact]
 	public void KylockeTalksLineByLineOnClicksAndTheTalkEndsAfterTheLast()
 	{
 		GameScript game = StartGame();
 		MenuTalking talking = game.menuTalking.AddComponent<MenuTalking>();
-		Interact(26);
+		UseStation("Kylocke");
 		Assert.True(GameScript.talking);
 		Assert.True(game.menuTalking.activeSelf);
 		Assert.Equal("Kylocke", game.txtTalkingName[0].text);
@@ -49,12 +38,12 @@ public class NpcTests : Scene
 		int cost = int.Parse(script.txtCost[0].text);
 		Assert.NotEqual("", script.txtName[0].text);
 
-		Interact(53, stand);
+		UseStation("itemStand(Clone)");
 		Assert.Equal(9999 - cost, game.GetCredits());
 		Assert.False(script.icon.activeSelf);
 		Assert.Equal(stand.transform.position, Engine.Objects.Last(o => o.name == "i(Clone)").transform.position);
 		Engine.RunFor(1);
-		Interact(53, stand);
+		Program.Do("press Up");
 		Assert.Equal(9999 - cost, game.GetCredits());
 		Assert.Empty(Engine.errors);
 	}
@@ -67,7 +56,7 @@ public class NpcTests : Scene
 		ItemStandScript script = stand.GetComponent<ItemStandScript>();
 		Assert.Equal("cc" + Field<int>(script, "itemID"), script.icon.GetComponent<Renderer>().material.name);
 
-		Interact(53, stand);
+		UseStation("chipStand(Clone)");
 		Assert.True(script.icon.activeSelf);
 		Assert.Contains(Engine.Objects, o => o.name == "txtError(Clone)");
 		Assert.DoesNotContain(Engine.Objects, o => o.name == "i(Clone)");
@@ -80,11 +69,12 @@ public class NpcTests : Scene
 		GameScript game = StartGame();
 		game.SendMessage("AddItem", new Package(new Item(51, 30, 0, 0, 0, new int[3]), new GameObject("i(Clone)")));
 		KylockeStand stand = new GameObject("kylockeStand").AddComponent<KylockeStand>();
+		stand.gameObject.AddComponent<NPCScript>().id = 53;   // a stand, as the scene holds it
 		stand.transform.position = new Vector3(10, 0, 0);
 		stand.SendMessage("Set", new[] { 800, 25 });
 		Assert.Equal("25", stand.txtCost[0].text);
 
-		Interact(53, stand.gameObject);
+		UseStation("kylockeStand");
 		Assert.Equal(5, game.GetFragments());
 		Assert.Contains(Engine.Objects, o => o.name == "i(Clone)" && o.transform.position == stand.transform.position);
 		Assert.Empty(Engine.errors);

@@ -12,12 +12,9 @@ public class ObjectiveTests : Scene
 	{
 		GameScript game = StartGame();
 		PlayerScript player = MenuScript.player.GetComponent<PlayerScript>();
-		Objective objective = new GameObject("objective1(Clone)").AddComponent<Objective>();
-		PlayerScript.curInteractObj = objective.gameObject;
-		player.SetCurrentNPC(50);
-		player.W(0);
-		Engine.Press("Up");
-		Engine.Run(2);
+		GameObject obj = (GameObject)Network.Instantiate(Resources.Load("objective/objective1"), Vector3.zero, Quaternion.identity, 0);
+		Objective objective = obj.AddComponent<Objective>();
+		UseStation("objective1(Clone)");
 		Assert.True(player.immobile);
 		Assert.True(game.barImmobile.activeSelf);
 

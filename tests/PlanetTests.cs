@@ -4,7 +4,7 @@ using Xunit;
 
 public class PlanetTests : Scene
 {
-	// The ship's teleporter and the end portal are scene triggers: they tell the player which NPC it stands at.
+	// The end portal back to the ship tells the player its id as the stations do (its trigger is not in the project yet).
 	static void Interact(int npc)
 	{
 		PlayerScript player = MenuScript.player.GetComponent<PlayerScript>();
@@ -19,7 +19,7 @@ public class PlanetTests : Scene
 	{
 		GameScript game = StartGame();
 		SpawnerScript spawner = game.GetComponent<SpawnerScript>();
-		Interact(3);
+		UseStation("Teleporter");
 		Engine.RunFor(2);
 
 		Assert.True(GameScript.inInstance);

@@ -55,6 +55,13 @@ public abstract class Scene : IDisposable
 	/// <summary>A click on an inventory, storage or craft slot: GameScript knows a slot by its layer, 16, and its number as name.</summary>
 	protected internal static void ClickSlot(int slot, string tag = "Untagged", string button = "Mouse0") { Click("" + slot, tag, 16, button); }
 
+	/// <summary>The player walks into the named object's trigger and presses Up: the example's `touch NAME "player(Clone)"`, `press Up`.</summary>
+	protected static void UseStation(string name)
+	{
+		Program.Do("touch \"" + name + "\" \"player(Clone)\"");
+		Program.Do("press Up");
+	}
+
 	/// <summary>A field that the scripts keep to themselves.</summary>
 	protected static T Field<T>(object owner, string name)
 	{

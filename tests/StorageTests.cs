@@ -9,7 +9,7 @@ public class StorageTests : Scene
 		GameScript game = StartGame();
 		Item[] inventory = Field<Item[]>(game, "inventory");
 		Item[] storage = Field<Item[]>(game, "storage");
-		game.SendMessage("Storage");	// what PlayerScript calls at the storage terminal
+		UseStation("Storage");
 		Assert.True(game.menuStorage.activeSelf);
 
 		Click("page1");
