@@ -30,7 +30,7 @@ public static class Program
 		Engine.RegisterPrefab("txtSkill", p => p.AddComponent<TextGet>());
 		for (int i = 0; i < 5; i++) {
 			int worth = new[] { 1, 5, 10, 15, 20 }[i];
-			Engine.RegisterPrefab("exp/exp" + i, p => p.AddComponent<EXPScript>().exp = worth);
+			Engine.RegisterPrefab("exp/exp" + i, p => { p.tag = "exp"; p.AddComponent<EXPScript>().exp = worth; });
 		}
 		Engine.RegisterPrefab("e/slimey", p => p.AddComponent<Slimey>());
 		Engine.RegisterPrefab("e/shroomy2", p => p.AddComponent<Shroomy2>());
@@ -48,6 +48,8 @@ public static class Program
 		Engine.RegisterPrefab("portal", p => new GameObject("portalUA").transform.parent = p.transform);
 		Engine.RegisterPrefab("obj/itemStand", p => p.AddComponent<ItemStandScript>());
 		Engine.RegisterPrefab("obj/chipStand", p => p.AddComponent<ItemStandScript>().isChipStand = true);
+		// the dropped item, tagged as the player's trigger picks it up
+		Engine.RegisterPrefab("i", p => { p.tag = "item"; p.AddComponent<ItemScript>(); });
 	}
 
 	// The player as GameScript.InitializeDroids finds it: PlayerScript, and under it the droid manager "DM" and

@@ -8,10 +8,6 @@ public class CombatChipTests : Scene
 	public void RightClickEntersCombatModeWhereTheHotbarCastsTheChipsSkill()
 	{
 		GameScript game = StartGame();
-		int maxmana = GameScript.maxmana;
-		game.SendMessage("AddChip", new PackageChip { id = 6, obj = new GameObject("drop") });   // +3 Intelligence
-		Assert.Equal(maxmana + 3, GameScript.maxmana);
-		Assert.Equal(GameScript.mana + "/" + (maxmana + 3), game.txtMana[0].text);
 		GameScript.mana = 5;
 
 		Engine.Press("Mouse1");
@@ -33,12 +29,13 @@ public class CombatChipTests : Scene
 	}
 
 	[Fact]
-	public void AChipMovedOutOfTheBarInTheChipMenuNoLongerGivesItsStat()
+	public void AChipMovedOutOfTheBarInTheChipMenuNoLongerGivesItsStatAndADroppedOneIsWalkedIntoTheChipList()
 	{
+		Owns();
+		Saved("0cc1", 6);   // +3 Intelligence
 		GameScript game = StartGame();
 		int[] chips = Field<int[]>(game, "combatChips");
 		int maxmana = GameScript.maxmana;
-		game.SendMessage("AddChip", new PackageChip { id = 6, obj = new GameObject("drop") });
 		Assert.Equal(6, chips[1]);
 		MenuScript.player.SendMessage("SetCurrentNPC", 17);   // the chip terminal
 		MenuScript.player.SendMessage("W", (object)0);
@@ -53,6 +50,15 @@ public class CombatChipTests : Scene
 		}
 		Assert.Equal(0, chips[1]);
 		Assert.Equal(6, chips[6]);
+		Assert.Equal(GameScript.mana + "/" + (maxmana - 3), game.txtMana[0].text);
+
+		ClickSlot(6, "combat");
+		Click("dropZone", layer: 17);
+		Assert.Equal(0, chips[6]);
+		Assert.Equal("cc6", Engine.Find("i(Clone)").GetComponent<Renderer>().material.name);
+		Program.Do("touch trigObj i(Clone)");
+		Assert.Equal(6, chips[1]);
+		Assert.Null(Engine.Find("i(Clone)"));
 		Assert.Equal(GameScript.mana + "/" + maxmana, game.txtMana[0].text);
 		Assert.Empty(Engine.errors);
 	}

@@ -16,11 +16,9 @@ public class CraftStationTests : Scene
 	[Fact]
 	public void AlchemyTurnsAPlantABugAndAMonsterPartIntoAPotionAndUnlocksItsRecipe()
 	{
+		Owns(1, 11, 2, 2, 21, 2, 3, 31, 2);
 		GameScript game = StartGame();
 		Item[] craft = Field<Item[]>(game, "craft");
-		GameObject drop = new GameObject("i(Clone)");
-		foreach (int id in new[] { 11, 21, 31 })
-			game.SendMessage("AddItem", new Package(new Item(id, 2, 0, 0, 0, new int[3]), drop));
 		UseStation(12);
 		Assert.Equal("Alchemy Station", game.txtCraftName[0].text);
 
@@ -41,11 +39,9 @@ public class CraftStationTests : Scene
 	[Fact]
 	public void AlchemyRefusesAPartOfAnotherTier()
 	{
+		Owns(1, 11, 1, 2, 22, 1);
 		GameScript game = StartGame();
 		Item[] craft = Field<Item[]>(game, "craft");
-		GameObject drop = new GameObject("drop");
-		foreach (int id in new[] { 11, 22 })
-			game.SendMessage("AddItem", new Package(new Item(id, 1, 0, 0, 0, new int[3]), drop));
 		UseStation(12);
 		ClickSlot(1);
 		ClickSlot(0, "craft");

@@ -6,8 +6,13 @@ public class EffectTests : Scene
 	[Fact]
 	public void APickedUpItemsNameAndCountFloatUpOverThePlayer()
 	{
+		Owns(1, 51, 20);
 		GameScript game = StartGame();
-		game.SendMessage("AddItem", new Package(new Item(51, 20, 0, 0, 0, new int[3]), new GameObject("i(Clone)")));
+		Engine.Press("Inventory");
+		Engine.Run(2);
+		ClickSlot(1);
+		Click("dropZone", layer: 17);
+		Program.Do("touch trigObj i(Clone)");
 		TextGet txt = Engine.Find("txtGet(Clone)").GetComponent<TextGet>();
 		Assert.Equal("World Fragment x20", txt.txt[0].text);
 		Assert.Equal(txt.txt[0].text, txt.txt[1].text);

@@ -4,23 +4,30 @@ using Xunit;
 
 public class ExpTests : Scene
 {
+	// An orb as EnemyScript.DropEXP leaves it where the enemy died: exp/exp1 is worth 5 EXP.
+	static GameObject DroppedOrb() { return (GameObject)Network.Instantiate(Resources.Load("exp/exp1"), new Vector3(3, 0, 0), Quaternion.identity, 0); }
+
 	[Fact]
-	public void AnOrbPickedUpAddsItsExpAndTenExpLevelsUpWithTheTraitStats()
+	public void OrbsWalkedIntoAddTheirExpAndTenExpLevelsUpWithTheTraitStats()
 	{
 		GameScript game = StartGame();
 		int stat0 = GameScript.playerBaseStat[Menuu.curTrait0];
-		GameObject orb = (GameObject)Network.Instantiate(Resources.Load("exp/exp2"), new Vector3(3, 0, 0), Quaternion.identity, 0);
+		GameObject orb = DroppedOrb();
 		Engine.Call(orb, "OnTriggerEnter", MenuScript.player.GetComponent<Collider>());
 		Engine.RunFor(0.3f);
 
-		game.PickUpItem(orb);
+		Program.Do("touch trigObj exp1(Clone)");
+		Assert.Equal(5, Field<int>(game, "playerExp"));
+		Assert.Contains(Engine.Objects, o => o.name == "txtGet2(Clone)");
+		Assert.True(orb.transform.position.y < -490);	// sent out of the way (to -500) until it is destroyed
+		Engine.RunFor(5);
+		Assert.False(orb);
+
+		DroppedOrb();
+		Program.Do("touch trigObj exp1(Clone)");
 		Assert.Equal(10, Field<int>(game, "playerExp"));
 		Assert.Equal(2, GameScript.playerLevel);
 		Assert.Equal(stat0 + 2, GameScript.playerBaseStat[Menuu.curTrait0]);
-		Assert.Contains(Engine.Objects, o => o.name == "txtGet2(Clone)");
-		Assert.Equal(new Vector3(-100, -500, 0), orb.transform.position);
-		Engine.RunFor(5);
-		Assert.False(orb);
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -21,20 +21,20 @@ public class GatheringTests : Scene
 	[Fact]
 	public void UpgradingAShipDroidCostsCreditsAndIsRefusedWhenShort()
 	{
+		Owns(1, 52, 600);
 		GameScript game = StartGame();
 		Engine.RegisterPrefab("txtError", p => p.AddComponent<ErrorText>());
 		Item[] inventory = Field<Item[]>(game, "inventory");
 		game.SendMessage("Gather");	// what PlayerScript calls at the gather terminal
 
 		ClickSlot(0, "sd");
-		Assert.Equal("Not enough Credits!", Engine.Find("txtError(Clone)").GetComponent<ErrorText>().text);
-		Assert.Equal(1, GameScript.shipDroid[0]);
-
-		game.SendMessage("AddItem", new Package(new Item(52, 600, 0, 0, 0, new int[3]), new GameObject("i(Clone)")));
-		ClickSlot(0, "sd");
 		Assert.Equal(2, GameScript.shipDroid[0]);
 		Assert.Equal(100, inventory[1].q);	// level 2 costs 500
 		Assert.Equal("sd2", game.shipDroidIcon[0].GetComponent<Renderer>().material.name);
+
+		ClickSlot(0, "sd");	// level 3 costs 1000
+		Assert.Equal("Not enough Credits!", Engine.Find("txtError(Clone)").GetComponent<ErrorText>().text);
+		Assert.Equal(2, GameScript.shipDroid[0]);
 		Assert.Empty(Engine.errors);
 	}
 }

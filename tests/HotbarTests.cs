@@ -7,11 +7,9 @@ public class HotbarTests : Scene
 	[Fact]
 	public void APotionHealsAndIsUsedUpOneAtATimeAndABoxDropsAnItem()
 	{
+		Owns(1, 60, 3, 2, 54, 2);
 		GameScript game = StartGame();
 		Item[] inventory = Field<Item[]>(game, "inventory");
-		GameObject drop = new GameObject("drop");
-		game.SendMessage("AddItem", new Package(new Item(60, 3, 0, 0, 0, new int[3]), drop));
-		game.SendMessage("AddItem", new Package(new Item(54, 2, 0, 0, 0, new int[3]), drop));
 		Assert.Equal(60, inventory[1].id);
 		GameScript.hp = 1;
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -11,20 +12,24 @@ public class ErrorText : MonoBehaviour
 public class InventoryTests : Scene
 {
 	[Fact]
-	public void AddItemStacksOnTheSameIdAndWhatPasses9999LandsInAnotherSlot()
+	public void ADroppedStackWalkedIntoJoinsItsStackAndWhatPasses9999LandsInTheFirstFreeSlot()
 	{
+		Owns(1, 5, 9990, 3, 5, 20);
 		GameScript game = StartGame();
 		Item[] inventory = Field<Item[]>(game, "inventory");
-		GameObject drop = new GameObject("i(Clone)");
-		game.SendMessage("AddItem", new Package(new Item(5, 9990, 0, 0, 0, new int[3]), drop));
-		Assert.Equal(5, inventory[1].id);
-		Assert.Equal(9990, inventory[1].q);
+		Engine.Press("Inventory");
+		Engine.Run(2);
+		ClickSlot(3);
+		Click("dropZone", layer: 17);
+		Assert.Equal(0, inventory[3].id);
 
-		game.SendMessage("AddItem", new Package(new Item(5, 20, 0, 0, 0, new int[3]), drop));
+		Program.Do("touch trigObj i(Clone)");
 		Assert.Equal(9999, inventory[1].q);
 		Assert.Equal(5, inventory[2].id);
 		Assert.Equal(11, inventory[2].q);
+		Assert.Equal(0, inventory[3].id);
 		Assert.Equal("9999", game.txtQ[1].text);
+		Assert.Null(Engine.Find("i(Clone)"));
 		Assert.Empty(Engine.errors);
 	}
 
@@ -70,9 +75,9 @@ public class InventoryTests : Scene
 	[Fact]
 	public void RightClickSplitsAStackAndPlacesOneAndAClickCombinesTheRestBack()
 	{
+		Owns(1, 5, 10);
 		GameScript game = StartGame();
 		Item[] inventory = Field<Item[]>(game, "inventory");
-		game.SendMessage("AddItem", new Package(new Item(5, 10, 0, 0, 0, new int[3]), new GameObject("i(Clone)")));
 		Engine.Press("Inventory");
 		Engine.Run(2);
 
@@ -93,21 +98,54 @@ public class InventoryTests : Scene
 	}
 
 	[Fact]
-	public void ClickingOffTheMenuDropsTheHeldItemIntoTheWorld()
+	public void AnItemDroppedOffTheMenuLiesThereUntilWalkedIntoAndLandsInTheFirstFreeSlot()
 	{
+		Owns(2, 301, 1);
 		GameScript game = StartGame();
 		Item[] inventory = Field<Item[]>(game, "inventory");
 		Engine.Press("Inventory");
 		Engine.Run(2);
 
-		ClickSlot(0);
-		Assert.Equal(1000, Field<Item>(game, "holdingItem").id);
+		ClickSlot(2);
+		Assert.Equal(301, Field<Item>(game, "holdingItem").id);
 		Click("dropZone", layer: 17);
 
-		Assert.True(Engine.Find("i(Clone)"));
+		GameObject drop = Engine.Find("i(Clone)");
+		Assert.Equal("i301", drop.GetComponent<Renderer>().material.name);
 		Assert.Equal(0, Field<Item>(game, "holdingItem").id);
-		Assert.Equal(0, inventory[0].id);
+		Assert.Equal(0, inventory[2].id);
 		Assert.False(game.holdingItemObj.activeSelf);
+
+		Program.Do("touch trigObj i(Clone)");
+		Assert.Equal(301, inventory[1].id);
+		Assert.Equal(0, inventory[2].id);
+		Assert.False(drop);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void WithTheInventoryFullADroppedItemStaysOnTheGroundUntilASlotIsFree()
+	{
+		Owns(Enumerable.Range(2, 34).SelectMany(slot => new[] { slot, 301, 1 }).Concat(new[] { 1, 5, 2 }).ToArray());
+		GameScript game = StartGame();
+		Item[] inventory = Field<Item[]>(game, "inventory");
+		Engine.Press("Inventory");
+		Engine.Run(2);
+		ClickSlot(35);
+		Click("dropZone", layer: 17);
+		ClickSlot(1, button: "Mouse1");   // half the stack fills the last free slot
+		ClickSlot(35);
+
+		Program.Do("touch trigObj i(Clone)");
+		Assert.True(Engine.Find("i(Clone)"));
+		Assert.Equal(5, inventory[35].id);
+
+		Program.Do("leave trigObj i(Clone)");
+		ClickSlot(35);
+		ClickSlot(1);
+		Program.Do("touch trigObj i(Clone)");
+		Assert.Equal(301, inventory[35].id);
+		Assert.Null(Engine.Find("i(Clone)"));
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -42,8 +42,8 @@ public class NpcTests : Scene
 	[Fact]
 	public void AnItemStandSellsItsItemForCreditsOnce()
 	{
+		Owns(1, 52, 9999);
 		GameScript game = StartGame();
-		game.SendMessage("AddItem", new Package(new Item(52, 9999, 0, 0, 0, new int[3]), new GameObject("i(Clone)")));
 		GameObject stand = (GameObject)Network.Instantiate(Resources.Load("obj/itemStand"), new Vector3(10, 0, 0), Quaternion.identity, 0);
 		ItemStandScript script = stand.GetComponent<ItemStandScript>();
 		int cost = int.Parse(script.txtCost[0].text);
@@ -77,8 +77,8 @@ public class NpcTests : Scene
 	[Fact]
 	public void KylockesStandSellsForWorldFragments()
 	{
+		Owns(1, 51, 30);
 		GameScript game = StartGame();
-		game.SendMessage("AddItem", new Package(new Item(51, 30, 0, 0, 0, new int[3]), new GameObject("i(Clone)")));
 		KylockeStand stand = new GameObject("kylockeStand").AddComponent<KylockeStand>();
 		stand.transform.position = new Vector3(10, 0, 0);
 		stand.SendMessage("Set", new[] { 800, 25 });

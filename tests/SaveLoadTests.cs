@@ -6,8 +6,12 @@ public class SaveLoadTests : Scene
 	[Fact]
 	public void TheCharacterSavedByQuittingIsLoadedAtTheNextStart()
 	{
+		Owns(2, 5, 3);
 		GameScript game = StartGame();
-		game.SendMessage("AddItem", new Package(new Item(5, 3, 0, 0, 0, new int[3]), new GameObject("i(Clone)")));
+		Engine.Press("Inventory"); Engine.Run(2);
+		ClickSlot(2);
+		ClickSlot(1);
+		Engine.Press("Inventory"); Engine.Run(2);
 		game.AddExp(7);
 		Engine.Press("Cancel"); Engine.Run(2);
 		Engine.pointed = new GameObject("bQuit");
@@ -20,6 +24,7 @@ public class SaveLoadTests : Scene
 		Assert.False(Menuu.newchar);
 		Assert.Equal(5, inventory[1].id);
 		Assert.Equal(3, inventory[1].q);
+		Assert.Equal(0, inventory[2].id);
 		Assert.Equal(1000, inventory[0].id);
 		Assert.Equal(7, Field<int>(game, "playerExp"));
 		Assert.Equal("3", game.txtQ[1].text);

@@ -41,6 +41,10 @@ public abstract class Scene : IDisposable
 		File.WriteAllLines(prefsFile, lines);
 	}
 
+	/// <summary>One more value in the save file that Owns wrote, such as a combat chip ("0cc1": chip slot 1; slot 0 holds
+	/// chip 1 from the start) or an item's tier ("01tier").</summary>
+	protected void Saved(string key, int value) { File.AppendAllLines(prefsFile, new[] { key + "\t" + value }); }
+
 	/// <summary>A mouse click with the pointer on the named object, made blank if the scene lacks it, as the example's `click`.</summary>
 	protected internal static void Click(string name, string tag = "Untagged", int layer = 0, string button = "Mouse0")
 	{

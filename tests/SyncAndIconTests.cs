@@ -21,9 +21,10 @@ public class SyncAndIconTests : Scene
 	[Fact]
 	public void ATier3ItemsIconBackIsAnimatedAndAPlainOneIsNot()
 	{
+		Owns(1, 301, 1, 2, 302, 1);
+		Saved("01tier", 3);
+		Saved("02tier", 1);
 		GameScript game = StartGame();
-		game.SendMessage("AddItem", new Package(new Item(301, 1, 0, 3, 0, new int[3]), new GameObject("i")));
-		game.SendMessage("AddItem", new Package(new Item(302, 1, 0, 1, 0, new int[3]), new GameObject("i")));
 		Engine.Run(1);
 		Assert.Equal(1, ((AnimIcon)game.invIconBack[1].GetComponent("AnimIcon")).anim);
 		Assert.True(game.invIconBack[1].GetComponent<Animation>().isPlaying);
