@@ -31,7 +31,7 @@ public static class Program
 		Engine.RegisterPrefab("txtSkill", p => p.AddComponent<TextGet>());
 		for (int i = 0; i < 5; i++) {
 			int worth = new[] { 1, 5, 10, 15, 20 }[i];
-			Engine.RegisterPrefab("exp/exp" + i, p => p.AddComponent<EXPScript>().exp = worth);
+			Engine.RegisterPrefab("exp/exp" + i, p => { p.tag = "exp"; p.AddComponent<EXPScript>().exp = worth; });
 		}
 		Engine.RegisterPrefab("e/slimey", p => p.AddComponent<Slimey>());
 		Engine.RegisterPrefab("e/shroomy2", p => p.AddComponent<Shroomy2>());
@@ -56,6 +56,8 @@ public static class Program
 		foreach (string chest in new[] { "obj/chest", "obj/chestGold" }) Engine.RegisterPrefab(chest, p => Npc(p, 16));
 		Engine.RegisterPrefab("objective/objective1", p => Npc(p, 50));
 		Engine.RegisterPrefab("npcStorage", p => Npc(p, 8));
+		// the dropped item, tagged as the player's trigger picks it up
+		Engine.RegisterPrefab("i", p => { p.tag = "item"; p.AddComponent<ItemScript>(); });
 	}
 
 	// The ship's stations, doors and NPCs, each a trigger that gives the player the case of PlayerScript.Interact
