@@ -145,13 +145,13 @@ public static class Program
 		case "touch":
 		case "leave": {
 			GameObject obj = Named(arg), other = Named(w[2]);
-			if (obj && other) Engine.Call(obj, w[0] == "touch" ? "OnTriggerEnter" : "OnTriggerExit", other.GetComponent<Collider>());
+			if (obj && other) Engine.Contact(obj, w[0] == "touch" ? "OnTriggerEnter" : "OnTriggerExit", other.GetComponent<Collider>());
 			Engine.Run(1);
 			break;
 		}
 		case "bump": {
 			GameObject obj = Named(arg), other = Named(w[2]);
-			if (obj && other) Engine.Call(obj, "OnCollisionEnter", new Collision { gameObject = other });
+			if (obj && other) Engine.Contact(obj, "OnCollisionEnter", new Collision { gameObject = other });
 			Engine.Run(1);
 			break;
 		}

@@ -15,6 +15,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
+		static readonly List<Action> contacts = new List<Action>();
 		static readonly Dictionary<int, Action> levels = new Dictionary<int, Action>();
 		static readonly Dictionary<string, Action<GameObject>> prefabSetups = new Dictionary<string, Action<GameObject>>();
 		static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
@@ -29,7 +30,7 @@ namespace UnityEngine
 		/// <summary>Forgets the scene, the levels, the prefabs, input, time and the network: a new start.</summary>
 		public static void Reset()
 		{
-			objects.Clear(); coroutines.Clear(); errors.Clear(); doomed.Clear(); levels.Clear(); prefabSetups.Clear(); assets.Clear();
+			objects.Clear(); coroutines.Clear(); errors.Clear(); doomed.Clear(); contacts.Clear(); levels.Clear(); prefabSetups.Clear(); assets.Clear();
 			held.Clear(); down.Clear(); up.Clear(); pressed.Clear(); toPress.Clear(); toRelease.Clear();
 			levelToLoad = -1; frameCount = 0; pointed = null; inFrame = false;
 			Time.time = 0; Time.timeScale = 1;
@@ -56,6 +57,9 @@ namespace UnityEngine
 		// ---- frames ----
 		public static void Run(int frames) { for (int i = 0; i < frames; i++) Frame(); }
 		public static void RunFor(float seconds) { Run(Math.Max(1, (int)Math.Ceiling(seconds / Step - 1e-4))); }
+		/// <summary>A contact that the host delivers (OnTriggerEnter, OnTriggerExit, OnCollisionEnter): it reaches the object's
+		/// scripts in the physics step of the next frame, after FixedUpdate, as the engine's own contacts do.</summary>
+		public static void Contact(GameObject go, string message, object arg) { contacts.Add(() => Call(go, message, arg)); }
 
 		public static void Frame()
 		{
@@ -77,6 +81,9 @@ namespace UnityEngine
 				Rigidbody r = go && go.activeInHierarchy ? go.Peek<Rigidbody>() : null;
 				if (r && !r.isKinematic) go.transform.position += r.velocity * Time.deltaTime;
 			}
+			List<Action> touching = contacts.ToList();
+			contacts.Clear();
+			foreach (Action contact in touching) contact();
 			foreach (MonoBehaviour mb in live) if (Runs(mb) && mb.started) Invoke(mb, "Update");
 			ResumeCoroutines(false);
 			ResumeCoroutines(true);
