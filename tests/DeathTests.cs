@@ -52,4 +52,28 @@ public class DeathTests : Scene
 		Assert.Equal(0, inventory[7].id);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void ABonusChestOnTheDeathMenuAddsToTheScore()
+	{
+		Owns();
+		System.IO.File.AppendAllLines(prefsFile, new[] { "0cS0\t200" });   // 200 kills: a score of 1000 and more
+		GameScript game = StartGame();
+		Program.Do("spawn Slimey");
+		Program.Do("bump Slimey \"player(Clone)\"");
+		Engine.RunFor(1);
+		Random.InitState(3);   // a death menu whose chests hold a bonus on top
+		Program.Do("bump Slimey \"player(Clone)\"");
+		Assert.True(GameScript.dead);
+		int score = int.Parse(game.txtScore[0].text.Substring(7));
+		Assert.True(score >= 1000);
+		Engine.RunFor(2.5f);
+		int[,] loot = Field<int[,]>(game, "CHESTLOOT");
+		int chest = 0;
+		while (loot[chest, 0] != 9999) chest++;
+
+		for (int i = 0; i < 3; i++) Click("p" + chest);
+		Assert.InRange(int.Parse(game.txtScore[0].text.Substring(7)), score + 100, score + 999);
+		Assert.Empty(Engine.errors);
+	}
 }

@@ -110,4 +110,21 @@ public class InventoryTests : Scene
 		Assert.False(game.holdingItemObj.activeSelf);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void AFourthDroidIsRefusedOnAHotbarSlotThatHoldsAnotherItem()
+	{
+		Owns(1, 1000, 1, 2, 1000, 1, 3, 60, 1, 7, 1000, 1);   // with the starting droid, three on the hotbar
+		GameScript game = StartGame();
+		Item[] inventory = Field<Item[]>(game, "inventory");
+		Engine.Press("Inventory");
+		Engine.Run(2);
+
+		ClickSlot(7);
+		ClickSlot(3);
+		Assert.Equal(60, inventory[3].id);
+		Assert.Equal(1000, Field<Item>(game, "holdingItem").id);
+		Assert.Equal(3, Field<int>(game, "droidCount"));
+		Assert.Empty(Engine.errors);
+	}
 }

@@ -89,4 +89,21 @@ public class NpcTests : Scene
 		Assert.Contains(Engine.Objects, o => o.name == "i(Clone)" && o.transform.position == stand.transform.position);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void HelpBotSaysItsThreeLinesAndTheNextClickEndsTheTalk()
+	{
+		GameScript game = StartGame();
+		game.menuTalking.AddComponent<MenuTalking>();
+		Interact(20);
+		Assert.Equal("HelpBot XVII", game.txtTalkingName[0].text);
+		for (int i = 0; i < 3; i++) {
+			Engine.RunFor(3);
+			Click("talking");
+		}
+		Engine.RunFor(1);
+		Assert.False(GameScript.talking);
+		Assert.False(game.menuTalking.activeSelf);
+		Assert.Empty(Engine.errors);
+	}
 }

@@ -66,4 +66,12 @@ public class PlayerMovementTests : Scene
 		Assert.Equal(player.transform.position.y - 1, error.transform.position.y, 3);
 		Assert.Equal(0, GameScript.energy);
 	}
+
+	[Fact]
+	public void TheEnergyBarReadsFullAtStart()
+	{
+		GameScript game = StartGame();
+		Assert.Equal(GameScript.maxenergy, GameScript.energy);
+		Assert.Equal(GameScript.maxenergy + "/" + GameScript.maxenergy, game.txtEnergy[0].text);
+	}
 }

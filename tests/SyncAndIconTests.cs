@@ -29,4 +29,19 @@ public class SyncAndIconTests : Scene
 		Assert.True(game.invIconBack[1].GetComponent<Animation>().isPlaying);
 		Assert.False(game.invIconBack[2].GetComponent<Animation>().isPlaying);
 	}
+
+	[Fact]
+	public void AnEmblemInACraftSlotLeavesTheAnimatedIconBackOfTheInventorySlotOfTheSameNumber()
+	{
+		Owns(1, 301, 1, 2, 101, 1);
+		System.IO.File.AppendAllLines(prefsFile, new[] { "01tier\t3" });   // the sword in slot 1 is tier 3
+		GameScript game = StartGame();
+		game.GearForge();   // the forge's trigger is not in the scene yet
+		ClickSlot(2);
+		ClickSlot(1, "craft");
+		Assert.Equal(101, Field<Item[]>(game, "craft")[1].id);
+		Assert.Equal(1, ((AnimIcon)game.invIconBack[1].GetComponent("AnimIcon")).anim);
+		Assert.True(game.invIconBack[1].GetComponent<Animation>().isPlaying);
+		Assert.Empty(Engine.errors);
+	}
 }

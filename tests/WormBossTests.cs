@@ -54,4 +54,17 @@ public class WormBossTests : Scene
 		Assert.All(worm.parts, p => Assert.False(p));
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void TheScarabWithNoTargetKeepsToWhereItStarted()
+	{
+		StartGame();
+		Vector3 start = MenuScript.player.transform.position + new Vector3(40, 50, 0);
+		GameObject root = (GameObject)Network.Instantiate(Resources.Load("e/scarab"), start, Quaternion.identity, 0);
+		GameObject head = root.GetComponent<WormDisassemble>().parts[0];
+		for (int i = 0; i < 20; i++) {
+			Engine.RunFor(0.5f);
+			Assert.True(Vector3.Distance(start, new Vector3(head.transform.position.x, head.transform.position.y, 0)) < 35f);   // it circles its start
+		}
+	}
 }

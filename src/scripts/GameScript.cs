@@ -191,7 +191,7 @@ public partial class GameScript : MonoBehaviour
     {
         if (!menuDeathing)
         {
-            int score = GetScore();
+            score = GetScore();
             txtScore[0].text = "Score: " + (score);
             txtScore[1].text = txtScore[0].text;
             StartCoroutine(CalculateChests());

@@ -68,7 +68,7 @@ public class ScarabScript : MonoBehaviour {
 				Vector3 newtarg = new Vector3(target.position.x + Random.Range(-2,3),target.position.y + Random.Range(-2,3),0);
 				dir = Camera.main.WorldToScreenPoint(newtarg) - pos;
 			} else {
-				dir = startingPos - pos;
+				dir = Camera.main.WorldToScreenPoint(startingPos) - pos;
 			}
 			
 			angle = Mathf.Atan2 (dir.y,dir.x) * Mathf.Rad2Deg;

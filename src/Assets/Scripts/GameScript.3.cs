@@ -687,7 +687,7 @@ public partial class GameScript : MonoBehaviour {
             craft[i] = EmptyItem();
         }
         craftIcon[i].GetComponent<Renderer>().material = (Material)Resources.Load("i/i" + craft[i].id);
-        AnimIcon aIcon = (AnimIcon)invIconBack[i].GetComponent("AnimIcon");
+        AnimIcon aIcon = (AnimIcon)craftIconBack[i].GetComponent("AnimIcon");
         if (craft[i].id < 300 || craft[i].id >= 2000) {
             craftIconBack[i].SetActive(false);
             aIcon.anim = 0;

@@ -370,6 +370,7 @@ public partial class GameScript : MonoBehaviour
 		
 		droidCount = GetActiveDroidCount ();
 		energy = maxenergy;
+		UpdateEnergy ();
 		portalLevel = PlayerPrefs.GetInt ("portalLevel"+Menuu.curChar);
 		
 		txtName [0].text = Menuu.curName + "";
