@@ -57,7 +57,7 @@ public class DeathTests : Scene
 	public void ABonusChestOnTheDeathMenuAddsToTheScore()
 	{
 		Owns();
-		System.IO.File.AppendAllLines(prefsFile, new[] { "0cS0\t200" });   // 200 kills: a score of 1000 and more
+		Saved("0cS0", 200);   // 200 kills: a score of 1000 and more
 		GameScript game = StartGame();
 		Program.Do("spawn Slimey");
 		Program.Do("bump Slimey \"player(Clone)\"");

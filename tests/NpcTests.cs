@@ -85,7 +85,7 @@ public class NpcTests : Scene
 	{
 		GameScript game = StartGame();
 		game.menuTalking.AddComponent<MenuTalking>();
-		Interact(20);
+		UseStation("HelpBot");
 		Assert.Equal("HelpBot XVII", game.txtTalkingName[0].text);
 		for (int i = 0; i < 3; i++) {
 			Engine.RunFor(3);

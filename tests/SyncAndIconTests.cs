@@ -35,9 +35,9 @@ public class SyncAndIconTests : Scene
 	public void AnEmblemInACraftSlotLeavesTheAnimatedIconBackOfTheInventorySlotOfTheSameNumber()
 	{
 		Owns(1, 301, 1, 2, 101, 1);
-		System.IO.File.AppendAllLines(prefsFile, new[] { "01tier\t3" });   // the sword in slot 1 is tier 3
+		Saved("01tier", 3);   // the sword in slot 1 is tier 3
 		GameScript game = StartGame();
-		game.GearForge();   // the forge's trigger is not in the scene yet
+		UseStation("Gear Forge");
 		ClickSlot(2);
 		ClickSlot(1, "craft");
 		Assert.Equal(101, Field<Item[]>(game, "craft")[1].id);
