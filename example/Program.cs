@@ -48,13 +48,31 @@ public static class Program
 		Engine.RegisterPrefab("portal", p => new GameObject("portalUA").transform.parent = p.transform);
 		Engine.RegisterPrefab("obj/itemStand", p => p.AddComponent<ItemStandScript>());
 		Engine.RegisterPrefab("obj/chipStand", p => p.AddComponent<ItemStandScript>().isChipStand = true);
+		Shots();
+	}
+
+	// What the player's attacks and chips and the enemies put out: the shots (proj/shot<weapon id> of the guns,
+	// gauntlets and staves, shot900 of Savage; the shock stays where the player stands, as Shock gives it the
+	// player's place for its direction; Shroomy2's spit hurts as hard as its body, atk 5) and the skill objects.
+	static void Shots()
+	{
+		foreach (string s in new[] { "lightning", "blaze", "runelance", "plasma", "gadgetShot", "shot900" }) Engine.RegisterPrefab("proj/" + s, p => p.AddComponent<ProjectileScript>());
+		for (int id = 400; id < 600; id++) if (id % 50 < 8) Engine.RegisterPrefab("proj/shot" + id, p => p.AddComponent<ProjectileScript>());
+		Engine.RegisterPrefab("proj/shock", p => p.AddComponent<ProjectileScript>().speed = 0);
+		Engine.RegisterPrefab("proj/shroomProj", p => p.AddComponent<ProjectileScript>().dmg = 5);
+		Engine.RegisterPrefab("proj/turret", p => p.AddComponent<TurretScript>());
+		Engine.RegisterPrefab("proj/eye", p => p.AddComponent<TurretScript>());
+		Engine.RegisterPrefab("proj/ward", p => p.AddComponent<WardScript>());
+		Engine.RegisterPrefab("proj/bubble", p => p.AddComponent<BubbleScript>());
 	}
 
 	// The player as GameScript.InitializeDroids finds it: PlayerScript, and under it the droid manager "DM" and
 	// droid0–5, inactive until the hotbar holds a droid, each knowing its slot and the player it follows.
 	static void Player(GameObject p)
 	{
-		p.AddComponent<PlayerScript>();
+		PlayerScript player = p.AddComponent<PlayerScript>();
+		foreach (GameObject box in new[] { player.attackCube, player.attackCube2 }) box.AddComponent<AttackCube>();   // the hit boxes
+		foreach (GameObject off in new[] { player.attackCube, player.attackCube2, player.bubbleShield }) off.SetActive(false);   // out only in a swing; up only when blown
 		GameObject[] droids = new GameObject[6];
 		for (int i = 0; i < 6; i++) {
 			(droids[i] = new GameObject("droid" + i)).transform.parent = p.transform;
@@ -179,7 +197,8 @@ public static class Program
 	{
 		GameObject go = new GameObject(w[1]);
 		if (w.Length > 3) go.transform.position = new Vector3(Number(w[2]), Number(w[3]), 0);
-		go.AddComponent(Type.GetType(w[1] + ", Assembly-CSharp", true));
+		Component c = go.AddComponent(Type.GetType(w[1] + ", Assembly-CSharp", true));
+		if (c is GrompulusScript) ((GrompulusScript)c).egg.AddComponent<ProjectileScript>().dmg = 2;   // the egg it lobs hurts as hard as its body, atk 2
 	}
 
 	static void Show(GameObject go)

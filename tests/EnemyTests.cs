@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -20,24 +21,28 @@ public class EnemyTests : Scene
 	static int Count(string name) { return Engine.Objects.Count(o => o.name == name); }
 
 	[Fact]
-	public void AHitHurtsAndKnocksBackAndTheKillingHitDropsExpAndItemsThenTheBodyGoes()
+	public void ASwordHitHurtsAndKnocksBackAndTheKillingHitDropsExpAndItemsThenTheBodyGoes()
 	{
+		Owns();
+		File.AppendAllText(prefsFile, "0pStat1\t20\n");   // 20 strength, 21 with the starting sword
 		StartGame();
 		GameObject slimey = Spawn("e/slimey", 5, 0);
 		EnemyScript enemy = slimey.GetComponent<EnemyScript>();
 		int kills = Menuu.characterStat[0];
 		enemy.canKnockback = true; // a hidden flag that no script sets: the prefab's serialized value is not known
 
-		slimey.SendMessage("TD", new float[] { 10, MenuScript.player.transform.position.x });
-		Assert.Equal(25, enemy.hp);
+		PlayerAttackTests.Fight("slimey(Clone)");
+		PlayerAttackTests.Swing("slimey(Clone)");
+		Assert.Equal(14, enemy.hp);
 		Assert.Equal(20f, enemy.r.velocity.x);
 		Assert.Equal(1, Count("txt(Clone)"));
 		Engine.RunFor(0.3f);
-		Assert.Equal(0f, enemy.r.velocity.x);
+		Assert.False(enemy.knocking);
 
-		slimey.SendMessage("TD", new float[] { 30, -100 });
+		Program.Do("wait 0.5");
+		PlayerAttackTests.Swing("slimey(Clone)");
 		Assert.True(enemy.dead);
-		Assert.Equal(new Vector3(-400, 400, 0), slimey.transform.position);
+		Assert.True(Vector3.Distance(new Vector3(-400, 400, 0), slimey.transform.position) < 1);   // put out of the way, still knocked back
 		Assert.Equal(kills + 1, Menuu.characterStat[0]);
 		Assert.Equal(12, Engine.Objects.Select(o => Engine.Existing<EXPScript>(o)).Where(x => x).Sum(x => x.exp));
 		Assert.True(Count("i(Clone)") >= 1);
@@ -71,16 +76,27 @@ public class EnemyTests : Scene
 	}
 
 	[Fact]
-	public void Shroomy2PuffsItsFaceThenSpitsAProjectile()
+	public void Shroomy2PuffsItsFaceThenSpitsAProjectileThatHurtsThePlayerItReaches()
 	{
+		Owns();
+		File.AppendAllText(prefsFile, "0pStat0\t20\n0hp\t20\n");   // 20 vitality, 24 hp at most
 		StartGame();
-		GameObject shroomy = Spawn("e/shroomy2", 6, 0);
+		GameObject shroomy = Spawn("e/shroomy2", 20, 0);
 		Shroomy2 s = shroomy.GetComponent<Shroomy2>();
 		SeePlayer(shroomy);
 		for (int i = 0; i < 250 && Count("shroomProj(Clone)") == 0; i++) Engine.Run(1);
 		Assert.Equal(1, Count("shroomProj(Clone)"));
 		Assert.Contains("shroomBreath", shroomy.GetComponent<AudioSource>().played);
 		Assert.Equal("s1", s.face.GetComponent<Renderer>().material.name);
+
+		GameObject spit = Engine.Find("shroomProj(Clone)");
+		Vector3 was = spit.transform.position;
+		Engine.Run(1);
+		Assert.True(spit.transform.position.x < was.x);
+		Program.Do("touch shroomProj(Clone) player(Clone)");
+		Assert.Equal(15, GameScript.hp);
+		Assert.Equal(-25f, MenuScript.player.GetComponent<Rigidbody>().velocity.x);
+		Assert.False(spit);
 	}
 
 	[Fact]
@@ -89,8 +105,10 @@ public class EnemyTests : Scene
 		StartGame();
 		GameObject mother = Spawn("e/slugmother", 6, 0);
 		EnemyScript s = mother.GetComponent<EnemyScript>();
-		mother.SendMessage("TD", new float[] { 1, -100 });
-		mother.SendMessage("TD", new float[] { 1, -100 });
+		PlayerAttackTests.Fight("slugmother(Clone)");
+		PlayerAttackTests.Swing("slugmother(Clone)");
+		Program.Do("wait 0.5");
+		PlayerAttackTests.Swing("slugmother(Clone)");
 		Assert.Equal("slugBurst", s.slugEgg.GetComponent<Renderer>().material.name);
 		Assert.False(s.slugLarvae.activeSelf);
 		Assert.Equal(1, Count("eggBurst(Clone)"));
@@ -103,7 +121,8 @@ public class EnemyTests : Scene
 		StartGame();
 		GameObject glibglob = Spawn("e/glibglob", 6, 0);
 		GlibglobScript g = glibglob.GetComponent<GlibglobScript>();
-		glibglob.SendMessage("TD", new float[] { 1, -100 });
+		PlayerAttackTests.Fight("glibglob(Clone)");
+		PlayerAttackTests.Swing("glibglob(Clone)");
 		Assert.Equal("head2", g.head.GetComponent<Renderer>().material.name);
 		Engine.RunFor(0.6f);
 		Assert.Equal("head1", g.head.GetComponent<Renderer>().material.name);

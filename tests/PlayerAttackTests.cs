@@ -1,14 +1,20 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class PlayerAttackTests : Scene
 {
+	/// <summary>Combat mode, entered with a right click on the enemy.</summary>
+	internal static void Fight(string enemy) { Program.Do("rclick " + enemy); Program.Do("wait 0.5"); }
+	/// <summary>A swing at the enemy whose body comes into the hit box while it is out.</summary>
+	internal static void Swing(string enemy) { Program.Do("click " + enemy); Program.Do("wait 0.3"); Program.Do("touch attackCube " + enemy); }
+
 	[Fact]
 	public void InCombatModeAClickSwingsTheSwordAndItsHitBoxIsOutForAFifthOfASecond()
 	{
 		GameScript game = StartGame();
 		PlayerScript player = MenuScript.player.GetComponent<PlayerScript>();
-		player.attackCube.SetActive(false);
+		Assert.False(player.attackCube.activeSelf);
 		Engine.Press("Mouse1");
 		Engine.RunFor(0.5f);
 		Assert.True(game.combatMode);
@@ -42,16 +48,60 @@ public class PlayerAttackTests : Scene
 	}
 
 	[Fact]
+	public void APistolShotFliesWhereThePlayerPointsAndHitsTheEnemyItReaches()
+	{
+		Owns(36, 400, 1);
+		File.AppendAllText(prefsFile, "0starting\t1\n0pStat2\t9\n");   // the pistol in hand, 10 dexterity with it
+		StartGame();
+		GameObject player = MenuScript.player;
+		GameObject slimey = (GameObject)Network.Instantiate(Resources.Load("e/slimey"), player.transform.position + new Vector3(8, 0, 0), Quaternion.identity, 0);
+		Fight("slimey(Clone)");
+		Program.Do("click slimey(Clone)");
+		Program.Do("wait 0.3");
+		GameObject shot = Engine.Find("shot400(Clone)");
+		Vector3 was = shot.transform.position;
+		Engine.Run(1);
+		Assert.True(shot.transform.position.x > was.x);
+		Assert.Equal(was.y, shot.transform.position.y, 3);
+
+		Program.Do("touch shot400(Clone) slimey(Clone)");
+		Assert.Equal(25, slimey.GetComponent<EnemyScript>().hp);
+		Assert.False(shot);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void TheWardChipHealsThePlayerAndTheBubbleChipRaisesItsShield()
+	{
+		Owns();
+		File.AppendAllText(prefsFile, "0hp\t1\n0mana\t15\n0cc1\t16\n0cc2\t17\n0pStat4\t11\n0pStat5\t2\n");   // Ward and Bubble on the bar, 15 mana at most, 2 faith
+		StartGame();
+		PlayerScript player = MenuScript.player.GetComponent<PlayerScript>();
+		Fight("ground");
+
+		Program.Do("press UseItem2");
+		Assert.Equal(3, GameScript.hp);
+		Assert.False(player.bubbleShield.activeSelf);
+		Program.Do("press UseItem3");
+		Assert.Equal(0, GameScript.mana);
+		Assert.True(player.bubbleShield.activeSelf);
+		Network.Instantiate(Resources.Load("e/slimey"), player.transform.position + new Vector3(2, 0, 0), Quaternion.identity, 0);
+		Program.Do("bump slimey(Clone) player(Clone)");
+		Assert.Equal(2, GameScript.hp);   // the shield takes 2 of the slimey's 3, and breaks
+		Assert.False(player.bubbleShield.activeSelf);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void AnEnemyThatRunsIntoThePlayerHurtsAndKnocksItAway()
 	{
 		GameScript game = StartGame();
 		GameObject player = MenuScript.player;
 		int hp = GameScript.hp;
-		GameObject slimey = (GameObject)Network.Instantiate(Resources.Load("e/slimey"), player.transform.position + new Vector3(2, 0, 0), Quaternion.identity, 0);
+		Network.Instantiate(Resources.Load("e/slimey"), player.transform.position + new Vector3(2, 0, 0), Quaternion.identity, 0);
 
 		Engine.Hold("Right");
-		slimey.SendMessage("OnCollisionEnter", new Collision { gameObject = player });
-		Engine.Run(1);
+		Program.Do("bump slimey(Clone) player(Clone)");
 		Assert.Equal(-25f, player.GetComponent<Rigidbody>().velocity.x);
 		Assert.Equal(hp - 3, GameScript.hp);
 		Assert.NotNull(Engine.Find("txt2(Clone)"));

@@ -18,6 +18,7 @@ public abstract class Scene : IDisposable
 		Engine.Reset();
 		// A static that the game's Awake does not set again: a new start of the program would find it false.
 		GameScript.inventoryOpen = false;
+		Array.Clear(GameScript.GEARSTAT);   // the same: the stats of the gear worn, that loading the game adds to
 	}
 
 	/// <summary>The start as the example makes it: level 0, whose menu starts a single-player game on level 1.</summary>

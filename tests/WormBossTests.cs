@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,6 +10,8 @@ public class WormBossTests : Scene
 	[Fact]
 	public void TheMillipedeComesApartIntoAWormWhoseBodyFollowsTheHeadAndDiesWhole()
 	{
+		Owns();
+		File.AppendAllText(prefsFile, "0pStat1\t299\n");   // 300 strength with the starting sword
 		GameScript game = StartGame();
 		GameScript.wormBossCounter = 5;
 		game.WormBoss();
@@ -24,7 +27,8 @@ public class WormBossTests : Scene
 		Assert.NotEqual(tailWas, tail.transform.position);
 		Assert.True(Vector3.Distance(head.transform.position, tail.transform.position) < 30f);
 
-		tail.SendMessage("TD", new float[] { 300, 0 });
+		PlayerAttackTests.Fight("part6");
+		PlayerAttackTests.Swing("part6");
 		Assert.Equal(110, Exp());
 		Assert.NotNull(Engine.Find("i(Clone)"));
 		Assert.All(worm.parts, p => Assert.Equal(-500f, p.transform.position.z));
@@ -37,6 +41,8 @@ public class WormBossTests : Scene
 	[Fact]
 	public void TheScarabLaysOrbsAsItBoostsAndTakesThemAlongWhenItDies()
 	{
+		Owns();
+		File.AppendAllText(prefsFile, "0pStat1\t249\n");   // 250 strength with the starting sword
 		StartGame();
 		GameObject root = (GameObject)Network.Instantiate(Resources.Load("e/scarab"), MenuScript.player.transform.position + new Vector3(0, 50, 0), Quaternion.identity, 0);
 		WormDisassemble worm = root.GetComponent<WormDisassemble>();
@@ -44,9 +50,11 @@ public class WormBossTests : Scene
 		GameObject[] orbs = Engine.Objects.Where(o => o.name == "scarabOrb(Clone)").ToArray();
 		Assert.Equal(2, orbs.Length);
 
-		worm.parts[2].SendMessage("TD", new float[] { 499, 0 });
+		PlayerAttackTests.Fight("part2");
+		PlayerAttackTests.Swing("part2");
 		Assert.Equal(0, Exp());
-		worm.parts[1].SendMessage("TD", new float[] { 1, 0 });
+		Program.Do("wait 0.5");
+		PlayerAttackTests.Swing("part1");
 		Assert.Equal(250, Exp());
 		Engine.RunFor(2.6f);
 		Assert.All(orbs, o => Assert.False(o));
