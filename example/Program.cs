@@ -1,4 +1,4 @@
-// The start: does the host's part that Unity would do. It builds the two levels and the prefabs that carry
+// The start: does the host's part that Unity would do. It builds the levels and the prefabs that carry
 // the game's scripts, loads level 0, runs frames, and turns typed commands into input.
 using System;
 using System.Globalization;
@@ -9,7 +9,7 @@ using UnityEngine;
 
 public static class Program
 {
-	/// <summary>Level 0, the menu; level 1, the ship and planets; the prefabs whose scripts are in src/.</summary>
+	/// <summary>Level 0, the menu; level 1, the ship and planets; level 2, the test scene; the prefabs whose scripts are in src/.</summary>
 	public static void Setup()
 	{
 		Engine.RegisterLevel(0, () => {
@@ -23,6 +23,7 @@ public static class Program
 			GameScript game = cam.AddComponent<GameScript>();
 			game.TileManager = game.chunkWorldObj; // in the scene one object, the tile manager, that holds the grid
 			cam.AddComponent<SpawnerScript>();
+			Hud(game);
 		});
 		Engine.RegisterPrefab("player", Player);
 		Engine.RegisterPrefab("txtGet", p => p.AddComponent<TextGet>());
@@ -32,12 +33,12 @@ public static class Program
 			int worth = new[] { 1, 5, 10, 15, 20 }[i];
 			Engine.RegisterPrefab("exp/exp" + i, p => p.AddComponent<EXPScript>().exp = worth);
 		}
-		Engine.RegisterPrefab("e/slimey", p => p.AddComponent<Slimey>());
-		Engine.RegisterPrefab("e/shroomy2", p => p.AddComponent<Shroomy2>());
-		Engine.RegisterPrefab("e/slugmother", p => p.AddComponent<SlugmotherScript>().isSlugmother = true);
-		Engine.RegisterPrefab("e/glibglob", p => p.AddComponent<GlibglobScript>().isGlibglob = true);
-		Engine.RegisterPrefab("e/spider", p => p.AddComponent<SpiderScript>());
-		Engine.RegisterPrefab("e/sploopy", p => p.AddComponent<Sploopy>());
+		Engine.RegisterPrefab("e/slimey", p => Empty(p.AddComponent<Slimey>(), "target"));
+		Engine.RegisterPrefab("e/shroomy2", p => Empty(p.AddComponent<Shroomy2>(), "target"));
+		Engine.RegisterPrefab("e/slugmother", p => Empty(p.AddComponent<SlugmotherScript>(), "target").isSlugmother = true);
+		Engine.RegisterPrefab("e/glibglob", p => Empty(p.AddComponent<GlibglobScript>(), "target").isGlibglob = true);
+		Engine.RegisterPrefab("e/spider", p => Empty(p.AddComponent<SpiderScript>(), "target"));
+		Engine.RegisterPrefab("e/sploopy", p => Empty(p.AddComponent<Sploopy>(), "target"));
 		Engine.RegisterPrefab("e/millipede", p => Worm(p, typeof(Millipede), 7));
 		Engine.RegisterPrefab("e/scarab", p => Worm(p, typeof(ScarabScript), 3));
 		Engine.RegisterPrefab("haz/slimeball", p => p.AddComponent<Slimeball>());
@@ -48,6 +49,51 @@ public static class Program
 		Engine.RegisterPrefab("portal", p => new GameObject("portalUA").transform.parent = p.transform);
 		Engine.RegisterPrefab("obj/itemStand", p => p.AddComponent<ItemStandScript>());
 		Engine.RegisterPrefab("obj/chipStand", p => p.AddComponent<ItemStandScript>().isChipStand = true);
+		// The texts: the error text is a TextGet that shows the message, the numbers (damage, healing, mana, score) carry
+		// TextNumber; the test scene's ship "-" and the test scene itself.
+		Engine.RegisterPrefab("txtError", p => p.AddComponent<TextGet>());
+		foreach (string n in new[] { "txt", "txt2", "txt3", "txt4", "txtScore" }) Engine.RegisterPrefab(n, p => p.AddComponent<TextNumber>());
+		Engine.RegisterPrefab("-", p => Empty(p.AddComponent<ShipScript>(), "parent"));
+		Engine.RegisterLevel(2, TestScene);
+	}
+
+	// The ship scene's HUD: the talking menu, the trait banners and the build cursor carry their scripts, and each
+	// object that the game itself shows with SetActive(true) on an event and hides again (the menus, panels and
+	// cursors, the parts of the death and unlocked menus, the banners' marks) starts hidden. What the game sets
+	// itself at start (inventoryBar) or from the state at each refresh (the icons' backs) is left to it.
+	static void Hud(GameScript game)
+	{
+		MenuTalking talking = game.menuTalking.AddComponent<MenuTalking>();
+		foreach (GameObject banner in game.statUp) banner.AddComponent<StatUp>();
+		game.hoverBuild.AddComponent<HoverBuild>();
+		GameObject[] shown = { game.inventoryMain, game.menuStorage, game.menuEmblemForge, game.menuGather, game.menuCraft,
+			game.menuRecipe, game.menuPlanets, game.menuCombat, game.menuPause, game.menuDeath, game.menuUnlocked, game.menuTalking,
+			game.savingGameMenu, game.hoverItem, game.hoverDroid, game.skillBar, game.actionCursor, game.buildBar, game.buildGrid,
+			game.hoverBuild, game.cursorEmblemForge, game.holdingItemObj, game.itemWiper, game.recipeVictory, game.barImmobile,
+			game.bRecipe, game.txtWaiting, game.bClone, game.bMainMenu, game.unlockedIcon, game.unlockedParticles, talking.bit };
+		foreach (GameObject g in shown.Concat(game.blackBar).Concat(game.deathStat).Concat(game.statUp.Select(b => b.GetComponent<StatUp>().up)))
+			g.SetActive(false);
+	}
+
+	// A field that the code fills itself at run time: the prefab leaves it empty, without the stand-in's blank.
+	static T Empty<T>(T script, string field) where T : Component
+	{
+		FieldInfo f = script.GetType().GetField(field);
+		((GameObject)f.GetValue(script)).transform.parent = null;
+		f.SetValue(script, null);
+		return script;
+	}
+
+	// Level 2, the test scene: MainScript's server and spawns, a body that TestScript moves, and one that TestScript2
+	// keeps following it.
+	static void TestScene()
+	{
+		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+		new GameObject("Main").AddComponent<MainScript>();
+		TestScript body = new GameObject("body").AddComponent<TestScript>();
+		TestScript2 follower = new GameObject("follower").AddComponent<TestScript2>();
+		UnityEngine.Object.Destroy(follower.target.gameObject);
+		follower.target = body.transform;
 	}
 
 	// The player as GameScript.InitializeDroids finds it: PlayerScript, and under it the droid manager "DM" and
@@ -68,6 +114,11 @@ public static class Program
 		DroidManager manager = dm.AddComponent<DroidManager>();
 		foreach (GameObject blank in manager.droid) UnityEngine.Object.Destroy(blank);
 		manager.droid = droids;
+		// what PlayerScript shows itself on an event and hides again (the bubble shield, the skills' and the level-up's
+		// marks, the attack cubes, the W at an NPC) starts hidden
+		PlayerScript script = p.GetComponent<PlayerScript>();
+		foreach (GameObject shown in new[] { script.bubbleShield, script.particleTriple, script.photonBlades, script.swiftness, script.levelup, script.attackCube, script.attackCube2, script.w })
+			shown.SetActive(false);
 	}
 
 	// A worm boss as its scripts join it: a root whose WormDisassemble lets go of the parts, a main head
@@ -138,6 +189,7 @@ public static class Program
 			Engine.Run(1);
 			break;
 		}
+		case "level": Application.LoadLevel(int.Parse(arg)); Engine.Run(1); break;
 		case "show": Show(Named(string.Join(" ", w.Skip(1)))); break;
 		default: Console.WriteLine("unknown command: " + w[0]); break;
 		}

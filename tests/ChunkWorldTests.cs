@@ -16,7 +16,9 @@ public class ChunkWorldTests : Scene
 		Engine.Press("UseItem1");
 		Engine.Run(2);
 		Assert.True(GameScript.buildMode);
-		game.hoverBuild.transform.position = new Vector3(2, -2, 0);
+		Engine.RunFor(1);	// the camera zooms out for building
+		Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(3, -1, 0));	// the pointer in the cell at (2, -2)
+		Engine.Run(1);
 		Engine.Press("Mouse0");
 		Engine.Run(2);
 		Assert.Equal(2000, game.chunkWorldObj.GetComponent<ChunkWorld>().grid[16, 15]);

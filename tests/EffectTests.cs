@@ -21,9 +21,8 @@ public class EffectTests : Scene
 	public void ALevelUpRaisesTheTraitsBannerAndLowersItAgain()
 	{
 		GameScript game = StartGame();
-		foreach (GameObject g in game.statUp) g.AddComponent<StatUp>();	// the HUD's banners, as the scene holds them
 		GameObject up = game.statUp[Menuu.curTrait0].GetComponent<StatUp>().up;
-		up.SetActive(false);
+		Assert.False(up.activeSelf);
 		game.AddExp(10);	// level 2: an even level raises both traits
 		Assert.True(up.activeSelf);
 		Assert.Equal(1, up.GetComponent<Animation>()["up"].speed);

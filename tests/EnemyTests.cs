@@ -52,7 +52,7 @@ public class EnemyTests : Scene
 		StartGame();
 		GameObject slimey = Spawn("e/slimey", -6, 0);
 		SeePlayer(slimey);
-		Engine.RunFor(0.6f);
+		Engine.RunFor(1.1f);	// it looks for its target every half second, then charges half a second later
 		Slimey s = slimey.GetComponent<Slimey>();
 		Assert.Equal(3f, s.r.velocity.x);
 		Assert.Equal(180f, s.e.transform.rotation.eulerAngles.y, 1);
@@ -64,7 +64,7 @@ public class EnemyTests : Scene
 		StartGame();
 		GameObject spider = Spawn("e/spider", 6, 0);
 		SeePlayer(spider);
-		Engine.RunFor(0.6f);
+		Engine.RunFor(1.1f);
 		SpiderScript s = spider.GetComponent<SpiderScript>();
 		Assert.Equal(-6f, s.r.velocity.x);
 		Assert.Equal("1", s.b.GetComponent<Animation>().playing);

@@ -22,12 +22,11 @@ public class GatheringTests : Scene
 	public void UpgradingAShipDroidCostsCreditsAndIsRefusedWhenShort()
 	{
 		GameScript game = StartGame();
-		Engine.RegisterPrefab("txtError", p => p.AddComponent<ErrorText>());
 		Item[] inventory = Field<Item[]>(game, "inventory");
 		game.SendMessage("Gather");	// what PlayerScript calls at the gather terminal
 
 		ClickSlot(0, "sd");
-		Assert.Equal("Not enough Credits!", Engine.Find("txtError(Clone)").GetComponent<ErrorText>().text);
+		Assert.Equal("Not enough Credits!", Engine.Find("txtError(Clone)").GetComponent<TextGet>().txt[0].text);
 		Assert.Equal(1, GameScript.shipDroid[0]);
 
 		game.SendMessage("AddItem", new Package(new Item(52, 600, 0, 0, 0, new int[3]), new GameObject("i(Clone)")));

@@ -1,13 +1,6 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>What the txtError prefab would carry: its script is not in src/, so the test keeps the text it is sent.</summary>
-public class ErrorText : MonoBehaviour
-{
-	public string text;
-	void InitError(string s) { text = s; }
-}
-
 public class InventoryTests : Scene
 {
 	[Fact]
@@ -32,7 +25,6 @@ public class InventoryTests : Scene
 	public void TheSwordHoversUnequipsAndIsRefusedInTheHelmetSlotWithAnErrorText()
 	{
 		GameScript game = StartGame();
-		Engine.RegisterPrefab("txtError", p => p.AddComponent<ErrorText>());
 		Item[] inventory = Field<Item[]>(game, "inventory");
 
 		Engine.Press("Inventory");
@@ -51,7 +43,7 @@ public class InventoryTests : Scene
 		Assert.Equal(0, GameScript.equippedIDs[0]);
 
 		ClickSlot(37);
-		Assert.Equal("Cannot place that there!", Engine.Find("txtError(Clone)").GetComponent<ErrorText>().text);
+		Assert.Equal("Cannot place that there!", Engine.Find("txtError(Clone)").GetComponent<TextGet>().txt[0].text);
 		Assert.Equal(0, inventory[37].id);
 		Assert.Equal(300, Field<Item>(game, "holdingItem").id);
 

@@ -16,22 +16,24 @@ public class NpcTests : Scene
 	}
 
 	[Fact]
-	public void KylockeTalksLineByLineOnClicksAndTheTalkEndsAfterTheLast()
+	public void WorkBotTalksLineByLineOnClicksAndTheTalkEndsAfterTheLast()
 	{
 		GameScript game = StartGame();
-		MenuTalking talking = game.menuTalking.AddComponent<MenuTalking>();
-		Interact(26);
+		Assert.False(game.menuTalking.activeSelf);
+		Interact(22);
 		Assert.True(GameScript.talking);
 		Assert.True(game.menuTalking.activeSelf);
-		Assert.Equal("Kylocke", game.txtTalkingName[0].text);
+		Assert.Equal("WorkBot MMXII", game.txtTalkingName[0].text);
 
+		MenuTalking talking = game.menuTalking.GetComponent<MenuTalking>();
 		Click("talking");
-		Assert.Equal("HOWDY HO, FELLOW TRAVELER. YOU SURE LOOK TASTY\nTODAY.", talking.txtTalkingText[0].text);
-		Click("talking");
-		Engine.RunFor(3);
-		Assert.StartsWith("COME TRY YOUR LUCK", talking.txtTalkingText[0].text);
+		Assert.Equal("HELLO, MASTER. WORKBOT IS HERE TO WORK.", talking.txtTalkingText[0].text);
 		Click("talking");
 		Engine.RunFor(3);
+		Assert.StartsWith("TIP: YOU CAN VIEW YOUR UNLOCKED RECIPES", talking.txtTalkingText[0].text);
+		Click("talking");
+		Engine.RunFor(3);
+		Assert.StartsWith("ALSO, YOU CAN QUICK CRAFT", talking.txtTalkingText[0].text);
 		Click("talking");
 		Engine.RunFor(1);
 		Assert.False(GameScript.talking);

@@ -8,7 +8,6 @@ public class PlayerAttackTests : Scene
 	{
 		GameScript game = StartGame();
 		PlayerScript player = MenuScript.player.GetComponent<PlayerScript>();
-		player.attackCube.SetActive(false);
 		Engine.Press("Mouse1");
 		Engine.RunFor(0.5f);
 		Assert.True(game.combatMode);

@@ -3,15 +3,23 @@ using Xunit;
 
 public class TestSceneTests : Scene
 {
+	// The test scene, level 2 of the example: Main, a body that TestScript moves and a follower with TestScript2.
+	static void LoadTestScene()
+	{
+		Program.Setup();
+		Application.LoadLevel(2);
+		Engine.Run(1);
+	}
+
 	[Fact]
 	public void MainStartsTheServerAndSpawnsAShipOnSpaceAndAWormOnZ()
 	{
-		new GameObject("Main").AddComponent<MainScript>();
-		Engine.Run(1);
+		LoadTestScene();
 		Assert.True(Network.isServer);
 		Engine.Press("Space"); Engine.Run(2);
 		GameObject ship = Engine.Find("SHIP");
 		Assert.True(ship.GetComponent<NetworkView>().isMine);
+		Assert.Null(ship.GetComponent<ShipScript>().parent);
 		Assert.InRange(ship.transform.position.y, -10f, 0f);
 		Assert.Null(Engine.Find("worm(Clone)"));
 		Engine.Press("Z"); Engine.Run(2);
@@ -21,10 +29,9 @@ public class TestSceneTests : Scene
 	[Fact]
 	public void AShipTurnsToThePointerFliesAt15BoostsTo25AndAChainedOneFollows()
 	{
-		Network.InitializeServer(1, 25000, false);
-		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-		ShipScript ship = new GameObject("SHIP").AddComponent<ShipScript>();
-		ship.parent = null;
+		LoadTestScene();
+		Engine.Press("Space"); Engine.Run(2);
+		ShipScript ship = Engine.Find("SHIP").GetComponent<ShipScript>();
 		ShipScript tail = new GameObject("tail").AddComponent<ShipScript>();
 		tail.parent = ship.gameObject;
 		Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(0, 1000, 0));
@@ -43,7 +50,8 @@ public class TestSceneTests : Scene
 	[Fact]
 	public void TheTestBodyRunsOnDAJumpsOnSpaceAndFallsNoFasterThan19()
 	{
-		TestScript body = new GameObject("body").AddComponent<TestScript>();
+		LoadTestScene();
+		TestScript body = Engine.Find("body").GetComponent<TestScript>();
 		Rigidbody r = body.GetComponent<Rigidbody>();
 		Engine.Press("D"); Engine.Run(2);
 		Assert.Equal(new Vector3(30, 0, 0), r.velocity);
@@ -56,12 +64,13 @@ public class TestSceneTests : Scene
 	}
 
 	[Fact]
-	public void TheSecondTestBodyCatchesUpWithItsTarget()
+	public void TheSecondTestBodyCatchesUpWithTheFirst()
 	{
-		TestScript2 follower = new GameObject("follower").AddComponent<TestScript2>();
-		follower.target.position = new Vector3(10, 5, 0);
-		follower.target.parent = null;
+		LoadTestScene();
+		Transform body = Engine.Find("body").transform;
+		Transform follower = Engine.Find("follower").transform;
+		body.position = new Vector3(10, 5, 0);
 		Engine.Run(10);
-		Assert.InRange(Vector3.Distance(follower.transform.position, new Vector3(10, 5, 0)), 0f, 0.01f);
+		Assert.InRange(Vector3.Distance(follower.position, body.position), 0f, 0.01f);
 	}
 }

@@ -34,6 +34,11 @@ public class TextGet : MonoBehaviour {
 		moving = true;
 	}
 
+	void InitError(string a){
+		txt[0].text = a;
+		txt[1].text = txt[0].text;
+	}
+
 	void InitExp(int a){
 		t = transform;
 		txt[0].text = "EXP +" + a;

@@ -107,6 +107,7 @@ namespace UnityEngine
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
 		public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
+		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 	}
 
 	public struct Color
