@@ -21,7 +21,6 @@ public class GatheringTests : Scene
 	{
 		Owns(1, 52, 600);
 		GameScript game = StartGame();
-		Engine.RegisterPrefab("txtError", p => p.AddComponent<ErrorText>());
 		Item[] inventory = Field<Item[]>(game, "inventory");
 		UseStation("Gather Terminal");
 
@@ -31,7 +30,7 @@ public class GatheringTests : Scene
 		Assert.Equal("sd2", game.shipDroidIcon[0].GetComponent<Renderer>().material.name);
 
 		ClickSlot(0, "sd");	// level 3 costs 1000
-		Assert.Equal("Not enough Credits!", Engine.Find("txtError(Clone)").GetComponent<ErrorText>().text);
+		Assert.Equal("Not enough Credits!", Engine.Find("txtError(Clone)").GetComponent<TextGet>().txt[0].text);
 		Assert.Equal(2, GameScript.shipDroid[0]);
 		Assert.Empty(Engine.errors);
 	}
