@@ -3,15 +3,23 @@ using Xunit;
 
 public class DeathTests : Scene
 {
+	// A Slimey (attack 3) runs into the player twice, a second apart: enough for a character of 4 hp.
+	static void KilledBySlimey()
+	{
+		Program.Do("spawn Slimey");
+		Program.Do("bump Slimey \"player(Clone)\"");
+		Assert.Equal(GameScript.maxhp - 3, GameScript.hp);
+		Program.Do("wait 1");
+		Program.Do("bump Slimey \"player(Clone)\"");
+	}
+
 	[Fact]
 	public void DamageToZeroHpShowsTheDeathMenuAndCloneStartsAgainOnTheShip()
 	{
+		Owns();
+		Saved("0cS0", 2);   // two kills
 		GameScript game = StartGame();
-		Menuu.characterStat[0] = 2;
-		MenuScript.player.SendMessage("TD", 1);
-		Assert.Equal(GameScript.maxhp - 1, GameScript.hp);
-		Engine.RunFor(1);
-		MenuScript.player.SendMessage("TD", 99);
+		KilledBySlimey();
 		Assert.True(GameScript.dead);
 		Assert.Equal(0, GameScript.hp);
 		// Score: five per character stat but the second, 25 per level.
@@ -38,7 +46,7 @@ public class DeathTests : Scene
 	{
 		Owns(7, 52, 500);
 		Assert.Equal(52, Field<Item[]>(StartGame(), "inventory")[7].id);
-		MenuScript.player.SendMessage("TD", 99);
+		KilledBySlimey();
 		Engine.RunFor(2.5f);
 		Engine.pointed = new GameObject("bMainMenu");
 		Engine.Press("Mouse0");
@@ -59,11 +67,8 @@ public class DeathTests : Scene
 		Owns();
 		Saved("0cS0", 200);   // 200 kills: a score of 1000 and more
 		GameScript game = StartGame();
-		Program.Do("spawn Slimey");
-		Program.Do("bump Slimey \"player(Clone)\"");
-		Engine.RunFor(1);
 		Random.InitState(3);   // a death menu whose chests hold a bonus on top
-		Program.Do("bump Slimey \"player(Clone)\"");
+		KilledBySlimey();
 		Assert.True(GameScript.dead);
 		int score = int.Parse(game.txtScore[0].text.Substring(7));
 		Assert.True(score >= 1000);
