@@ -46,18 +46,19 @@ public static class Program
 		Engine.RegisterPrefab("z/entrance", p => p.AddComponent<EntranceScript>());
 		Engine.RegisterPrefab("z/chunk", p => p.AddComponent<Chunk>().sides = Enumerable.Range(0, 4).Select(i => { GameObject s = new GameObject("sides[" + i + "]"); s.transform.parent = p.transform; return s; }).ToArray());
 		Engine.RegisterPrefab("z/exit", p => p.AddComponent<EntranceScript>());
-		Engine.RegisterPrefab("portal", p => new GameObject("portalUA").transform.parent = p.transform);
+		Engine.RegisterPrefab("portal", Portal);
 		Engine.RegisterPrefab("obj/itemStand", p => { p.AddComponent<ItemStandScript>(); Npc(p, 53); });
 		Engine.RegisterPrefab("obj/chipStand", p => { p.AddComponent<ItemStandScript>().isChipStand = true; Npc(p, 53); });
 		// What the player reaches with Up: build mode's special blocks 2100-2107 (Storage, Forge, Emblem, Combat,
 		// Alchemy, Computer, Portal, Ship Droid), the chests, the objective and the town's storage.
 		int[] blocks = { 8, 10, 9, 17, 12, 6, 3, 14 };
 		for (int i = 0; i < 8; i++) { int id = blocks[i]; Engine.RegisterPrefab("construct/t" + (2100 + i), p => Npc(p, id)); }
-		foreach (string chest in new[] { "obj/chest", "obj/chestGold" }) Engine.RegisterPrefab(chest, p => Npc(p, 16));
-		Engine.RegisterPrefab("objective/objective1", p => Npc(p, 50));
+		foreach (string chest in new[] { "obj/chest", "obj/chestGold" }) Engine.RegisterPrefab(chest, p => { Npc(p, 16); p.AddComponent<ChestScript>().loot = chest == "obj/chestGold" ? 3 : 1; });
+		Engine.RegisterPrefab("objective/objective1", p => { Npc(p, 50); p.AddComponent<ObjectiveScript>(); });
 		Engine.RegisterPrefab("npcStorage", p => Npc(p, 8));
 		// the dropped item, tagged as the player's trigger picks it up
 		Engine.RegisterPrefab("i", p => { p.tag = "item"; p.AddComponent<ItemScript>(); });
+		District();
 	}
 
 	// The ship's stations, doors and NPCs, each a trigger that gives the player the case of PlayerScript.Interact
@@ -106,6 +107,46 @@ public static class Program
 			object[] values = { "wormDisassemble", root, "wormPart", worm.parts, "mainHead", worm.parts[0], "isMainHead", i == 0, "parent", i == 0 ? null : worm.parts[i - 1] };
 			for (int k = 0; k < values.Length; k += 2) script.GetField((string)values[k]).SetValue(c, values[k + 1]);
 		}
+	}
+
+	// The portal, tagged as PlayerTrigger knows it: walking in sets the next biome, and the trigger gives Up the case
+	// that its first child's Set names.
+	static void Portal(GameObject p)
+	{
+		p.tag = "portal";
+		p.AddComponent<PortalScript>();
+		p.AddComponent<NPCScript>();
+		GameObject ua = new GameObject("portalUA");
+		ua.transform.parent = p.transform;
+		ua.AddComponent<PortalUAScript>();
+	}
+
+	// What a district's chunks hold (Chunk.GenerateInside): the mid chunks, the worm eggs, the relic, and the ores,
+	// plants, trees and bug spots, each with a part that the droids know by its name and that brings out its item.
+	static void District()
+	{
+		foreach (string mid in new[] { "z/midChunk0", "z/midChunk1" }) Engine.RegisterPrefab(mid, p => p.AddComponent<SubChunkScript>());
+		foreach (string egg in new[] { "obj/wormEgg1", "obj/wormEgg2" }) Engine.RegisterPrefab(egg, p => p.AddComponent<EggScript>().isEgg = true);
+		Engine.RegisterPrefab("obj/relic", p => p.AddComponent<RelicScript>());
+		Harvest("obj/ore0", "ore", 1);
+		Harvest("obj/ore1", "ore", 2);
+		Harvest("obj/oreBig0", "ore", 1, 6);
+		for (int b = 0; b < 4; b++) {
+			Harvest("obj/plant" + b, "plant", 11 + b);
+			Harvest("obj/tree" + b, "tree", 11 + b);
+			Harvest("obj/bugspot" + b, "bugspot", 31 + b);
+		}
+	}
+
+	static void Harvest(string path, string part, int item, int hp = 3)
+	{
+		Engine.RegisterPrefab(path, p => {
+			GameObject o = new GameObject(part) { layer = 10 };
+			o.transform.parent = p.transform;
+			HarvestScript h = o.AddComponent<HarvestScript>();
+			h.item = item;
+			h.hp = hp;
+		});
 	}
 
 	public static void Main() { Run(Console.In); }

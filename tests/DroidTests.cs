@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -45,6 +46,30 @@ public class DroidTests : Scene
 		Assert.True(game.activated[0]);
 		Engine.RunFor(1f);
 		Assert.False(game.activated[0]);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void ADroidSentToAnOreBringsOutOreUntilItIsMinedThrough()
+	{
+		StartGame();
+		Random.InitState(1);
+		UseStation("Teleporter");
+		Engine.RunFor(3);
+		GameObject ore = Engine.Find("ore");   // the part of a district's ore that droids know
+		GameObject deposit = ore.transform.parent.gameObject;
+		int mined = Menuu.characterStat[5];
+		Input.mousePosition = Camera.main.WorldToScreenPoint(ore.transform.position);
+		Engine.Press("UseItem1"); Engine.Run(2);
+
+		for (int i = 1; i <= 3; i++) {
+			Program.Do("touch droid0 ore");
+			GameObject[] items = Engine.Objects.Where(o => o.name == "i(Clone)").ToArray();
+			Assert.Equal(i, items.Length);
+			Assert.InRange(Field<Item>(items[i - 1].GetComponent<ItemScript>(), "item").id, 1, 6);
+		}
+		Assert.False(deposit);
+		Assert.Equal(mined + 1, Menuu.characterStat[5]);
 		Assert.Empty(Engine.errors);
 	}
 }

@@ -4,22 +4,34 @@ using Xunit;
 
 public class ObjectiveTests : Scene
 {
-	// What the objective prefab would do on completion (its script is not in the project).
-	class Objective : MonoBehaviour { public bool completed; void Complete() { completed = true; } }
-
-	[Fact]
-	public void HoldingStillAtAnObjectiveFillsTheBarAndCompletesIt()
+	/// <summary>A district generated from a known seed, as the teleporter makes it.</summary>
+	static GameScript District()
 	{
 		GameScript game = StartGame();
+		Random.InitState(2);
+		UseStation("Teleporter");
+		Engine.RunFor(3);
+		return game;
+	}
+
+	[Fact]
+	public void AnObjectiveHeldAtCompletesIsCountedAndGivesItsPlaceToABonusPortal()
+	{
+		GameScript game = District();
 		PlayerScript player = MenuScript.player.GetComponent<PlayerScript>();
-		GameObject obj = (GameObject)Network.Instantiate(Resources.Load("objective/objective1"), Vector3.zero, Quaternion.identity, 0);
-		Objective objective = obj.AddComponent<Objective>();
+		GameObject objective = Engine.Find("objective1(Clone)");
+		int counted = Menuu.characterStat[3];
 		UseStation("objective1(Clone)");
 		Assert.True(player.immobile);
 		Assert.True(game.barImmobile.activeSelf);
 
 		Engine.RunFor(2.5f);
-		Assert.True(objective.completed);
+		Assert.Equal(1, GameScript.objectivesComplete);
+		Assert.Equal(counted + 1, Menuu.characterStat[3]);
+		Assert.False(objective);
+		GameObject portal = GameScript.bonusPortals[GameScript.curBonusPortal - 1];
+		Assert.Equal("portal(Clone)", portal.name);
+		Assert.Equal(SpawnerScript.curBiome, portal.GetComponent<PortalScript>().biome);
 		Assert.False(game.barImmobile.activeSelf);
 		Assert.False(player.immobile);
 		Assert.Null(PlayerScript.curInteractObj);
@@ -27,12 +39,34 @@ public class ObjectiveTests : Scene
 	}
 
 	[Fact]
-	public void TheFifthWormEggCallsUrugorakDownOnThePlayer()
+	public void AChestOpenedWithUpDropsItsLootOnce()
 	{
-		GameScript game = StartGame();
-		GameScript.wormBossCounter = 5;
-		game.WormBoss();
-		Assert.Equal(-50, GameScript.wormBossCounter);
+		District();
+		GameObject chest = Engine.Find("chest(Clone)");
+		int opened = Menuu.characterStat[8];
+		UseStation("chest(Clone)");
+		GameObject loot = Engine.Find("i(Clone)");
+		Assert.Equal(chest.transform.position, loot.transform.position);
+		Assert.Equal(opened + 1, Menuu.characterStat[8]);
+
+		Engine.RunFor(1);
+		Program.Do("press Up");
+		Assert.Single(Engine.Objects, o => o.name == "i(Clone)");
+		Assert.Equal(opened + 1, Menuu.characterStat[8]);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void TheFifthWormEggBrokenCallsUrugorakDownOnThePlayer()
+	{
+		GameScript game = District();
+		GameObject[] eggs = Engine.Objects.Where(o => Engine.Existing<EggScript>(o)).Take(5).ToArray();
+		foreach (GameObject egg in eggs) {
+			Assert.DoesNotContain(Engine.Objects, o => o.name == "millipede(Clone)");
+			Engine.Contact(egg, "OnCollisionEnter", new Collision { gameObject = MenuScript.player });   // the player runs into it, as `bump`
+			Engine.Run(1);
+			Assert.True(egg.GetComponent<EggScript>().dead);
+		}
 		GameObject boss = Engine.Objects.Single(o => o.name == "millipede(Clone)");
 		Assert.Equal(MenuScript.player.transform.position.y + 50, boss.transform.position.y);
 		Engine.RunFor(1);

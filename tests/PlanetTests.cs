@@ -4,33 +4,47 @@ using Xunit;
 
 public class PlanetTests : Scene
 {
-	// The end portal back to the ship tells the player its id as the stations do (its trigger is not in the project yet).
-	static void Interact(int npc)
+	/// <summary>The player walks into this object's trigger, as `touch`, for one of several objects of the same name.</summary>
+	static void WalkInto(GameObject obj)
 	{
-		PlayerScript player = MenuScript.player.GetComponent<PlayerScript>();
-		player.SetCurrentNPC(npc);
-		player.W(0);
-		Engine.Press("Up");
-		Engine.Run(2);
+		Engine.Contact(obj, "OnTriggerEnter", MenuScript.player.GetComponent<Collider>());
+		Engine.Run(1);
 	}
 
 	[Fact]
-	public void TheTeleporterGeneratesAPlanetAndItsEndPortalLeadsBackToTheShip()
+	public void TheTeleporterGeneratesADistrictWhoseEndPortalLeadsToATownOfItsBiomeAndTheTownsPortalBackToTheShip()
 	{
 		GameScript game = StartGame();
 		SpawnerScript spawner = game.GetComponent<SpawnerScript>();
+		Random.InitState(1);
 		UseStation("Teleporter");
 		Engine.RunFor(2);
 
 		Assert.True(GameScript.inInstance);
 		Assert.False(spawner.ship.activeSelf);
-		Assert.Contains(Engine.Objects, o => o.name == "entrance(Clone)");
-		Assert.Contains(Engine.Objects, o => o.name == "chunk(Clone)");
-		Assert.True(GameScript.endPortal[0]);
 		Assert.True(MenuScript.player.transform.position.x >= 225);
+		Assert.Contains(Engine.Objects, o => o.name == "entrance(Clone)");
+		foreach (string held in new[] { "objective1(Clone)", "spider(Clone)", "wormEgg1(Clone)", "chestGold(Clone)", "ore0(Clone)", "plant0(Clone)", "tree0(Clone)", "bugspot0(Clone)", "relic(Clone)" })
+			Assert.Contains(Engine.Objects, o => o.name == held);   // what the chunks and mid chunks hold (Chunk.GenerateInside)
+		int relics = GameScript.planetRelics[0];
+		Program.Do("touch \"relic(Clone)\" \"player(Clone)\"");
+		Assert.Equal(relics + 1, GameScript.planetRelics[0]);
+
+		// the first end portal that shows another biome than this one's (0)
+		GameObject portal = GameScript.endPortal.Take(3).First(p => p.GetComponent<PortalScript>().biome != 0);
+		int biome = portal.GetComponent<PortalScript>().biome;
+		Engine.RunFor(1);
+		WalkInto(portal);
+		Program.Do("press Up");
+		Engine.RunFor(3);
+		Assert.False(portal);
+		Assert.True(GameScript.isTown);
+		Assert.Equal(biome, SpawnerScript.curBiome);
+		Assert.Contains(Engine.Objects, o => o.name == "npcStorage(Clone)");
 
 		Engine.RunFor(1);
-		Interact(7);
+		WalkInto(GameScript.endPortal[3]);   // the town's way back to the ship
+		Program.Do("press Up");
 		Engine.RunFor(3);
 		Assert.False(GameScript.inInstance);
 		Assert.True(spawner.ship.activeSelf);

@@ -16,8 +16,10 @@ public abstract class Scene : IDisposable
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
 		Engine.Reset();
-		// A static that the game's Awake does not set again: a new start of the program would find it false.
+		// Statics that the game's Awake does not set again: a new start of the program would find them false (a test
+		// may end in a district).
 		GameScript.inventoryOpen = false;
+		GameScript.inInstance = false;
 	}
 
 	/// <summary>The start as the example makes it: level 0, whose menu starts a single-player game on level 1.</summary>
