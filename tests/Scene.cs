@@ -16,8 +16,10 @@ public abstract class Scene : IDisposable
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefsFile);
 		Engine.Reset();
-		// Statics that the game's Awake does not set again: a new start of the program would find them false.
+		// Statics that the game's Awake does not set again: a new start of the program would find them false (a test
+		// may end in a district).
 		GameScript.inventoryOpen = false;
+		GameScript.inInstance = false;
 		Array.Clear(GameScript.GEARSTAT);   // the same: the stats of the gear worn, that loading the game adds to
 		MenuTalking.isWriting = false;
 	}
