@@ -4,7 +4,7 @@ using Xunit;
 public class DeathTests : Scene
 {
 	// A Slimey (attack 3) runs into the player twice, a second apart: enough for a character of 4 hp.
-	static void KilledBySlimey()
+	internal static void KilledBySlimey()
 	{
 		Program.Do("spawn Slimey");
 		Program.Do("bump Slimey \"player(Clone)\"");

@@ -77,9 +77,10 @@ public class ObjectiveTests : Scene
 	[Fact]
 	public void ADeathChestHitThreeTimesUnlocksTheRaceItHolds()
 	{
+		Owns();
+		Saved("0cS5", 10);   // ten ores mined
 		GameScript game = StartGame();
-		Menuu.characterStat[5] = 10;
-		MenuScript.player.SendMessage("TD", 99);
+		DeathTests.KilledBySlimey();
 		Engine.RunFor(2.5f);
 		int[,] loot = Field<int[,]>(game, "CHESTLOOT");
 		int chest = Enumerable.Range(0, 6).First(i => loot[i, 0] == 3);
