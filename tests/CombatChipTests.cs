@@ -7,8 +7,10 @@ public class CombatChipTests : Scene
 	[Fact]
 	public void RightClickEntersCombatModeWhereTheHotbarCastsTheChipsSkill()
 	{
+		Owns();
+		Saved("0pStat4", 1);   // one intelligence: 5 mana at most, all of it left
+		Saved("0mana", 5);
 		GameScript game = StartGame();
-		GameScript.mana = 5;
 
 		Engine.Press("Mouse1");
 		Engine.RunFor(0.5f);

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -24,7 +23,7 @@ public class EnemyTests : Scene
 	public void ASwordHitHurtsAndKnocksBackAndTheKillingHitDropsExpAndItemsThenTheBodyGoes()
 	{
 		Owns();
-		File.AppendAllText(prefsFile, "0pStat1\t20\n");   // 20 strength, 21 with the starting sword
+		Saved("0pStat1", 20);   // 20 strength, 21 with the starting sword
 		StartGame();
 		GameObject slimey = Spawn("e/slimey", 5, 0);
 		EnemyScript enemy = slimey.GetComponent<EnemyScript>();
@@ -79,7 +78,8 @@ public class EnemyTests : Scene
 	public void Shroomy2PuffsItsFaceThenSpitsAProjectileThatHurtsThePlayerItReaches()
 	{
 		Owns();
-		File.AppendAllText(prefsFile, "0pStat0\t20\n0hp\t20\n");   // 20 vitality, 24 hp at most
+		Saved("0pStat0", 20);
+		Saved("0hp", 20);   // 20 vitality, 24 hp at most
 		StartGame();
 		GameObject shroomy = Spawn("e/shroomy2", 20, 0);
 		Shroomy2 s = shroomy.GetComponent<Shroomy2>();

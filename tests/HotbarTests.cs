@@ -8,10 +8,10 @@ public class HotbarTests : Scene
 	public void APotionHealsAndIsUsedUpOneAtATimeAndABoxDropsAnItem()
 	{
 		Owns(1, 60, 3, 2, 54, 2);
+		Saved("0hp", 1);
 		GameScript game = StartGame();
 		Item[] inventory = Field<Item[]>(game, "inventory");
 		Assert.Equal(60, inventory[1].id);
-		GameScript.hp = 1;
 
 		Engine.Press("UseItem2");
 		Engine.RunFor(0.8f);

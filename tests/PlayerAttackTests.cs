@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -51,7 +50,8 @@ public class PlayerAttackTests : Scene
 	public void APistolShotFliesWhereThePlayerPointsAndHitsTheEnemyItReaches()
 	{
 		Owns(36, 400, 1);
-		File.AppendAllText(prefsFile, "0starting\t1\n0pStat2\t9\n");   // the pistol in hand, 10 dexterity with it
+		Saved("0starting", 1);
+		Saved("0pStat2", 9);   // the pistol in hand, 10 dexterity with it
 		StartGame();
 		GameObject player = MenuScript.player;
 		GameObject slimey = (GameObject)Network.Instantiate(Resources.Load("e/slimey"), player.transform.position + new Vector3(8, 0, 0), Quaternion.identity, 0);
@@ -74,7 +74,12 @@ public class PlayerAttackTests : Scene
 	public void TheWardChipHealsThePlayerAndTheBubbleChipRaisesItsShield()
 	{
 		Owns();
-		File.AppendAllText(prefsFile, "0hp\t1\n0mana\t15\n0cc1\t16\n0cc2\t17\n0pStat4\t11\n0pStat5\t2\n");   // Ward and Bubble on the bar, 15 mana at most, 2 faith
+		Saved("0hp", 1);
+		Saved("0mana", 15);
+		Saved("0cc1", 16);
+		Saved("0cc2", 17);
+		Saved("0pStat4", 11);
+		Saved("0pStat5", 2);   // Ward and Bubble on the bar, 15 mana at most, 2 faith
 		StartGame();
 		PlayerScript player = MenuScript.player.GetComponent<PlayerScript>();
 		Fight("ground");

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,11 +10,10 @@ public class WormBossTests : Scene
 	public void TheMillipedeComesApartIntoAWormWhoseBodyFollowsTheHeadAndDiesWhole()
 	{
 		Owns();
-		File.AppendAllText(prefsFile, "0pStat1\t299\n");   // 300 strength with the starting sword
-		GameScript game = StartGame();
-		GameScript.wormBossCounter = 5;
-		game.WormBoss();
-		GameObject root = Engine.Find("millipede(Clone)");
+		Saved("0pStat1", 299);   // 300 strength with the starting sword
+		StartGame();
+		// Urugorak as WormBoss calls it down on the player (the fifth egg broken: ObjectiveTests)
+		GameObject root = (GameObject)Network.Instantiate(Resources.Load("e/millipede"), MenuScript.player.transform.position + new Vector3(0, 50, 0), Quaternion.identity, 0);
 		WormDisassemble worm = root.GetComponent<WormDisassemble>();
 		GameObject head = worm.parts[0], tail = worm.parts[6];
 		Assert.Equal(0, root.transform.childCount);
@@ -42,7 +40,7 @@ public class WormBossTests : Scene
 	public void TheScarabLaysOrbsAsItBoostsAndTakesThemAlongWhenItDies()
 	{
 		Owns();
-		File.AppendAllText(prefsFile, "0pStat1\t249\n");   // 250 strength with the starting sword
+		Saved("0pStat1", 249);   // 250 strength with the starting sword
 		StartGame();
 		GameObject root = (GameObject)Network.Instantiate(Resources.Load("e/scarab"), MenuScript.player.transform.position + new Vector3(0, 50, 0), Quaternion.identity, 0);
 		WormDisassemble worm = root.GetComponent<WormDisassemble>();
