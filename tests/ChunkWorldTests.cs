@@ -7,10 +7,8 @@ public class ChunkWorldTests : Scene
 	public void TilePlacedInBuildModeIsStillThereAfterSaveAndRestart()
 	{
 		// a saved character with 5 floor tiles (id 2000) in hotbar slot 0
-		PlayerPrefs.SetInt("0isChar", 1);
-		PlayerPrefs.SetInt("0starting", 1);
-		PlayerPrefs.SetInt("00id", 2000);
-		PlayerPrefs.SetInt("00q", 5);
+		Owns(0, 2000, 5);
+		Saved("0starting", 1);
 		GameScript game = StartGame();
 
 		Engine.Press("UseItem1");

@@ -1,17 +1,14 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class GameScriptCraftTests : Scene
 {
-	// A saved character whose first inventory slots hold these items (LoadGame reads them).
-	static void Save(params int[] idAndQ)
+	// A saved character whose first inventory slots hold these items, each id and quantity, with no starting gear.
+	void Save(params int[] idAndQ)
 	{
-		PlayerPrefs.SetInt("0starting", 1);
-		for (int i = 0; i < idAndQ.Length / 2; i++)
-		{
-			PlayerPrefs.SetInt("0" + i + "id", idAndQ[2 * i]);   // LoadGame's key: curChar, slot, "id"
-			PlayerPrefs.SetInt("0" + i + "q", idAndQ[2 * i + 1]);
-		}
+		Owns(Enumerable.Range(0, idAndQ.Length / 2).SelectMany(i => new[] { i, idAndQ[2 * i], idAndQ[2 * i + 1] }).ToArray());
+		Saved("0starting", 1);
 	}
 
 	static string Icon(GameObject g) { return g.GetComponent<Renderer>().material.name; }
