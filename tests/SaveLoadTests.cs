@@ -6,13 +6,16 @@ public class SaveLoadTests : Scene
 	[Fact]
 	public void TheCharacterSavedByQuittingIsLoadedAtTheNextStart()
 	{
-		Owns(2, 5, 3);
+		Owns(2, 5, 3, 3, 50, 1);   // and a Glob of Aether in hotbar slot 4
+		Random.InitState(1);
 		GameScript game = StartGame();
 		Engine.Press("Inventory"); Engine.Run(2);
 		ClickSlot(2);
 		ClickSlot(1);
 		Engine.Press("Inventory"); Engine.Run(2);
-		game.AddExp(7);
+		Engine.Press("UseItem4"); Engine.RunFor(1);
+		int exp = Field<int>(game, "playerExp");
+		Assert.NotEqual(0, exp);
 		Engine.Press("Cancel"); Engine.Run(2);
 		Engine.pointed = new GameObject("bQuit");
 		Engine.Press("Mouse0"); Engine.Run(2);
@@ -26,7 +29,7 @@ public class SaveLoadTests : Scene
 		Assert.Equal(3, inventory[1].q);
 		Assert.Equal(0, inventory[2].id);
 		Assert.Equal(1000, inventory[0].id);
-		Assert.Equal(7, Field<int>(game, "playerExp"));
+		Assert.Equal(exp, Field<int>(game, "playerExp"));
 		Assert.Equal("3", game.txtQ[1].text);
 		Assert.Empty(Engine.errors);
 	}
