@@ -23,23 +23,6 @@ public class EffectTests : Scene
 	}
 
 	[Fact]
-	public void ALevelUpRaisesTheTraitsBannerAndLowersItAgain()
-	{
-		GameScript game = StartGame();
-		GameObject up = game.statUp[Menuu.curTrait0].GetComponent<StatUp>().up;
-		Assert.False(up.activeSelf);
-		game.AddExp(10);	// level 2: an even level raises both traits
-		Assert.True(up.activeSelf);
-		Assert.Equal(1, up.GetComponent<Animation>()["up"].speed);
-		Engine.RunFor(2.5f);
-		Assert.Equal(-1, up.GetComponent<Animation>()["up"].speed);
-		Assert.True(up.activeSelf);
-		Engine.RunFor(0.5f);
-		Assert.False(up.activeSelf);
-		Assert.Empty(Engine.errors);
-	}
-
-	[Fact]
 	public void DustRisesOnlyWhenRunningOnTheGroundAndTheBoosterOnAFastClimb()
 	{
 		GameObject ground = new GameObject("ground") { layer = 11 };

@@ -17,15 +17,23 @@ public class ExpTests : Scene
 		PlayerAttackTests.Swing("slimey(Clone)");
 
 		GameObject orb = Engine.Find("exp2(Clone)");
+		GameObject up = game.statUp[Menuu.curTrait0].GetComponent<StatUp>().up;
+		Assert.False(up.activeSelf);
 		Program.Do("touch trigObj exp2(Clone)");
 		Assert.Equal(10, Field<int>(game, "playerExp"));
 		Assert.Equal(2, GameScript.playerLevel);
 		Assert.Equal(stat0 + 2, GameScript.playerBaseStat[Menuu.curTrait0]);
+		Assert.True(up.activeSelf);	// the trait's banner rises, and after 2.5 s goes down again
+		Assert.Equal(1, up.GetComponent<Animation>()["up"].speed);
 		Assert.Contains(Engine.Objects, o => o.name == "txtGet2(Clone)");
 		Assert.True(orb.transform.position.y < -490);	// sent out of the way (to -500) until it is destroyed
 		Program.Do("touch trigObj exp2(Clone)");
 		Assert.Equal(10, Field<int>(game, "playerExp"));
-		Engine.RunFor(5);
+		Engine.RunFor(2.5f);
+		Assert.Equal(-1, up.GetComponent<Animation>()["up"].speed);
+		Assert.True(up.activeSelf);
+		Engine.RunFor(2.5f);
+		Assert.False(up.activeSelf);
 		Assert.False(orb);
 
 		Program.Do("touch trigObj exp0(Clone)");
