@@ -51,19 +51,19 @@ public class PlayerMovementTests : Scene
 	}
 
 	[Fact]
-	public void WithNoEnergyLeftAJumpShowsAnErrorUnderThePlayerAndDoesNotLeaveTheGround()
+	public void ADashWithTheEnergyUsedUpShowsAnErrorUnderThePlayer()
 	{
 		StartGame();
 		GameObject player = MenuScript.player;
-		GameScript.energy = 0;
+		for (int i = 0; i < 20 && GameScript.energy > 0; i++) Program.Do("press \"Dash Left\"");
+		Assert.Null(Engine.Find("txtError(Clone)"));
 
-		int energy = GameScript.energy;
-		Engine.Press("Jump");
-		Engine.Run(2);
-		Assert.Equal(0f, player.GetComponent<Rigidbody>().velocity.y);
+		int jets = player.GetComponent<AudioSource>().played.Count;
+		Program.Do("press \"Dash Left\"");
+		Assert.Equal(jets, player.GetComponent<AudioSource>().played.Count);   // no dash
 		GameObject error = Engine.Find("txtError(Clone)");
-		Assert.NotNull(error);
-		Assert.Equal(player.transform.position.y - 1, error.transform.position.y, 3);
+		Assert.Equal("Not enough Energy!", error.GetComponent<TextGet>().txt[0].text);
+		Assert.Equal(player.transform.position.y - 1, error.transform.position.y, 0.1);   // the player drifts on after its dashes
 		Assert.Equal(0, GameScript.energy);
 	}
 
