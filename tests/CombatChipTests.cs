@@ -17,16 +17,23 @@ public class CombatChipTests : Scene
 		Assert.True(game.combatMode);
 		Assert.True(game.skillBar.activeSelf);
 
-		Engine.Press("UseItem1");   // chip 1, Swiftness: 5 mana, +7 speed
+		PlayerScript player = MenuScript.player.GetComponent<PlayerScript>();
+		Engine.Press("UseItem1");   // chip 1, Swiftness: 5 mana, +7 speed for 15 seconds
 		Engine.Run(2);
 		Assert.Equal(0, GameScript.mana);
-		Assert.Equal(16, Field<int>(MenuScript.player.GetComponent<PlayerScript>(), "spd"));
 		Assert.NotNull(Engine.Find("txtSkill(Clone)"));
+		Assert.True(player.swiftness.activeSelf);
+		Engine.Hold("Right");
+		Engine.Run(2);
+		Assert.Equal(16f, player.GetComponent<Rigidbody>().velocity.x);
 
 		Engine.Press("Cancel");
 		Engine.RunFor(0.5f);
 		Assert.False(game.combatMode);
 		Assert.False(game.skillBar.activeSelf);
+		Engine.RunFor(15f);
+		Assert.Equal(9f, player.GetComponent<Rigidbody>().velocity.x);
+		Assert.False(player.swiftness.activeSelf);
 		Assert.Empty(Engine.errors);
 	}
 

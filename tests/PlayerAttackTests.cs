@@ -31,22 +31,6 @@ public class PlayerAttackTests : Scene
 	}
 
 	[Fact]
-	public void SwiftnessMakesThePlayerRunFasterForFifteenSeconds()
-	{
-		StartGame();
-		GameObject player = MenuScript.player;
-		player.GetComponent<NetworkView>().RPC("Swiftness", RPCMode.All);
-		Assert.True(player.GetComponent<PlayerScript>().swiftness.activeSelf);
-
-		Engine.Hold("Right");
-		Engine.Run(2);
-		Assert.Equal(16f, player.GetComponent<Rigidbody>().velocity.x);
-		Engine.RunFor(15f);
-		Assert.Equal(9f, player.GetComponent<Rigidbody>().velocity.x);
-		Assert.False(player.GetComponent<PlayerScript>().swiftness.activeSelf);
-	}
-
-	[Fact]
 	public void APistolShotFliesWhereThePlayerPointsAndHitsTheEnemyItReaches()
 	{
 		Owns(36, 400, 1);
