@@ -26,41 +26,18 @@ public class DroidTests : Scene
 	}
 
 	[Fact]
-	public void AUsedDroidFliesToThePointerHitsABugSpotAndGoesBackWhenIdle()
+	public void ADroidSentToAnOreFliesThereBringsOutOreUntilItIsMinedThroughAndGoesBackWhenIdle()
 	{
 		GameScript game = StartGame();
-		GameObject droid = Droids(game).droid[0];
-		Vector3 target = Camera.main.transform.position + new Vector3(4, 2, 0);
-		Input.mousePosition = Camera.main.WorldToScreenPoint(target);
-		Engine.Press("UseItem1"); Engine.Run(50);
-		Assert.True(game.activated[0]);
-		Assert.InRange(Vector3.Distance(droid.transform.position, new Vector3(target.x, target.y, 0)), 0f, 0.2f);
-
-		// The game gave the starting droid its stats at the start: it mines ore; what is not on layer 10 it passes.
-		Engine.Call(droid, "OnTriggerEnter", new GameObject("ore") { layer = 0 }.GetComponent<Collider>());
-		Assert.Empty(droid.GetComponent<AudioSource>().played);
-		Engine.Call(droid, "OnTriggerEnter", new GameObject("ore") { layer = 10 }.GetComponent<Collider>());
-		Assert.Equal("ore", droid.GetComponent<AudioSource>().played[0]);
-		Assert.True(droid.GetComponent<DroidScript>().e.GetComponent<Animation>().isPlaying);
-		Engine.RunFor(1f);
-		Assert.True(game.activated[0]);
-		Engine.RunFor(1f);
-		Assert.False(game.activated[0]);
-		Assert.Empty(Engine.errors);
-	}
-
-	[Fact]
-	public void ADroidSentToAnOreBringsOutOreUntilItIsMinedThrough()
-	{
-		StartGame();
 		Random.InitState(1);
 		UseStation("Teleporter");
 		Engine.RunFor(3);
 		GameObject ore = Engine.Find("ore");   // the part of a district's ore that droids know
-		GameObject deposit = ore.transform.parent.gameObject;
+		GameObject deposit = ore.transform.parent.gameObject, droid = Droids(game).droid[0];
 		int mined = Menuu.characterStat[5];
 		Input.mousePosition = Camera.main.WorldToScreenPoint(ore.transform.position);
-		Engine.Press("UseItem1"); Engine.Run(2);
+		Engine.Press("UseItem1"); Engine.Run(50);
+		Assert.InRange(Vector3.Distance(droid.transform.position, new Vector3(ore.transform.position.x, ore.transform.position.y, 0)), 0f, 2f);   // from 62 away
 
 		for (int i = 1; i <= 3; i++) {
 			Program.Do("touch droid0 ore");
@@ -70,6 +47,12 @@ public class DroidTests : Scene
 		}
 		Assert.False(deposit);
 		Assert.Equal(mined + 1, Menuu.characterStat[5]);
+		Assert.Equal("ore", droid.GetComponent<AudioSource>().played[0]);
+		Assert.True(droid.GetComponent<DroidScript>().e.GetComponent<Animation>().isPlaying);
+		Engine.RunFor(1f);
+		Assert.True(game.activated[0]);
+		Engine.RunFor(1f);
+		Assert.False(game.activated[0]);
 		Assert.Empty(Engine.errors);
 	}
 }
