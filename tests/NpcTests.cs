@@ -15,8 +15,14 @@ public class NpcTests : Scene
 		Assert.Equal("WorkBot MMXII", game.txtTalkingName[0].text);
 
 		MenuTalking talking = game.menuTalking.GetComponent<MenuTalking>();
+		Engine.RunFor(0.1f);
+		Assert.Equal("HELLO, ", talking.txtTalkingText[0].text);   // letter by letter; a click shows the rest
+		Assert.True(MenuTalking.isWriting);
+		Assert.False(talking.bit.activeSelf);
 		Click("talking");
 		Assert.Equal("HELLO, MASTER. WORKBOT IS HERE TO WORK.", talking.txtTalkingText[0].text);
+		Assert.Equal(talking.txtTalkingText[0].text, talking.txtTalkingText[1].text);
+		Assert.True(talking.bit.activeSelf);
 		Click("talking");
 		Engine.RunFor(3);
 		Assert.StartsWith("TIP: YOU CAN VIEW YOUR UNLOCKED RECIPES", talking.txtTalkingText[0].text);
