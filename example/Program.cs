@@ -174,6 +174,7 @@ public static class Program
 			object[] values = { "wormDisassemble", root, "wormPart", worm.parts, "mainHead", worm.parts[0], "isMainHead", i == 0, "parent", i == 0 ? null : worm.parts[i - 1] };
 			for (int k = 0; k < values.Length; k += 2) script.GetField((string)values[k]).SetValue(c, values[k + 1]);
 		}
+		worm.parts[0].AddComponent<WormSight>();   // the head's sight: a player coming into it is its target
 	}
 
 	// The portal, tagged as PlayerTrigger knows it: walking in sets the next biome, and the trigger gives Up the case
