@@ -5,7 +5,7 @@ using Xunit;
 public class ObjectiveTests : Scene
 {
 	/// <summary>A district generated from a known seed, as the teleporter makes it.</summary>
-	static GameScript District()
+	internal static GameScript District()
 	{
 		GameScript game = StartGame();
 		Random.InitState(2);
