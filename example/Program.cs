@@ -42,7 +42,7 @@ public static class Program
 		Engine.RegisterPrefab("e/sploopy", p => Empty(p.AddComponent<Sploopy>(), "target"));
 		Engine.RegisterPrefab("e/millipede", p => Worm(p, typeof(Millipede), 7));
 		Engine.RegisterPrefab("e/scarab", p => Worm(p, typeof(ScarabScript), 3));
-		Engine.RegisterPrefab("haz/slimeball", p => p.AddComponent<Slimeball>());
+		Engine.RegisterPrefab("haz/slimeball", p => { p.AddComponent<Slimeball>(); p.AddComponent<SlimeballHit>().dmg = 2; });   // its hit, 2 damage
 		Engine.RegisterPrefab("proj/gadget", p => p.AddComponent<GadgetScript>());
 		Engine.RegisterPrefab("z/entrance", p => p.AddComponent<EntranceScript>());
 		Engine.RegisterPrefab("z/chunk", p => p.AddComponent<Chunk>().sides = Enumerable.Range(0, 4).Select(i => { GameObject s = new GameObject("sides[" + i + "]"); s.transform.parent = p.transform; return s; }).ToArray());
@@ -188,13 +188,14 @@ public static class Program
 		ua.AddComponent<PortalUAScript>();
 	}
 
-	// What a district's chunks hold (Chunk.GenerateInside): the mid chunks, the worm eggs, the relic, and the ores,
+	// What a district's chunks hold (Chunk.GenerateInside): the mid chunks, the worm eggs, the relic, the hazards, and the ores,
 	// plants, trees and bug spots, each with a part that the droids know by its name and that brings out its item.
 	static void District()
 	{
 		foreach (string mid in new[] { "z/midChunk0", "z/midChunk1" }) Engine.RegisterPrefab(mid, p => p.AddComponent<SubChunkScript>());
 		foreach (string egg in new[] { "obj/wormEgg1", "obj/wormEgg2" }) Engine.RegisterPrefab(egg, p => p.AddComponent<EggScript>().isEgg = true);
 		Engine.RegisterPrefab("obj/relic", p => p.AddComponent<RelicScript>());
+		for (int h = 0; h < 4; h++) Engine.RegisterPrefab("haz/haz" + h, p => p.AddComponent<SlimeShooter>());   // the hazard of each biome
 		Harvest("obj/ore0", "ore", 1);
 		Harvest("obj/ore1", "ore", 2);
 		Harvest("obj/oreBig0", "ore", 1, 6);

@@ -53,9 +53,7 @@ public class ProjectileScript : MonoBehaviour {
 	void OnTriggerEnter(Collider c){
 		GameObject g = c.gameObject;
 		if (enemyShot){
-			if (g.layer == 8 && g.GetComponent<NetworkView>().isMine){
-				g.SendMessage("TD",dmg);
-				g.SendMessage("K",t.position.x);
+			if (HitPlayer(g,dmg,t.position.x)){
 				Destroy(gameObject);
 			}
 		}
@@ -63,5 +61,14 @@ public class ProjectileScript : MonoBehaviour {
 			g.SendMessage("TD",new float[]{dmg,t.position.x},SendMessageOptions.DontRequireReceiver);
 			Destroy(gameObject);
 		}
+	}
+	//an enemy's shot or a hazard's ball that runs into the local player hurts it and knocks it back from x
+	public static bool HitPlayer(GameObject g,int dmg,float x){
+		if (g.layer == 8 && g.GetComponent<NetworkView>().isMine){
+			g.SendMessage("TD",dmg);
+			g.SendMessage("K",x);
+			return true;
+		}
+		return false;
 	}
 }

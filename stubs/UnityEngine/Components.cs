@@ -69,6 +69,7 @@ namespace UnityEngine
 		public void Stop() { playing = null; }
 		public void Rewind() { foreach (AnimationState s in states.Values) s.time = 0; }
 		public bool isPlaying { get { return playing != null; } }
+		public bool IsPlaying(string name) { return playing == name; }
 		internal override void Copied() { states = new Dictionary<string, AnimationState>(); }
 	}
 
