@@ -4,43 +4,63 @@ using Xunit;
 
 public class HazardTests : Scene
 {
-	[Fact]
-	public void SlimeShooterShootsABallThatFliesAtThePlayerAndPops()
+	/// <summary>The player teleported to the first district.</summary>
+	static GameScript District()
 	{
-		Engine.RegisterPrefab("haz/slimeball", p => p.AddComponent<Slimeball>());
-		Network.InitializeServer(1, 25000, false);
-		GameObject player = new GameObject("player") { layer = 8 };
-		player.transform.position = new Vector3(10, 0, 0);
-		SlimeShooter shooter = new GameObject("shooter").AddComponent<SlimeShooter>();
-		shooter.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
-		Assert.Equal("default", shooter.b.GetComponent<Animation>().playing);
+		GameScript game = StartGame();
+		Random.InitState(1);
+		UseStation("Teleporter");
+		Program.Do("wait 3");
+		return game;
+	}
 
-		Engine.RunFor(0.6f);
+	[Fact]
+	public void ADistrictsHazardShootsABallThatHurtsAndThrowsBackThePlayerItRunsIntoAndPops()
+	{
+		GameScript game = District();
+		Transform player = MenuScript.player.transform;
+		Program.Do("touch haz0(Clone) player(Clone)");
+		Program.Do("wait 0.6");
 		GameObject ball = Engine.Find("slimeball(Clone)");
-		Assert.NotNull(ball);
-		Engine.RunFor(1f);
-		Assert.InRange(ball.transform.position.x, 4f, 10.5f);
-		Assert.Equal(0f, ball.transform.position.y, 3);
+		float was = Vector3.Distance(ball.transform.position, player.position);
+		Program.Do("wait 0.5");
+		Assert.True(Vector3.Distance(ball.transform.position, player.position) < was);   // it flies at the player
 
-		Engine.RunFor(4.5f);
+		Assert.Equal("4/4", game.txtHP[0].text);
+		Program.Do("touch slimeball(Clone) player(Clone)");
+		Assert.Equal("2/4", game.txtHP[0].text);
+		Assert.Equal(-25f, MenuScript.player.GetComponent<Rigidbody>().velocity.x);
 		Assert.Equal("slimeded", ball.GetComponent<Slimeball>().b.GetComponent<Animation>().playing);
-		Engine.RunFor(4f);
+		Vector3 popped = ball.transform.position;
+		Program.Do("wait 1");
+		Assert.Equal(popped, ball.transform.position);
+		Program.Do("touch slimeball(Clone) player(Clone)");   // popped, it hurts no one
+		Assert.Equal("2/4", game.txtHP[0].text);
+		Program.Do("wait 8");
 		Assert.False(ball);
 		Assert.Empty(Engine.errors);
 	}
 
 	[Fact]
-	public void APlayersGadgetFiresThreeShotsHalfASecondApartThenGoes()
+	public void TheGadgetSabersSwingDropsAGadgetThatFiresThreeShotsHalfASecondApartThatHurtEnemies()
 	{
-		StartGame();
-		MenuScript.player.SendMessage("GadgetSpawn");
+		Owns(36, 304, 1);
+		Saved("0starting", 1);   // the Gadget Saber in hand
+		District();
+		EnemyScript spider = Engine.Find("spider(Clone)").GetComponent<EnemyScript>();
+		int hp = spider.hp;
+		PlayerAttackTests.Fight("spider(Clone)");
+		Random.InitState(1);   // a swing that drops the gadget (one in four)
+		Program.Do("click spider(Clone)");
 		GameObject gadget = Engine.Find("gadget(Clone)");
 		Assert.NotNull(Engine.Existing<GadgetScript>(gadget));
-		Engine.RunFor(1.1f);
+		Program.Do("wait 1.1");
 		Assert.Equal(2, Engine.Objects.Count(o => o.name == "gadgetShot(Clone)"));
-		Engine.RunFor(0.5f);
+		Program.Do("wait 0.5");
 		Assert.Equal(3, Engine.Objects.Count(o => o.name == "gadgetShot(Clone)"));
 		Assert.False(gadget);
+		Program.Do("touch gadgetShot(Clone) spider(Clone)");
+		Assert.Equal(hp - 5, spider.hp);
 		Assert.Empty(Engine.errors);
 	}
 }
