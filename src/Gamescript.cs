@@ -422,12 +422,12 @@ RefreshSlot(slot[i]);
 }
 i++;
 }
-if (holdingItem.id == 0)
-{
 if (q == 0)
 {
 q = 1;
 }
+if (holdingItem.id == 0)
+{
 holdingItem = new Item(id, q, 0, GetRandomTier(), 0, new int[] {UnityEngine.Random.Range(0, 5), UnityEngine.Random.Range(0, 5), UnityEngine.Random.Range(0, 5)});
 }
 else

@@ -30,7 +30,7 @@ public partial class GameScript : MonoBehaviour
 	void	SwapItem(int slot)
 	{
 		GetComponent<AudioSource>().PlayOneShot((AudioClip) Resources.Load("Au/CLICK1"), Menuu.soundLevel/10f);
-		if ((((slot == 36) && ((this.holdingItem.id < 300) || (this.holdingItem.id > 599))) || (((slot == 37) && ((this.holdingItem.id < 600) || (this.holdingItem.id > 699))) || (((slot == 38) && ((this.holdingItem.id < 700) || (this.holdingItem.id > 799))) || (((slot == 39) && ((this.holdingItem.id < 800) || (this.holdingItem.id > 899))) || ((((slot == 40) || (slot == 41)) && ((this.holdingItem.id < 900) || (this.holdingItem.id > 999))) || ((slot < 6) && ((this.holdingItem.id >= 1000) && ((this.droidCount >= 3) && (this.holdingItem.id < 2000))))))))))
+		if ((((slot == 36) && ((this.holdingItem.id < 300) || (this.holdingItem.id > 599))) || (((slot == 37) && ((this.holdingItem.id < 600) || (this.holdingItem.id > 699))) || (((slot == 38) && ((this.holdingItem.id < 700) || (this.holdingItem.id > 799))) || (((slot == 39) && ((this.holdingItem.id < 800) || (this.holdingItem.id > 899))) || ((((slot == 40) || (slot == 41)) && ((this.holdingItem.id < 900) || (this.holdingItem.id > 999))) || ((slot < 6) && ((this.holdingItem.id >= 1000) && ((this.droidCount >= 3) && ((this.holdingItem.id < 2000) && ((this.inventory[slot].id < 1000) || (this.inventory[slot].id >= 2000))))))))))))
 		{
 			Error(2);
 		}

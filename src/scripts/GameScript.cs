@@ -325,6 +325,7 @@ public partial class GameScript : MonoBehaviour
         while (i < 38)
         {
             PlayerPrefs.SetInt(Menuu.curChar + "cc" + i, 0);
+            combatChips[i] = 0;
             i++;
         }
 

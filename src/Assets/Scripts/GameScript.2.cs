@@ -502,6 +502,7 @@ public partial class GameScript : MonoBehaviour {
                         UpdateMana();
                         print("Using Combat Chip:" + a);
                         ActivateCombatChip(a);
+                        skilling = true;
                         StartCoroutine(WaitChip());
                     }
                 }

@@ -441,6 +441,7 @@ public partial class GameScript : MonoBehaviour
 		scarabCounter=0;
 		curPlanet=0;
 		spawnedRelic=false;
+		inInstance=false;
 
 		readyPlayers=0;
 	}
@@ -616,6 +617,7 @@ public partial class GameScript : MonoBehaviour
 	{ 
 		int a = SpawnerScript.curBiome;
 			planetRelics [a]++;
+			if (portalUses [a] != -1)
 			portalUses [a] += 3;
 			PlayerPrefs.SetInt ("planetRelics" + a, planetRelics [a]);
 			PlayerPrefs.SetInt ("portalUses" + a, portalUses [a]);

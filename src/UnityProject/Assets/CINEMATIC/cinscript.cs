@@ -26,7 +26,7 @@ public GameObject soldier, planet, flamethrower, targetCube, human, sword, light
 	// Update is called once per frame
 	void Update () {
 		if (Input.GetKeyDown (KeyCode.Space)) {
-
+			StartCoroutine(WriteCode());
 		}
 	}
 
