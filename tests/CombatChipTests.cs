@@ -8,8 +8,8 @@ public class CombatChipTests : Scene
 	public void RightClickEntersCombatModeWhereTheHotbarCastsTheChipsSkill()
 	{
 		Owns();
-		Saved("0pStat4", 1);   // one intelligence: 5 mana at most, all of it left
-		Saved("0mana", 5);
+		Saved("0pStat4", 6);   // six intelligence: 10 mana at most, all of it left
+		Saved("0mana", 10);
 		GameScript game = StartGame();
 
 		Engine.Press("Mouse1");
@@ -19,7 +19,9 @@ public class CombatChipTests : Scene
 
 		Engine.Press("UseItem1");   // chip 1, Swiftness: 5 mana, +7 speed
 		Engine.Run(2);
-		Assert.Equal(0, GameScript.mana);
+		Engine.Press("UseItem1");   // too soon to cast again
+		Engine.Run(2);
+		Assert.Equal(5, GameScript.mana);
 		Assert.Equal(16, Field<int>(MenuScript.player.GetComponent<PlayerScript>(), "spd"));
 		Assert.NotNull(Engine.Find("txtSkill(Clone)"));
 

@@ -48,6 +48,24 @@ public class CraftStationTests : Scene
 	}
 
 	[Fact]
+	public void EachQuickCraftOfAnUnlockedPotionAddsToTheHeldPotions()
+	{
+		Owns(1, 60, 1, 2, 11, 9, 3, 21, 9, 4, 31, 9);
+		Saved("1p0r0", 1);   // the first alchemy recipe unlocked
+		GameScript game = StartGame();
+		Random.InitState(1);
+		UseStation("Alchemy Station");
+		ClickSlot(1);
+		for (int i = 0; i < 8; i++) {
+			int held = Field<Item>(game, "holdingItem").q;
+			Click("0", "recipe", 16);
+			Assert.Equal(8 - i, Field<Item[]>(game, "inventory")[2].q);
+			Assert.True(Field<Item>(game, "holdingItem").q > held);
+		}
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
 	public void AlchemyRefusesAPartOfAnotherTier()
 	{
 		Owns(1, 11, 1, 2, 22, 1);

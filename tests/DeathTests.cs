@@ -18,6 +18,7 @@ public class DeathTests : Scene
 	{
 		Owns();
 		Saved("0cS0", 2);   // two kills
+		Saved("0cc1", 3);   // Strength I: +3 strength
 		GameScript game = StartGame();
 		KilledBySlimey();
 		Assert.True(GameScript.dead);
@@ -38,6 +39,8 @@ public class DeathTests : Scene
 		Assert.True(GameScript.hp > 0);
 		Assert.Equal(300, Field<Item[]>(game, "inventory")[36].id);
 		Assert.Equal(1, PlayerPrefs.GetInt("0isChar"));
+		Assert.Equal("1", game.txtPlayerStat[1].text);   // the clone's sword only
+		Assert.Equal(0, PlayerPrefs.GetInt("0cc1"));
 		Assert.Empty(Engine.errors);
 	}
 

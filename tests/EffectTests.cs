@@ -114,12 +114,12 @@ public class EffectTests : Scene
 	{
 		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 		Cinematic cin = new GameObject("cinematic").AddComponent<Cinematic>();
-		cin.SendMessage("WriteCode");
+		Engine.Press("Space");
 		Engine.RunFor(0.9f);
 		Assert.Equal("", cin.mainText.text);
 		Engine.RunFor(1f);
 		Assert.Equal("COLLECT RESOURCES\nFOR CRAFTING", cin.mainText.text);
-		cin.SendMessage("WriteCode");
+		Engine.Press("Space");
 		Engine.RunFor(2f);
 		Assert.Equal("SAVE THE GALAXY", cin.mainText.text);
 		Assert.Empty(Engine.errors);

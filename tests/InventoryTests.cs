@@ -142,9 +142,9 @@ public class InventoryTests : Scene
 	}
 
 	[Fact]
-	public void AFourthDroidIsRefusedOnAHotbarSlotThatHoldsAnotherItem()
+	public void AFourthDroidIsRefusedOnAHotbarSlotThatHoldsAnotherItemAndSwapsForADroid()
 	{
-		Owns(1, 1000, 1, 2, 1000, 1, 3, 60, 1, 7, 1000, 1);   // with the starting droid, three on the hotbar
+		Owns(1, 1001, 1, 2, 1000, 1, 3, 60, 1, 7, 1002, 1);   // with the starting droid, three on the hotbar
 		GameScript game = StartGame();
 		Item[] inventory = Field<Item[]>(game, "inventory");
 		Engine.Press("Inventory");
@@ -153,7 +153,11 @@ public class InventoryTests : Scene
 		ClickSlot(7);
 		ClickSlot(3);
 		Assert.Equal(60, inventory[3].id);
-		Assert.Equal(1000, Field<Item>(game, "holdingItem").id);
+		Assert.Equal(1002, Field<Item>(game, "holdingItem").id);
+
+		ClickSlot(1);
+		Assert.Equal(1002, inventory[1].id);
+		Assert.Equal(1001, Field<Item>(game, "holdingItem").id);
 		Assert.Equal(3, Field<int>(game, "droidCount"));
 		Assert.Empty(Engine.errors);
 	}

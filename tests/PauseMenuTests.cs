@@ -31,4 +31,18 @@ public class PauseMenuTests : Scene
 		Assert.False(game.menuPause.activeSelf);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void QuittingFromADistrictStartsTheNextGameOnTheShip()
+	{
+		StartGame();
+		UseStation("Teleporter");
+		Program.Do("wait 3");
+		Program.Do("press Cancel");
+		Click("bQuit");
+		Program.Do("wait 1");
+		Program.Do("press B");
+		Assert.True(GameScript.buildMode);
+		Assert.Null(Engine.Find("txtError(Clone)"));
+	}
 }

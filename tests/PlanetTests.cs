@@ -29,6 +29,7 @@ public class PlanetTests : Scene
 		int relics = GameScript.planetRelics[0];
 		Program.Do("touch \"relic(Clone)\" \"player(Clone)\"");
 		Assert.Equal(relics + 1, GameScript.planetRelics[0]);
+		Assert.Equal(-1, PlayerPrefs.GetInt("portalUses0"));   // planet 0's portal stays infinite
 
 		// the first end portal that shows another biome than this one's (0)
 		GameObject portal = GameScript.endPortal.Take(3).First(p => p.GetComponent<PortalScript>().biome != 0);

@@ -87,6 +87,7 @@ public class PlayerAttackTests : Scene
 		Program.Do("press UseItem2");
 		Assert.Equal(3, GameScript.hp);
 		Assert.False(player.bubbleShield.activeSelf);
+		Program.Do("wait 1");   // a chip casts again a tenth of a second after the last
 		Program.Do("press UseItem3");
 		Assert.Equal(0, GameScript.mana);
 		Assert.True(player.bubbleShield.activeSelf);
