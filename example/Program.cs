@@ -82,7 +82,7 @@ public static class Program
 			game.menuRecipe, game.menuPlanets, game.menuCombat, game.menuPause, game.menuDeath, game.menuUnlocked, game.menuTalking,
 			game.savingGameMenu, game.hoverItem, game.hoverDroid, game.skillBar, game.actionCursor, game.buildBar, game.buildGrid,
 			game.hoverBuild, game.cursorEmblemForge, game.holdingItemObj, game.itemWiper, game.recipeVictory, game.barImmobile,
-			game.bRecipe, game.txtWaiting, game.bClone, game.bMainMenu, game.unlockedIcon, game.unlockedParticles, talking.bit };
+			game.txtWaiting, game.bClone, game.bMainMenu, game.unlockedIcon, game.unlockedParticles, talking.bit };
 		foreach (GameObject g in shown.Concat(game.blackBar).Concat(game.deathStat).Concat(game.statUp.Select(b => b.GetComponent<StatUp>().up)))
 			g.SetActive(false);
 	}

@@ -25,7 +25,7 @@ public class CraftStationTests : Scene
 	}
 
 	[Fact]
-	public void AlchemyTurnsAPlantABugAndAMonsterPartIntoAPotionAndUnlocksItsRecipe()
+	public void AlchemyTurnsAPlantABugAndAMonsterPartIntoAPotionAndUnlocksItsRecipeThatTheBookQuickCrafts()
 	{
 		Owns(1, 11, 2, 2, 21, 2, 3, 31, 2);
 		GameScript game = StartGame();
@@ -44,6 +44,13 @@ public class CraftStationTests : Scene
 		Assert.InRange(craft[3].q, 1, 3);
 		Assert.Equal(1, craft[0].q);
 		Assert.Equal(1, Field<int[,]>(game, "recipeUnlocked1")[0, 0]);
+
+		Click("bRecipe");   // the book shows the recipe and quick-crafts it from the parts left in the craft slots
+		Assert.True(game.menuRecipe.activeSelf);
+		Assert.Equal("Health & Mana Recipes", game.txtRecipeName[0].text);
+		Click("0", "recipe", 16);
+		Assert.Equal(60, Field<Item>(game, "holdingItem").id);
+		Assert.Equal(0, craft[0].q);
 		Assert.Empty(Engine.errors);
 	}
 
