@@ -290,9 +290,16 @@ public static class Program
 		return s;
 	}
 
+	// An object by its name; NAME#k is the k-th object of that name.
+	static GameObject Find(string name)
+	{
+		string[] p = name.Split('#');
+		return p.Length < 2 ? Engine.Find(name) : Engine.Objects.Where(o => o.name == p[0]).ElementAtOrDefault(int.Parse(p[1]) - 1);
+	}
+
 	static GameObject Named(string name)
 	{
-		GameObject go = Engine.Find(name);
+		GameObject go = Find(name);
 		if (!go) Console.WriteLine("no object named " + name);
 		return go;
 	}
@@ -300,7 +307,7 @@ public static class Program
 	// The pointer on an object: a blank one is made when the scene lacks it.
 	static void Point(string[] w)
 	{
-		GameObject go = Engine.Find(w[1]) ?? new GameObject(w[1]);
+		GameObject go = Find(w[1]) ?? new GameObject(w[1]);
 		if (w.Length > 2) go.tag = w[2];
 		if (w.Length > 3) go.layer = int.Parse(w[3]);
 		Engine.pointed = go;

@@ -4,13 +4,6 @@ using Xunit;
 
 public class PlanetTests : Scene
 {
-	/// <summary>The player walks into this object's trigger, as `touch`, for one of several objects of the same name.</summary>
-	static void WalkInto(GameObject obj)
-	{
-		Engine.Contact(obj, "OnTriggerEnter", MenuScript.player.GetComponent<Collider>());
-		Engine.Run(1);
-	}
-
 	[Fact]
 	public void TheTeleporterGeneratesADistrictWhoseEndPortalLeadsToATownOfItsBiomeAndTheTownsPortalBackToTheShip()
 	{
@@ -31,10 +24,12 @@ public class PlanetTests : Scene
 		Assert.Equal(relics + 1, GameScript.planetRelics[0]);
 
 		// the first end portal that shows another biome than this one's (0)
-		GameObject portal = GameScript.endPortal.Take(3).First(p => p.GetComponent<PortalScript>().biome != 0);
+		GameObject[] portals = Engine.Objects.Where(o => o.name == "portal(Clone)").ToArray();
+		int k = System.Array.FindIndex(portals, p => p.GetComponent<PortalScript>().biome != 0);
+		GameObject portal = portals[k];
 		int biome = portal.GetComponent<PortalScript>().biome;
 		Engine.RunFor(1);
-		WalkInto(portal);
+		Program.Do("touch portal(Clone)#" + (k + 1) + " \"player(Clone)\"");
 		Program.Do("press Up");
 		Engine.RunFor(3);
 		Assert.False(portal);
@@ -43,7 +38,7 @@ public class PlanetTests : Scene
 		Assert.Contains(Engine.Objects, o => o.name == "npcStorage(Clone)");
 
 		Engine.RunFor(1);
-		WalkInto(GameScript.endPortal[3]);   // the town's way back to the ship
+		Program.Do("touch portal(Clone)#2 \"player(Clone)\"");   // the town's way back to the ship
 		Program.Do("press Up");
 		Engine.RunFor(3);
 		Assert.False(GameScript.inInstance);
