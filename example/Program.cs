@@ -131,6 +131,14 @@ public static class Program
 			"Gear Forge", 10, "Cooking Station", 11, "Alchemy Station", 12, "Gather Terminal", 14, "Chip Terminal", 17, "Door 18", 18,
 			"Door 19", 19, "HelpBot", 20, "Captain Atlas", 21, "WorkBot", 22, "Gafgard", 23, "Flora", 24, "Minister Odin", 25, "Kylocke", 26 };
 		for (int k = 0; k < npcs.Length; k += 2) Npc(new GameObject((string)npcs[k]), (int)npcs[k + 1]);
+		// Kylocke's stand: a Mystery Gift for 25 World Fragments, its values set before its Awake, as the scene gives them
+		GameObject stand = new GameObject("Kylocke's Stand");
+		stand.SetActive(false);
+		KylockeStand kylocke = stand.AddComponent<KylockeStand>();
+		kylocke.itemID = 54;
+		kylocke.cost = 25;
+		Npc(stand, 53);
+		stand.SetActive(true);
 		new GameObject("Ship Droids").AddComponent<GatherNPCScript>();
 	}
 

@@ -70,15 +70,18 @@ public class NpcTests : Scene
 	{
 		Owns(1, 51, 30);
 		GameScript game = StartGame();
-		KylockeStand stand = new GameObject("kylockeStand").AddComponent<KylockeStand>();
-		stand.gameObject.AddComponent<NPCScript>().id = 53;   // a stand, as the scene holds it
-		stand.transform.position = new Vector3(10, 0, 0);
-		stand.SendMessage("Set", new[] { 800, 25 });
+		KylockeStand stand = Engine.Find("Kylocke's Stand").GetComponent<KylockeStand>();
+		Assert.Equal("Mystery Gift", stand.txtName[0].text);
 		Assert.Equal("25", stand.txtCost[0].text);
 
-		UseStation("kylockeStand");
+		UseStation("Kylocke's Stand");
 		Assert.Equal(5, game.GetFragments());
-		Assert.Contains(Engine.Objects, o => o.name == "i(Clone)" && o.transform.position == stand.transform.position);
+		Assert.Equal("i54", Engine.Find("i(Clone)").GetComponent<Renderer>().material.name);
+		Program.Do("wait 1");
+		Program.Do("press Up");   // 5 left: refused
+		Assert.Equal(5, game.GetFragments());
+		Assert.Single(Engine.Objects, o => o.name == "i(Clone)");
+		Assert.NotNull(Engine.Find("txtError(Clone)"));
 		Assert.Empty(Engine.errors);
 	}
 
