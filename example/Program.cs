@@ -324,9 +324,12 @@ public static class Program
 
 	static void Spawn(string[] w)
 	{
+		Vector3 at = w.Length > 3 ? new Vector3(Number(w[2]), Number(w[3]), 0) : Vector3.zero;
+		Type script = Type.GetType(w[1] + ", Assembly-CSharp");
+		if (script == null) { Network.Instantiate(Resources.Load(w[1]), at, Quaternion.identity, 0); return; }   // a prefab's path, as Chunk spawns it
 		GameObject go = new GameObject(w[1]);
-		if (w.Length > 3) go.transform.position = new Vector3(Number(w[2]), Number(w[3]), 0);
-		Component c = go.AddComponent(Type.GetType(w[1] + ", Assembly-CSharp", true));
+		go.transform.position = at;
+		Component c = go.AddComponent(script);
 		if (c is GrompulusScript) ((GrompulusScript)c).egg.AddComponent<ProjectileScript>().dmg = 2;   // the egg it lobs hurts as hard as its body, atk 2
 	}
 

@@ -6,11 +6,11 @@ public class DeathTests : Scene
 	// A Slimey (attack 3) runs into the player twice, a second apart: enough for a character of 4 hp.
 	internal static void KilledBySlimey()
 	{
-		Program.Do("spawn Slimey");
-		Program.Do("bump Slimey \"player(Clone)\"");
+		Program.Do("spawn e/slimey");
+		Program.Do("bump slimey(Clone) \"player(Clone)\"");
 		Assert.Equal(GameScript.maxhp - 3, GameScript.hp);
 		Program.Do("wait 1");
-		Program.Do("bump Slimey \"player(Clone)\"");
+		Program.Do("bump slimey(Clone) \"player(Clone)\"");
 	}
 
 	[Fact]

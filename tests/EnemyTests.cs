@@ -4,18 +4,15 @@ using Xunit;
 
 public class EnemyTests : Scene
 {
-	// An enemy as the planet's chunks spawn it, at an offset from the player.
-	static GameObject Spawn(string prefab, float dx, float dy)
+	// An enemy at an offset from the player, the example's `spawn`: its prefab as the planet's chunks spawn it, or, for one
+	// whose prefab the scripts never load, its script on the object that a scene would hold.
+	static GameObject Spawn(string what, float dx, float dy)
 	{
-		return (GameObject)Network.Instantiate(Resources.Load(prefab), MenuScript.player.transform.position + new Vector3(dx, dy, 0), Quaternion.identity, 0);
+		Vector3 at = MenuScript.player.transform.position + new Vector3(dx, dy, 0);
+		Program.Do(System.FormattableString.Invariant($"spawn {what} {at.x} {at.y}"));
+		return Engine.Find(what.Contains('/') ? what.Split('/')[1] + "(Clone)" : what);
 	}
-	// An enemy whose prefab the scripts never load: the object that a scene would hold.
-	static T Place<T>(float dx, float dy) where T : EnemyScript
-	{
-		GameObject go = new GameObject(typeof(T).Name);
-		go.transform.position = MenuScript.player.transform.position + new Vector3(dx, dy, 0);
-		return go.AddComponent<T>();
-	}
+	static T Place<T>(float dx, float dy) where T : EnemyScript { return Spawn(typeof(T).Name, dx, dy).GetComponent<T>(); }
 	static void SeePlayer(GameObject enemy) { enemy.SendMessage("OnTriggerEnter", MenuScript.player.GetComponent<Collider>()); }
 	static int Count(string name) { return Engine.Objects.Count(o => o.name == name); }
 
