@@ -72,10 +72,10 @@ public class EffectTests : Scene
 	{
 		SquareScript sq = new GameObject("square").AddComponent<SquareScript>();
 		Renderer r = sq.GetComponent<Renderer>();
-		Engine.Call(sq.gameObject, "OnMouseEnter");
+		Program.Do("point square");
 		Assert.Equal("materialHovering", r.material.name);
 		Assert.Equal("hover", sq.GetComponent<AudioSource>().played[0]);
-		Engine.Call(sq.gameObject, "OnMouseExit");
+		Program.Do("point backdrop");   // the pointer on something else
 		Assert.Equal("materialNormal", r.material.name);
 
 		sq.SendMessage("Hit");

@@ -24,15 +24,17 @@ namespace UnityEngine
 		internal static bool buildingPrefab, inFrame;
 		static int levelToLoad = -1;
 		public static int frameCount { get; private set; }
-		/// <summary>The object under the pointer, that a ray from Camera.ScreenPointToRay hits.</summary>
+		/// <summary>The object under the pointer, that a ray from Camera.ScreenPointToRay hits; when it changes, the frame
+		/// sends OnMouseExit to the one before and OnMouseEnter to it.</summary>
 		public static GameObject pointed;
+		static GameObject hovered;
 
 		/// <summary>Forgets the scene, the levels, the prefabs, input, time and the network: a new start.</summary>
 		public static void Reset()
 		{
 			objects.Clear(); coroutines.Clear(); errors.Clear(); doomed.Clear(); contacts.Clear(); levels.Clear(); prefabSetups.Clear(); assets.Clear();
 			held.Clear(); down.Clear(); up.Clear(); pressed.Clear(); toPress.Clear(); toRelease.Clear();
-			levelToLoad = -1; frameCount = 0; pointed = null; inFrame = false;
+			levelToLoad = -1; frameCount = 0; pointed = hovered = null; inFrame = false;
 			Time.time = 0; Time.timeScale = 1;
 			Input.mousePosition = Vector3.zero;
 			Application.loadedLevel = 0;
@@ -84,6 +86,7 @@ namespace UnityEngine
 			List<Action> touching = contacts.ToList();
 			contacts.Clear();
 			foreach (Action contact in touching) contact();
+			if (hovered != pointed) { GameObject was = hovered; hovered = pointed; Call(was, "OnMouseExit"); Call(pointed, "OnMouseEnter"); }
 			foreach (MonoBehaviour mb in live) if (Runs(mb) && mb.started) Invoke(mb, "Update");
 			ResumeCoroutines(false);
 			ResumeCoroutines(true);
