@@ -27,9 +27,9 @@ public static class Program
 			Hud(game);
 		});
 		Engine.RegisterPrefab("player", Player);
-		Engine.RegisterPrefab("txtGet", p => p.AddComponent<TextGet>());
-		Engine.RegisterPrefab("txtGet2", p => p.AddComponent<TextGet>());
-		Engine.RegisterPrefab("txtSkill", p => p.AddComponent<TextGet>());
+		Engine.RegisterPrefab("txtGet", Text<TextGet>);
+		Engine.RegisterPrefab("txtGet2", Text<TextGet>);
+		Engine.RegisterPrefab("txtSkill", Text<TextGet>);
 		for (int i = 0; i < 5; i++) {
 			int worth = new[] { 1, 5, 10, 15, 20 }[i];
 			Engine.RegisterPrefab("exp/exp" + i, p => { p.tag = "exp"; p.AddComponent<EXPScript>().exp = worth; });
@@ -63,8 +63,8 @@ public static class Program
 		District();
 		// The texts: the error text is a TextGet that shows the message, the numbers (damage, healing, mana, score) carry
 		// TextNumber; the test scene's ship "-" and the test scene itself.
-		Engine.RegisterPrefab("txtError", p => p.AddComponent<TextGet>());
-		foreach (string n in new[] { "txt", "txt2", "txt3", "txt4", "txtScore" }) Engine.RegisterPrefab(n, p => p.AddComponent<TextNumber>());
+		Engine.RegisterPrefab("txtError", Text<TextGet>);
+		foreach (string n in new[] { "txt", "txt2", "txt3", "txt4", "txtScore" }) Engine.RegisterPrefab(n, Text<TextNumber>);
 		Engine.RegisterPrefab("-", p => Empty(p.AddComponent<ShipScript>(), "parent"));
 		Engine.RegisterLevel(2, TestScene);
 	}
@@ -86,6 +86,9 @@ public static class Program
 		foreach (GameObject g in shown.Concat(game.blackBar).Concat(game.deathStat).Concat(game.statUp.Select(b => b.GetComponent<StatUp>().up)))
 			g.SetActive(false);
 	}
+
+	// A floating text: its script, and DestroyScript that takes it away after its wait, a second.
+	static void Text<T>(GameObject p) where T : Component { p.AddComponent<T>(); p.AddComponent<DestroyScript>().wait = 1; }
 
 	// A field that the code fills itself at run time: the prefab leaves it empty, without the stand-in's blank.
 	static T Empty<T>(T script, string field) where T : Component

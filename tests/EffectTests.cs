@@ -99,14 +99,15 @@ public class EffectTests : Scene
 	}
 
 	[Fact]
-	public void AnObjectWithDestroyScriptGoesAfterItsWait()
+	public void AFloatingTextGoesAfterItsWait()
 	{
-		GameObject burst = new GameObject("burst");
-		burst.AddComponent<DestroyScript>().wait = 1f;
+		StartGame();
+		UseStation("Kylocke's Stand");   // no World Fragments: the error text
+		GameObject txt = Engine.Find("txtError(Clone)");
 		Engine.RunFor(0.9f);
-		Assert.True(burst);
+		Assert.True(txt);
 		Engine.RunFor(0.2f);
-		Assert.False(burst);
+		Assert.False(txt);
 	}
 
 	[Fact]
