@@ -152,6 +152,7 @@ public static class Program
 	static void Player(GameObject p)
 	{
 		PlayerScript player = p.AddComponent<PlayerScript>();
+		p.AddComponent<DustScript>();   // the dust of a run and the booster of a jump or dash
 		foreach (GameObject box in new[] { player.attackCube, player.attackCube2 }) box.AddComponent<AttackCube>();   // the hit boxes
 		GameObject[] droids = new GameObject[6];
 		for (int i = 0; i < 6; i++) {

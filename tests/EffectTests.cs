@@ -42,17 +42,21 @@ public class EffectTests : Scene
 	[Fact]
 	public void DustRisesOnlyWhenRunningOnTheGroundAndTheBoosterOnAFastClimb()
 	{
+		StartGame();
+		DustScript d = Engine.Existing<DustScript>(MenuScript.player);
 		GameObject ground = new GameObject("ground") { layer = 11 };
 		ground.AddComponent<BoxCollider>();
-		ground.transform.position = new Vector3(0, -1, 0);
+		ground.transform.position = new Vector3(0, -5, 0);   // under the player's feet
 		ground.transform.localScale = new Vector3(100, 1, 1);
-		DustScript d = new GameObject("player").AddComponent<DustScript>();
-		for (int i = 0; i < 10; i++) { d.transform.position += new Vector3(0.1f, 0, 0); Engine.Run(1); }
+		Program.Do("hold Right");
+		Program.Do("wait 0.5");
+		Program.Do("release Right");
 		Assert.True(d.dust.isPlaying);
 		Assert.False(d.booster.isPlaying);
 
 		d.dust.Stop();
-		for (int i = 0; i < 10; i++) { d.transform.position += new Vector3(0.1f, 0.5f, 0); Engine.Run(1); }
+		Program.Do("press Jump");
+		Program.Do("wait 0.5");
 		Assert.False(d.dust.isPlaying);
 		Assert.True(d.booster.isPlaying);
 	}
