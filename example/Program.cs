@@ -66,6 +66,15 @@ public static class Program
 		Engine.RegisterPrefab("txtError", Text<TextGet>);
 		foreach (string n in new[] { "txt", "txt2", "txt3", "txt4", "txtScore" }) Engine.RegisterPrefab(n, Text<TextNumber>);
 		Engine.RegisterPrefab("-", p => Empty(p.AddComponent<ShipScript>(), "parent"));
+		Engine.RegisterPrefab("worm", p => {   // the test scene's worm: a head that flies as a ship, parts that each follow the one before
+			GameObject before = null;
+			for (int i = 0; i < 4; i++) {
+				GameObject part = new GameObject(i == 0 ? "head" : "part" + i);
+				part.transform.parent = p.transform;
+				Empty(part.AddComponent<ShipScript>(), "parent").parent = before;
+				before = part;
+			}
+		});
 		Engine.RegisterLevel(2, TestScene);
 	}
 

@@ -27,13 +27,12 @@ public class TestSceneTests : Scene
 	}
 
 	[Fact]
-	public void AShipTurnsToThePointerFliesAt15BoostsTo25AndAChainedOneFollows()
+	public void AWormsHeadTurnsToThePointerFliesAt15BoostsTo25AndTheNextPartFollows()
 	{
 		LoadTestScene();
-		Engine.Press("Space"); Engine.Run(2);
-		ShipScript ship = Engine.Find("SHIP").GetComponent<ShipScript>();
-		ShipScript tail = new GameObject("tail").AddComponent<ShipScript>();
-		tail.parent = ship.gameObject;
+		Engine.Press("Z"); Engine.Run(2);
+		Transform worm = Engine.Find("worm(Clone)").transform;
+		ShipScript ship = worm.GetChild(0).GetComponent<ShipScript>(), tail = worm.GetChild(1).GetComponent<ShipScript>();   // its head and the part after it
 		Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(0, 1000, 0));
 		Engine.RunFor(3f);
 		Assert.Equal(90f, ship.transform.eulerAngles.z, 0);
