@@ -50,6 +50,11 @@ public class SpawnerScript : MonoBehaviour {
 		StartCoroutine(BackToShipFinal());
 	}
 	
+	[RPC]
+	void Retry(){
+		gameScript.Retry();
+	}
+	
 	IEnumerator BackToShipFinal(){
 		hazards = 0;
 		GameScript.districtLevel = 0;
