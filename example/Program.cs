@@ -27,9 +27,9 @@ public static class Program
 			Hud(game);
 		});
 		Engine.RegisterPrefab("player", Player);
-		Engine.RegisterPrefab("txtGet", p => p.AddComponent<TextGet>());
-		Engine.RegisterPrefab("txtGet2", p => p.AddComponent<TextGet>());
-		Engine.RegisterPrefab("txtSkill", p => p.AddComponent<TextGet>());
+		Engine.RegisterPrefab("txtGet", Text<TextGet>);
+		Engine.RegisterPrefab("txtGet2", Text<TextGet>);
+		Engine.RegisterPrefab("txtSkill", Text<TextGet>);
 		for (int i = 0; i < 5; i++) {
 			int worth = new[] { 1, 5, 10, 15, 20 }[i];
 			Engine.RegisterPrefab("exp/exp" + i, p => { p.tag = "exp"; p.AddComponent<EXPScript>().exp = worth; });
@@ -63,9 +63,18 @@ public static class Program
 		District();
 		// The texts: the error text is a TextGet that shows the message, the numbers (damage, healing, mana, score) carry
 		// TextNumber; the test scene's ship "-" and the test scene itself.
-		Engine.RegisterPrefab("txtError", p => p.AddComponent<TextGet>());
-		foreach (string n in new[] { "txt", "txt2", "txt3", "txt4", "txtScore" }) Engine.RegisterPrefab(n, p => p.AddComponent<TextNumber>());
+		Engine.RegisterPrefab("txtError", Text<TextGet>);
+		foreach (string n in new[] { "txt", "txt2", "txt3", "txt4", "txtScore" }) Engine.RegisterPrefab(n, Text<TextNumber>);
 		Engine.RegisterPrefab("-", p => Empty(p.AddComponent<ShipScript>(), "parent"));
+		Engine.RegisterPrefab("worm", p => {   // the test scene's worm: a head that flies as a ship, parts that each follow the one before
+			GameObject before = null;
+			for (int i = 0; i < 4; i++) {
+				GameObject part = new GameObject(i == 0 ? "head" : "part" + i);
+				part.transform.parent = p.transform;
+				Empty(part.AddComponent<ShipScript>(), "parent").parent = before;
+				before = part;
+			}
+		});
 		Engine.RegisterLevel(2, TestScene);
 	}
 
@@ -82,10 +91,13 @@ public static class Program
 			game.menuRecipe, game.menuPlanets, game.menuCombat, game.menuPause, game.menuDeath, game.menuUnlocked, game.menuTalking,
 			game.savingGameMenu, game.hoverItem, game.hoverDroid, game.skillBar, game.actionCursor, game.buildBar, game.buildGrid,
 			game.hoverBuild, game.cursorEmblemForge, game.holdingItemObj, game.itemWiper, game.recipeVictory, game.barImmobile,
-			game.bRecipe, game.txtWaiting, game.bClone, game.bMainMenu, game.unlockedIcon, game.unlockedParticles, talking.bit };
+			game.txtWaiting, game.bClone, game.bMainMenu, game.unlockedIcon, game.unlockedParticles, talking.bit };
 		foreach (GameObject g in shown.Concat(game.blackBar).Concat(game.deathStat).Concat(game.statUp.Select(b => b.GetComponent<StatUp>().up)))
 			g.SetActive(false);
 	}
+
+	// A floating text: its script, and DestroyScript that takes it away after its wait, a second.
+	static void Text<T>(GameObject p) where T : Component { p.AddComponent<T>(); p.AddComponent<DestroyScript>().wait = 1; }
 
 	// A field that the code fills itself at run time: the prefab leaves it empty, without the stand-in's blank.
 	static T Empty<T>(T script, string field) where T : Component
@@ -131,6 +143,14 @@ public static class Program
 			"Gear Forge", 10, "Cooking Station", 11, "Alchemy Station", 12, "Gather Terminal", 14, "Chip Terminal", 17, "Door 18", 18,
 			"Door 19", 19, "HelpBot", 20, "Captain Atlas", 21, "WorkBot", 22, "Gafgard", 23, "Flora", 24, "Minister Odin", 25, "Kylocke", 26 };
 		for (int k = 0; k < npcs.Length; k += 2) Npc(new GameObject((string)npcs[k]), (int)npcs[k + 1]);
+		// Kylocke's stand: a Mystery Gift for 25 World Fragments, its values set before its Awake, as the scene gives them
+		GameObject stand = new GameObject("Kylocke's Stand");
+		stand.SetActive(false);
+		KylockeStand kylocke = stand.AddComponent<KylockeStand>();
+		kylocke.itemID = 54;
+		kylocke.cost = 25;
+		Npc(stand, 53);
+		stand.SetActive(true);
 		new GameObject("Ship Droids").AddComponent<GatherNPCScript>();
 	}
 
@@ -141,6 +161,7 @@ public static class Program
 	static void Player(GameObject p)
 	{
 		PlayerScript player = p.AddComponent<PlayerScript>();
+		p.AddComponent<DustScript>();   // the dust of a run and the booster of a jump or dash
 		foreach (GameObject box in new[] { player.attackCube, player.attackCube2 }) box.AddComponent<AttackCube>();   // the hit boxes
 		GameObject[] droids = new GameObject[6];
 		for (int i = 0; i < 6; i++) {
@@ -292,9 +313,16 @@ public static class Program
 		return s;
 	}
 
+	// An object by its name; NAME#k is the k-th object of that name.
+	static GameObject Find(string name)
+	{
+		string[] p = name.Split('#');
+		return p.Length < 2 ? Engine.Find(name) : Engine.Objects.Where(o => o.name == p[0]).ElementAtOrDefault(int.Parse(p[1]) - 1);
+	}
+
 	static GameObject Named(string name)
 	{
-		GameObject go = Engine.Find(name);
+		GameObject go = Find(name);
 		if (!go) Console.WriteLine("no object named " + name);
 		return go;
 	}
@@ -302,7 +330,7 @@ public static class Program
 	// The pointer on an object: a blank one is made when the scene lacks it.
 	static void Point(string[] w)
 	{
-		GameObject go = Engine.Find(w[1]) ?? new GameObject(w[1]);
+		GameObject go = Find(w[1]) ?? new GameObject(w[1]);
 		if (w.Length > 2) go.tag = w[2];
 		if (w.Length > 3) go.layer = int.Parse(w[3]);
 		Engine.pointed = go;
@@ -311,9 +339,12 @@ public static class Program
 
 	static void Spawn(string[] w)
 	{
+		Vector3 at = w.Length > 3 ? new Vector3(Number(w[2]), Number(w[3]), 0) : Vector3.zero;
+		Type script = Type.GetType(w[1] + ", Assembly-CSharp");
+		if (script == null) { Network.Instantiate(Resources.Load(w[1]), at, Quaternion.identity, 0); return; }   // a prefab's path, as Chunk spawns it
 		GameObject go = new GameObject(w[1]);
-		if (w.Length > 3) go.transform.position = new Vector3(Number(w[2]), Number(w[3]), 0);
-		Component c = go.AddComponent(Type.GetType(w[1] + ", Assembly-CSharp", true));
+		go.transform.position = at;
+		Component c = go.AddComponent(script);
 		if (c is GrompulusScript) ((GrompulusScript)c).egg.AddComponent<ProjectileScript>().dmg = 2;   // the egg it lobs hurts as hard as its body, atk 2
 	}
 
