@@ -4,20 +4,10 @@ using Xunit;
 
 public class HazardTests : Scene
 {
-	/// <summary>The player teleported to the first district.</summary>
-	static GameScript District()
-	{
-		GameScript game = StartGame();
-		Random.InitState(1);
-		UseStation("Teleporter");
-		Program.Do("wait 3");
-		return game;
-	}
-
 	[Fact]
 	public void ADistrictsHazardShootsABallThatHurtsAndThrowsBackThePlayerItRunsIntoAndPops()
 	{
-		GameScript game = District();
+		GameScript game = ObjectiveTests.District();
 		Transform player = MenuScript.player.transform;
 		Program.Do("touch haz0(Clone) player(Clone)");
 		Program.Do("wait 0.6");
@@ -46,7 +36,7 @@ public class HazardTests : Scene
 	{
 		Owns(36, 304, 1);
 		Saved("0starting", 1);   // the Gadget Saber in hand
-		District();
+		ObjectiveTests.District();
 		EnemyScript spider = Engine.Find("spider(Clone)").GetComponent<EnemyScript>();
 		int hp = spider.hp;
 		PlayerAttackTests.Fight("spider(Clone)");
