@@ -148,12 +148,15 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls the method on every script of the object; false when none has it.</summary>
-		public static bool Call(GameObject go, string name, params object[] args)
+		public static bool Call(GameObject go, string name, params object[] args) { return CallScripts(go, name, args, false); }
+		/// <summary>Calls it on the first script of the object that has it, as an RPC reaches only one.</summary>
+		internal static bool CallFirst(GameObject go, string name, object[] args) { return CallScripts(go, name, args, true); }
+		static bool CallScripts(GameObject go, string name, object[] args, bool first)
 		{
 			bool any = false;
 			if (!go || !go.activeInHierarchy) return false;
 			foreach (Component c in go.components.ToList())
-				if (c is MonoBehaviour && !c.destroyed && Invoke((MonoBehaviour)c, name, args)) any = true;
+				if (c is MonoBehaviour && !c.destroyed && Invoke((MonoBehaviour)c, name, args)) { any = true; if (first) break; }
 			return any;
 		}
 		internal static void Broadcast(string name, params object[] args)

@@ -2,7 +2,6 @@
 // No one else ever connects: the server is this process, RPCs for everyone reach only its own objects.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -48,7 +47,7 @@ namespace UnityEngine
 		// The first script that holds the RPC takes it, as only one is called; an RPC that no script takes is logged, as SendMessage's is.
 		void Deliver(string name, object[] args)
 		{
-			if (!gameObject.activeInHierarchy || !gameObject.GetComponents<MonoBehaviour>().Any(mb => Engine.Invoke(mb, name, args ?? new object[] { null })))
+			if (!Engine.CallFirst(gameObject, name, args ?? new object[] { null }))
 				Debug.LogError("RPC " + name + " has no receiver! (" + gameObject.name + ")");
 		}
 		internal override void Copied() { viewID = new NetworkViewID { id = ++lastID }; }
