@@ -717,22 +717,7 @@ RefreshRecipeUnlock();
 
 void RefreshRecipeUnlock()
 {
-int p;
 int r;
-for (p = 0; p < 10; p++)
-{
-for (r = 0; r < 12; r++)
-{
-PlayerPrefs.SetInt("0p" + p + "r" + r, recipeUnlocked0[p, r]);
-}
-}
-for (p = 0; p < 2; p++)
-{
-for (r = 0; r < 12; r++)
-{
-PlayerPrefs.SetInt("1p" + p + "r" + r, recipeUnlocked1[p, r]);
-}
-}
 for (r = 0; r < 12; r++)
 {
 if (craftType == 0)

@@ -41,8 +41,13 @@ public class GameScriptCraftTests : Scene
 		{
 			Assert.Equal("i0", Icon(gs.craftIcon[i]));
 		}
-		Assert.Equal(1, PlayerPrefs.GetInt("0p0r0"));
 		Assert.False(gs.recipeLock[0].activeSelf);
+		Assert.Equal(0, PlayerPrefs.GetInt("0p0r0"));   // the recipe reaches the save with the rest, by Save and Quit
+		Program.Do("press Cancel");   // the forge closes
+		Program.Do("press Cancel");   // the pause menu
+		Click("bQuit");
+		Program.Do("wait 1");
+		Assert.Equal(1, PlayerPrefs.GetInt("0p0r0"));
 		Assert.Empty(Engine.errors);
 	}
 
