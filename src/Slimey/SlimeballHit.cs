@@ -5,7 +5,7 @@ public class SlimeballHit : MonoBehaviour { //the slimeball's hit, on its prefab
 
 	void OnTriggerEnter(Collider c) {
 		Slimeball ball = GetComponent<Slimeball>();
-		if(!ball.b.GetComponent<Animation>().IsPlaying("slimeded") && ProjectileScript.HitPlayer(c.gameObject, dmg, transform.position.x)) {
+		if(ball.enabled && !ball.b.GetComponent<Animation>().IsPlaying("slimeded") && ProjectileScript.HitPlayer(c.gameObject, dmg, transform.position.x)) {
 			ball.enabled = false; // pop! it stops, and goes when its time is up
 			GetComponent<NetworkView>().RPC("A", RPCMode.All);
 		}
