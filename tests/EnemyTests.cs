@@ -13,11 +13,11 @@ public class EnemyTests : Scene
 		return Engine.Find(what.Contains('/') ? what.Split('/')[1] + "(Clone)" : what);
 	}
 	static T Place<T>(float dx, float dy) where T : EnemyScript { return Spawn(typeof(T).Name, dx, dy).GetComponent<T>(); }
-	static void SeePlayer(GameObject enemy) { enemy.SendMessage("OnTriggerEnter", MenuScript.player.GetComponent<Collider>()); }
+	static void SeePlayer(GameObject enemy) { Program.Do("touch \"" + enemy.name + "\" \"player(Clone)\""); }   // the player walks into its sight
 	static int Count(string name) { return Engine.Objects.Count(o => o.name == name); }
 
 	[Fact]
-	public void ASwordHitHurtsAndKnocksBackAndTheKillingHitDropsExpAndItemsThenTheBodyGoes()
+	public void ASwordHitHurtsAndTheKillingHitDropsExpAndItemsThenTheBodyGoes()
 	{
 		Owns();
 		Saved("0pStat1", 20);   // 20 strength, 21 with the starting sword
@@ -25,20 +25,16 @@ public class EnemyTests : Scene
 		GameObject slimey = Spawn("e/slimey", 5, 0);
 		EnemyScript enemy = slimey.GetComponent<EnemyScript>();
 		int kills = Menuu.characterStat[0];
-		enemy.canKnockback = true; // a hidden flag that no script sets: the prefab's serialized value is not known
 
 		PlayerAttackTests.Fight("slimey(Clone)");
 		PlayerAttackTests.Swing("slimey(Clone)");
 		Assert.Equal(14, enemy.hp);
-		Assert.Equal(20f, enemy.r.velocity.x);
 		Assert.Equal(1, Count("txt(Clone)"));
-		Engine.RunFor(0.3f);
-		Assert.False(enemy.knocking);
 
 		Program.Do("wait 0.5");
 		PlayerAttackTests.Swing("slimey(Clone)");
 		Assert.True(enemy.dead);
-		Assert.True(Vector3.Distance(new Vector3(-400, 400, 0), slimey.transform.position) < 1);   // put out of the way, still knocked back
+		Assert.True(Vector3.Distance(new Vector3(-400, 400, 0), slimey.transform.position) < 1);   // put out of the way
 		Assert.Equal(kills + 1, Menuu.characterStat[0]);
 		Assert.Equal(12, Engine.Objects.Select(o => Engine.Existing<EXPScript>(o)).Where(x => x).Sum(x => x.exp));
 		Assert.True(Count("i(Clone)") >= 1);

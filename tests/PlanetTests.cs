@@ -31,7 +31,9 @@ public class PlanetTests : Scene
 		int biome = portal.GetComponent<PortalScript>().biome;
 		Engine.RunFor(1);
 		Program.Do("touch portal(Clone)#" + (k + 1) + " \"player(Clone)\"");
+		Program.Do("touch trigObj portal(Clone)#" + (k + 1));   // the player's own trigger remembers the portal
 		Program.Do("press Up");
+		Assert.Equal(portal.transform.position.x, MenuScript.player.transform.position.x);   // beamed onto it
 		Engine.RunFor(3);
 		Assert.False(portal);
 		Assert.True(GameScript.isTown);

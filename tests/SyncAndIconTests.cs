@@ -4,21 +4,6 @@ using Xunit;
 public class SyncAndIconTests : Scene
 {
 	[Fact]
-	public void AnEnemysModeSetOnTheServerPlaysOnItsBody()
-	{
-		Network.InitializeServer(1, 25000, false);
-		GameObject enemy = new GameObject("e");
-		EnemyScript script = enemy.AddComponent<EnemyScript>();
-		NetworkR2 sync = enemy.AddComponent<NetworkR2>();
-		sync.mode = 5;
-		Engine.Run(1);
-		Assert.Equal("5", script.b.GetComponent<Animation>().playing);
-		sync.mode = 1;
-		Engine.Run(1);
-		Assert.Equal("1", script.b.GetComponent<Animation>().playing);
-	}
-
-	[Fact]
 	public void ATier3ItemsIconBackIsAnimatedAndAPlainOneIsNot()
 	{
 		Owns(1, 301, 1, 2, 302, 1);

@@ -68,8 +68,9 @@ public class TestSceneTests : Scene
 		LoadTestScene();
 		Transform body = Engine.Find("body").transform;
 		Transform follower = Engine.Find("follower").transform;
-		body.position = new Vector3(10, 5, 0);
-		Engine.Run(10);
-		Assert.InRange(Vector3.Distance(follower.position, body.position), 0f, 0.01f);
+		Program.Do("press D");   // the body runs off
+		Program.Do("wait 1");
+		Assert.True(body.position.x > 25);
+		Assert.Equal(1f, Vector3.Distance(follower.position, body.position), 1);   // it keeps up, less than two frames' run behind
 	}
 }
