@@ -56,6 +56,13 @@ public class ObjectiveTests : Scene
 		Assert.Empty(Engine.errors);
 	}
 
+	/// <summary>The player runs into the object: the example's `bump`, as NAME#k for one of several of that name.</summary>
+	internal static void RunInto(GameObject obj)
+	{
+		int k = Engine.Objects.Where(o => o.name == obj.name).ToList().IndexOf(obj) + 1;
+		Program.Do("bump \"" + obj.name + "#" + k + "\" \"player(Clone)\"");
+	}
+
 	[Fact]
 	public void TheFifthWormEggBrokenCallsUrugorakDownOnThePlayer()
 	{
@@ -63,8 +70,7 @@ public class ObjectiveTests : Scene
 		GameObject[] eggs = Engine.Objects.Where(o => Engine.Existing<EggScript>(o)).Take(5).ToArray();
 		foreach (GameObject egg in eggs) {
 			Assert.DoesNotContain(Engine.Objects, o => o.name == "millipede(Clone)");
-			Engine.Contact(egg, "OnCollisionEnter", new Collision { gameObject = MenuScript.player });   // the player runs into it, as `bump`
-			Engine.Run(1);
+			RunInto(egg);
 			Assert.True(egg.GetComponent<EggScript>().dead);
 		}
 		GameObject boss = Engine.Objects.Single(o => o.name == "millipede(Clone)");

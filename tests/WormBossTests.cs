@@ -12,8 +12,7 @@ public class WormBossTests : Scene
 	{
 		ObjectiveTests.District();
 		foreach (GameObject egg in Engine.Objects.Where(o => Engine.Existing<EggScript>(o)).Take(5).ToArray())
-			Engine.Contact(egg, "OnCollisionEnter", new Collision { gameObject = MenuScript.player });   // the player runs into it, as `bump`
-		Engine.Run(1);
+			ObjectiveTests.RunInto(egg);
 		return Engine.Find("millipede(Clone)");
 	}
 
