@@ -241,7 +241,7 @@ public static class Program
 
 	public static void Main() { Run(Console.In); }
 
-	/// <summary>Starts the game at level 0, then runs one command a line until quit or the end of the input.</summary>
+	/// <summary>Starts the game at level 0, then runs one command a line until quit or the end of the input, where the application quits.</summary>
 	public static void Run(TextReader input)
 	{
 		Setup();
@@ -255,6 +255,7 @@ public static class Program
 			try { Command(w); }
 			catch (Exception e) { Console.WriteLine("? " + e.Message); }
 		}
+		Engine.Quit();
 	}
 
 	/// <summary>One typed command, as a line of the session (the tests' way to walk, touch and bump as a player).</summary>

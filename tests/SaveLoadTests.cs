@@ -33,4 +33,17 @@ public class SaveLoadTests : Scene
 		Assert.Equal("3", game.txtQ[1].text);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void ClosingTheApplicationInGameSavesTheCharacter()
+	{
+		Program.Run(new System.IO.StringReader("press Inventory\nclick 0 inventory 16\nclick 1 inventory 16\nquit"));
+
+		Engine.Reset();
+		Item[] inventory = Field<Item[]>(StartGame(), "inventory");
+		Assert.Equal(0, inventory[0].id);
+		Assert.Equal(1000, inventory[1].id);
+		Assert.Equal(4, GameScript.hp);
+		Assert.Empty(Engine.errors);
+	}
 }

@@ -100,6 +100,16 @@ namespace UnityEngine
 			if (levelToLoad >= 0) { int n = levelToLoad; levelToLoad = -1; LoadLevelNow(n); }
 		}
 
+		/// <summary>The application quits: every object hears OnApplicationQuit, as Unity sends it. No frame follows, so what a
+		/// script leaves for later (a level to load, a Destroy, a coroutine's next step) never comes; the prefs are written.</summary>
+		public static void Quit()
+		{
+			inFrame = true;
+			Broadcast("OnApplicationQuit");
+			inFrame = false;
+			PlayerPrefs.Save();
+		}
+
 		static List<MonoBehaviour> Behaviours()
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();

@@ -15,9 +15,9 @@ public partial class GameScript : MonoBehaviour {
     }
 
 
-    void OnApplicationClose() {
+    void OnApplicationQuit() {
         savingGameMenu.SetActive(true);
-        Quit();
+        Quit3();
     }
     void OnServerInitialized() {
         dead = false;
