@@ -614,8 +614,8 @@ public partial class GameScript : MonoBehaviour {
         temp.SendMessage("InitExp", exp);
         playerExp += exp;
         int tempLevel = GetPlayerLevel();
-        if (tempLevel > playerLevel) {
-            playerLevel = tempLevel;
+        while (tempLevel > playerLevel) {
+            playerLevel++;
             LevelUp();
         }
     }
