@@ -40,4 +40,34 @@ public class ExpTests : Scene
 		Assert.Equal(11, Field<int>(game, "playerExp"));
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void OneOrbThatCrossesTwoCapsGivesBothLevelUpsStats()
+	{
+		Owns();
+		Saved("0exp", 9);
+		Saved("0pStat1", 80);   // one swing kills a Shroomy, which drops 20 EXP as a 15 and a 5
+		GameScript game = StartGame();
+		int stats = 0;
+		foreach (int stat in GameScript.playerBaseStat) stats += stat;
+		Program.Do("spawn e/shroomy2 5 -4");
+		PlayerAttackTests.Fight("shroomy2(Clone)");
+		PlayerAttackTests.Swing("shroomy2(Clone)");
+		Program.Do("touch trigObj exp3(Clone)");   // 24 EXP: past 10 and 22
+		Assert.Equal(3, GameScript.playerLevel);
+		foreach (int stat in GameScript.playerBaseStat) stats -= stat;
+		Assert.Equal(-3, stats);   // level 2 raises both traits, level 3 one stat
+		Assert.Empty(Engine.errors);
+	}
+
+	[Fact]
+	public void PastLevelFiveEachCapGrowsByTheSmallerFactorOfItsBand()
+	{
+		Owns();
+		Saved("0exp", 220);
+		StartGame();
+		Program.Do("press Inventory");
+		Assert.Equal(6, GameScript.playerLevel);   // caps 10, 22, 48, 105, then 105·1.05 + 105 = 215
+		Assert.Equal("EXP: 220/440", Engine.Find("txtEXP[0]").GetComponent<TextMesh>().text);
+	}
 }

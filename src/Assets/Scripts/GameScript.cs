@@ -422,7 +422,7 @@ public partial class GameScript : MonoBehaviour
 				pastCap = levelCap;
 			}
 			
-			levelCap = (int)(levelCap * 1.2f) + pastCap;
+			levelCap = (int)(levelCap * mod) + pastCap;
 		}
 		if (inventoryOpen) {
 			StartCoroutine (RefreshExpBar ());
