@@ -33,4 +33,21 @@ public class StorageTests : Scene
 		Assert.Equal(1000, inventory[0].id);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void ADroidSentOutAndThenShiftClickedIntoStorageIsCalledBack()
+	{
+		GameScript game = StartGame();
+		DroidScript droid = game.droidManager.GetComponent<DroidManager>().droid[0].GetComponent<DroidScript>();
+		Program.Do("mouse 600 300");
+		Program.Do("press UseItem1");
+		Assert.True(game.activated[0]);
+		UseStation("Storage");
+		Engine.Hold("LeftShift");
+		ClickSlot(0);
+		Assert.Equal(1000, Field<Item[]>(game, "storage")[0].id);
+		Assert.False(game.activated[0]);
+		Assert.False(Field<bool>(droid, "activated"));
+		Assert.Empty(Engine.errors);
+	}
 }

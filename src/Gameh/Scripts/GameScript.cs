@@ -503,6 +503,8 @@ public partial class GameScript : MonoBehaviour {
 						StartCoroutine(RefreshStoragePage(curStoragePage));
 						if(storage[i].id >= 1000 && storage[i].id < 2000 && slot < 6){
 							droidCount --;
+							activated[slot] = false;
+							droid[slot].SendMessage("Deactivate", SendMessageOptions.DontRequireReceiver);
 							UpdateDroids();
 						}
 						break;
