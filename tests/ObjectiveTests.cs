@@ -83,6 +83,7 @@ public class ObjectiveTests : Scene
 	[Fact]
 	public void ADeathChestHitThreeTimesUnlocksTheRaceItHolds()
 	{
+		Random.InitState(3);   // a start whose one-in-four roll gives the chest
 		Owns();
 		Saved("0cS5", 10);   // ten ores mined
 		GameScript game = StartGame();

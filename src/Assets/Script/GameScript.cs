@@ -177,7 +177,7 @@ public partial class GameScript : MonoBehaviour {
 		int lvl = 1;
 		float expCur = exp;
 		float expNext = 50;
-		while(expCur > 0.9f){
+		while(expCur >= expNext){
 			expCur = expCur - expNext;
 			expNext *= 1.4f;
 			

@@ -487,7 +487,7 @@ public partial class GameScript : MonoBehaviour {
         int a = combatChips[slot];
         if (!skilling) {
             if (a > 0) {
-                GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/error"), Menuu.soundLevel / 10f);
+                if (mana < GetChipCost(a)) GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/error"), Menuu.soundLevel / 10f);
                 int cost = GetChipCost(a);
                 combatChipObj[slot].GetComponent<Animation>().Play();
                 print("Mana: " + mana + "   Cost: " + cost);

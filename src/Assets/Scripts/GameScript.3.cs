@@ -120,7 +120,7 @@ public partial class GameScript : MonoBehaviour {
         AddBonusChest();
         if (Menuu.unlockedRace[3] < 3 && tempCharacterStat[5] >= 10) {
             n = Random.Range(0, 4);
-            if (n >= 0) {
+            if (n == 0) {
                 AddChest(3 + Menuu.unlockedRace[3] * 100);
             }
         }
@@ -664,8 +664,8 @@ public partial class GameScript : MonoBehaviour {
     }
 
     public void InitializeDroids() {
-        droidManager = MenuScript.player.transform.FindChild("DM").gameObject;
         if (MenuScript.player) {
+            droidManager = MenuScript.player.transform.FindChild("DM").gameObject;
             for (int i = 0; i < 6; i++) {
                 droid[i] = MenuScript.player.transform.FindChild("droid" + i).gameObject;
             }

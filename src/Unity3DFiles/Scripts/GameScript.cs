@@ -8,6 +8,7 @@ public partial class GameScript : MonoBehaviour {
 
     void HoverItemCraft(int slot) {
 
+        hoverDroid.SetActive(false);
         Item tempItem = craft[slot];
         int itemID = craft[slot].id;
 
