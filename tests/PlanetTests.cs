@@ -50,4 +50,35 @@ public class PlanetTests : Scene
 		Assert.True(MenuScript.player.transform.position.x < 5);
 		Assert.Empty(Engine.errors);
 	}
+
+	[Fact]
+	public void AChunkOfManySpotsSomeHoldingTwoIsGeneratedWholeAndTakesAllItHeldAwayWhenTheDistrictGoes()
+	{
+		Owns();
+		Saved("portalUses2", 3);   // planet 2, the swamp, open
+		StartGame();
+		foreach (string mid in new[] { "z/midChunk0", "z/midChunk1" })   // mid chunks with as many spawn spots as a chunk keeps room for, 20
+			Engine.RegisterPrefab(mid, p => p.AddComponent<SubChunkScript>().spawnSpot = Enumerable.Range(0, 20).Select(i => { GameObject s = new GameObject("spawnSpot[" + i + "]"); s.transform.parent = p.transform; return s; }).ToArray());
+		UseStation("Planets Computer");
+		Click("2", "planet", 16);
+		Click("bPlanetTele");
+		Program.Do("leave \"Planets Computer\" \"player(Clone)\"");
+		Engine.RunFor(1);
+		Random.InitState(620);   // rolls that put glibglob pairs (two things on a spot) in a chunk of many spots
+		UseStation("Teleporter");
+		Engine.RunFor(2);
+		Assert.Equal(2, SpawnerScript.curBiome);
+		Assert.Empty(Engine.errors);
+		Assert.Contains(Engine.Objects, o => o.name == "glibglob2(Clone)");
+
+		Engine.RunFor(1);
+		Program.Do("touch portal(Clone) \"player(Clone)\"");   // on to a town: the district's chunks go, and all they held
+		Program.Do("touch trigObj portal(Clone)");
+		Program.Do("press Up");
+		Engine.RunFor(3);
+		Assert.True(GameScript.isTown);
+		string[] held = { "sploopy(Clone)", "rockspider(Clone)", "slimey(Clone)", "glibglob2(Clone)", "haz2(Clone)", "tree2(Clone)", "ore1(Clone)", "oreBig0(Clone)", "bugspot0(Clone)" };   // what a swamp district holds and a town does not
+		Assert.DoesNotContain(Engine.Objects, o => held.Contains(o.name));
+		Assert.Empty(Engine.errors);
+	}
 }

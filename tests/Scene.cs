@@ -19,6 +19,7 @@ public abstract class Scene : IDisposable
 		// Statics that the game's Awake does not set again: a new start of the program would find them false (a test
 		// may end in a district).
 		GameScript.inventoryOpen = false;
+		GameScript.nextBiome = 0;   // the planet that the teleporter goes to: a test may have chosen another
 		Array.Clear(GameScript.GEARSTAT);   // the same: the stats of the gear worn, that loading the game adds to
 		MenuTalking.isWriting = false;
 	}

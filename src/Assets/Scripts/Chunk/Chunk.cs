@@ -58,6 +58,7 @@ public class Chunk : MonoBehaviour {
 
 	void MidChunk (GameObject[] g) {
 		spawnSpotMid = g;
+		System.Array.Resize(ref networkStuff, networkStuff.Length + 2 * g.Length); // up to two things a spot: the 40 hold the chunk's own 19 spots and its objective, this adds the mid spots
 		if (!GameScript.isTown) {
 			StartCoroutine(GenerateInside());
 		} else {
@@ -67,7 +68,7 @@ public class Chunk : MonoBehaviour {
 
 	void OnDestroy () {
 		if (Network.isServer) {
-			for (int i = 0; i < 40; i++) {
+			for (int i = 0; i < networkStuff.Length; i++) {
 				if (networkStuff[i]) {
 					Network.RemoveRPCs(networkStuff[i].GetComponent<NetworkView>().viewID);
 					Network.Destroy(networkStuff[i]);
