@@ -44,6 +44,7 @@ public class Shroomy2 : EnemyScript {
 			if(target) {
 				GetComponent<NetworkView>().RPC("MakeFace", RPCMode.All);
 				yield return new WaitForSeconds(1);
+				if(!target) continue; // the target died or left while it puffed its face
 				GameObject p = (GameObject) Network.Instantiate(Resources.Load("proj/shroomProj"), t.position, Quaternion.identity, 0);
 				p.SendMessage("EnemySet", target.transform.position, SendMessageOptions.DontRequireReceiver);
 				if(target.transform.position.x > t.position.x){
