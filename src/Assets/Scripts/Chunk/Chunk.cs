@@ -271,7 +271,6 @@ public class Chunk : MonoBehaviour {
 							networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/blastbug"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);
 							temp++;
 						}
-						temp++;
 					}
 				
 			} else if (a < 31) { // treasure
