@@ -20,7 +20,7 @@ public class EntranceScript : MonoBehaviour
         GameScript.endPortalUA[1] = GameScript.endPortal[1].transform.GetChild(0).gameObject;
         GameScript.endPortal[1].GetComponent<NetworkView>().RPC("Activate", RPCMode.All);
         GameScript.endPortalUA[1].GetComponent<NetworkView>().RPC("Set", RPCMode.AllBuffered, array[1], 0, 1);
-        GameScript.endPortal[3] = (GameObject)Network.Instantiate((GameObject)Resources.Load("portal"), new Vector3(spawnSpot[3].transform.position.x, spawnSpot[1].transform.position.y + 1.2f, 0f), Quaternion.identity, 0);
+        GameScript.endPortal[3] = (GameObject)Network.Instantiate((GameObject)Resources.Load("portal"), new Vector3(spawnSpot[3].transform.position.x, spawnSpot[3].transform.position.y + 1.2f, 0f), Quaternion.identity, 0);
         GameScript.endPortalUA[3] = GameScript.endPortal[3].transform.GetChild(0).gameObject;
         GameScript.endPortal[3].GetComponent<NetworkView>().RPC("Activate", RPCMode.All);
         GameScript.endPortalUA[3].GetComponent<NetworkView>().RPC("Set", RPCMode.AllBuffered, array[3], 0, 3);
