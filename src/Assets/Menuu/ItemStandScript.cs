@@ -56,7 +56,6 @@ public class ItemStandScript : MonoBehaviour {
 	[RPC]
 	void Deactivate(){
 		print ("deactivated");
-		Menuu.characterStat[10]++;
 		GetComponent<Collider>().enabled=false;
 		deactivated=true;
 		icon.SetActive(false);
@@ -82,6 +81,7 @@ public class ItemStandScript : MonoBehaviour {
 					purchased=true;
 					GetComponent<AudioSource>().PlayOneShot(Resources.Load("Au/purchase") as AudioClip,Menuu.soundLevel/10f);
 					gameScript.RemoveCredits(cost);
+					Menuu.characterStat[10]++;
 					GameObject ii;
 					if(isChipStand){
 						ii=Network.Instantiate(Resources.Load("i"),transform.position,Quaternion.identity,0) as GameObject;
@@ -125,6 +125,7 @@ public class ItemStandScript : MonoBehaviour {
 	void Success(){
 		GetComponent<AudioSource>().PlayOneShot(Resources.Load("Au/purchase") as AudioClip,Menuu.soundLevel/10f);
 		gameScript.RemoveCredits(cost);
+		Menuu.characterStat[10]++;
 	}
 	
 	int GetItem(){
