@@ -30,7 +30,7 @@ public class SlimeShooter : MonoBehaviour {
 		}
 		yield return new WaitForSeconds(3f);
 		shooting = false;
-		if(Mathf.Abs(target.transform.position.x - transform.position.x) < 25f) {
+		if(target && Mathf.Abs(target.transform.position.x - transform.position.x) < 25f) {
 			ReadyShoot(); // Shoot again after 3 seconds if the player is still in range
 		}
 	}
