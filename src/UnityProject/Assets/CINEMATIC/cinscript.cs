@@ -5,6 +5,7 @@ public class Cinematic : MonoBehaviour {
 
 	public TextMesh mainText;
 	private int scene = 0, temp;
+	private bool writing;
 public GameObject soldier, planet, flamethrower, targetCube, human, sword, lighting;
 	private string[] txt = new string[]
 	{
@@ -25,13 +26,14 @@ public GameObject soldier, planet, flamethrower, targetCube, human, sword, light
 	
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKeyDown (KeyCode.Space)) {
+		if (Input.GetKeyDown (KeyCode.Space) && !writing) {
 			StartCoroutine(WriteCode());
 		}
 	}
 
 	IEnumerator WriteCode()
 	{
+		writing = true;
 		mainText.text = string.Empty;
 		yield return new WaitForSeconds(1f);
 		StartCoroutine(SceneText());
@@ -39,7 +41,8 @@ public GameObject soldier, planet, flamethrower, targetCube, human, sword, light
 			mainText.text += string.Empty + txt[temp][i];
 			yield return new WaitForSeconds(0.01f);
 		}	
-		temp++;
+		temp = (temp + 1) % txt.Length;
+		writing = false;
 	}
 
 	IEnumerator SceneText()
