@@ -118,7 +118,7 @@ public class Millipede : MonoBehaviour {
 
 		if(isMainHead) {
 			if(!dying) {
-				GetComponent<NetworkView>().RPC("TDTEXT",RPCMode.OthersBuffered,i);
+				GetComponent<NetworkView>().RPC("TDTEXT",RPCMode.Others,i);
 				hp-=i;
 				if(hp <= 0) {
 					dying = true;

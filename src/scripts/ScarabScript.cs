@@ -147,7 +147,7 @@ public class ScarabScript : MonoBehaviour {
 		}
 		if(isMainHead) {
 			if(!dying) {
-				GetComponent<NetworkView>().RPC("TDTEXT",RPCMode.OthersBuffered,i);
+				GetComponent<NetworkView>().RPC("TDTEXT",RPCMode.Others,i);
 				hp-=i;
 				if(hp <= 0) {
 					DropItems();
