@@ -140,12 +140,12 @@ public class ScarabScript : MonoBehaviour {
 
 	[RPC]
 	void TD(float[] pack) {
-		GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/acube"),Menuu.soundLevel/10f);
 		int i = (int)pack[0];
 		if(isSpider) {
 			StartCoroutine(Kn());
 		}
 		if(isMainHead) {
+			GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/acube"),Menuu.soundLevel/10f); // once a hit: a part passes its hits on to here
 			if(!dying) {
 				GetComponent<NetworkView>().RPC("TDTEXT",RPCMode.Others,i);
 				hp-=i;
