@@ -224,11 +224,11 @@ public class DroidScript : MonoBehaviour {
 				}
 				
 				Vector3 target = new Vector3 (player.position.x + x, player.position.y + y, 0);
-				t.position = Vector3.Lerp (t.position, target, 2f * Time.fixedDeltaTime);
+				t.position = Vector3.Lerp (t.position, target, 2f * Time.deltaTime);
 			}
 			else
 			{
-				t.position = Vector3.Lerp(t.position, mousePos, 4f * Time.fixedDeltaTime);
+				t.position = Vector3.Lerp(t.position, mousePos, 4f * Time.deltaTime);
 			}
 		}
 	
