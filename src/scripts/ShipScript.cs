@@ -11,6 +11,7 @@ public class ShipScript : MonoBehaviour {
 	private Quaternion dood;
 	private float speed = 15;
 	private bool boosting = false;
+	private Coroutine boost;
 
 	void Start () {
 
@@ -67,7 +68,8 @@ public class ShipScript : MonoBehaviour {
 
 			// boost
 			if(Input.GetMouseButtonDown(0)){
-				StartCoroutine(Boost());
+				if(boost != null) StopCoroutine(boost); // a click while boosting boosts anew
+				boost = StartCoroutine(Boost());
 			}
 		}
 	}
