@@ -303,14 +303,14 @@ public class PlayerScript : MonoBehaviour {
 		Package2 pal = new Package2 (mospos,d,GameScript.equippedIDs[0]);
 		GameObject gg = (GameObject)Instantiate(Resources.Load("proj/shock"),transform.position,Quaternion.identity);
 		gg.SendMessage("Set",pal);
-		GetComponent<NetworkView>().RPC("Shock2",RPCMode.Others,mospos,d);
+		GetComponent<NetworkView>().RPC("Shock2",RPCMode.Others,mospos,d,GameScript.equippedIDs[0]);
 	}
 	[RPC]
-	void Shock2(Vector3 pos,int d){
+	void Shock2(Vector3 pos,int d,int id){
 		GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/shock"), Menuu.soundLevel/(10.0f));
 		int d2 = d;
-		Vector3 mospos2 = transform.position;
-		Package2 pal2 = new Package2 (mospos2,d2,GameScript.equippedIDs[0]);
+		Vector3 mospos2 = pos;
+		Package2 pal2 = new Package2 (mospos2,d2,id);
 		GameObject gg2 = (GameObject)Instantiate(Resources.Load("proj/shock"),transform.position,Quaternion.identity);
 		gg2.SendMessage("Set",pal2);
 	}
