@@ -31,6 +31,7 @@ public class EXPScript : MonoBehaviour {
 	IEnumerator Dying()
 	{
 		yield return new WaitForSeconds (20);
+		if (pickedUp) yield break; // picked up already, and on its way out
 		StartCoroutine (Exile ());
 		GetComponent<NetworkView> ().RPC ("Die", RPCMode.AllBuffered);
 	}
