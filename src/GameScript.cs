@@ -710,8 +710,8 @@ public partial class GameScript : MonoBehaviour
 			}
 		}
 		RefreshStats ();
-		int aaa = GetFinalStat (0);
-		maxhp = 2+playerLevel + aaa;
+		int vitality = GetFinalStat (0);
+		maxhp = 2+playerLevel + vitality;
 		
 		UpdateMana ();
 		print ("ingame new char "+ Menuu.newchar);
