@@ -267,16 +267,16 @@ public partial class GameScript : MonoBehaviour
 			inventoryOpen = false;
 		}
 		talkingPortrait.GetComponent<Renderer>().material = ((Material) Resources.Load(("mat/por/portrait" + a)));
-		curA = a;
-		curB = b;
-		curC = c;
+		curNpc = a;
+		curTopic = b;
+		curLine = c;
 		print(("Talking " + a + "  " + b + "  " + c));
 		if (a == 99)
 		{
 			txtTalkingName[0].text = "Lenny";
 			if (c == 0)
 			{
-				curC++;
+				curLine++;
 				if (b == 0)
 				{
 					menuTalking.SendMessage("Set", "LOOK OUT! Urugorak is heading your way and he looks\nhungry!!!");
@@ -372,21 +372,21 @@ public partial class GameScript : MonoBehaviour
 				if (c == 0)
 				{
 					menuTalking.SendMessage("Set", "GOOD EVENING, MASTER. HELPBOT IS HERE TO HELP.");
-					curC++;
+					curLine++;
 				}
 				else
 				{
 					if (c == 1)
 					{
 						menuTalking.SendMessage("Set", "YOU CAN OPEN YOUR INVENTORY WITH THE (TAB) KEY. TO\nACCESS THE MENU AND VIEW OTHER CONTROLS, JUST HIT\nTHE (ESC) KEY.");
-						curC++;
+						curLine++;
 					}
 					else
 					{
 						if (c == 2)
 						{
 							menuTalking.SendMessage("Set", "PLZ DON'T DIE LIKE THE OTHERS, MASTER.");
-							curC++;
+							curLine++;
 						}
 						else
 						{
@@ -405,7 +405,7 @@ public partial class GameScript : MonoBehaviour
 						if (c == 0)
 						{
 							menuTalking.SendMessage("Set", "This damn Aether Reactor ain't workin' anymore. Looks\nlike I'll need a brand new Aether Crystal to get this\nup and running again.");
-							curC++;
+							curLine++;
 						}
 						else
 						{
@@ -421,21 +421,21 @@ public partial class GameScript : MonoBehaviour
 						if (c == 0)
 						{
 							menuTalking.SendMessage("Set", "HELLO, MASTER. WORKBOT IS HERE TO WORK.");
-							curC++;
+							curLine++;
 						}
 						else
 						{
 							if (c == 1)
 							{
 								menuTalking.SendMessage("Set", "TIP: YOU CAN VIEW YOUR UNLOCKED RECIPES BY CLICKING\nON THE BUTTON IN THE TOP RIGHT CORNER OF THE CRAFTING\nMENU.");
-								curC++;
+								curLine++;
 							}
 							else
 							{
 								if (c == 2)
 								{
 									menuTalking.SendMessage("Set", "ALSO, YOU CAN QUICK CRAFT ITEMS AND GEAR THAT YOU'VE\nALREADY UNLOCKED BY CLICKING ON THEIR RECIPES.");
-									curC++;
+									curLine++;
 								}
 								else
 								{
@@ -452,21 +452,21 @@ public partial class GameScript : MonoBehaviour
 							if (c == 0)
 							{
 								menuTalking.SendMessage("Set", "So you wanna be a Galactic Cadet, huh?");
-								curC++;
+								curLine++;
 							}
 							else
 							{
 								if (c == 1)
 								{
 									menuTalking.SendMessage("Set", "Here's a tip for ya, newbie. Jump with SPACE and\ndash with E or Q. Jump Dashing is a lot faster than \nwalkin' around everywhere.");
-									curC++;
+									curLine++;
 								}
 								else
 								{
 									if (c == 2)
 									{
 										menuTalking.SendMessage("Set", "And don't forget to enter combat mode. Right click\nto pull out your weapon, and hit the 1-5 keys to use your\nCombat Chips.");
-										curC++;
+										curLine++;
 									}
 									else
 									{
@@ -483,14 +483,14 @@ public partial class GameScript : MonoBehaviour
 								if (c == 0)
 								{
 									menuTalking.SendMessage("Set", "Being a Cadet is tough work, are you sure this is\nthe life for you?");
-									curC++;
+									curLine++;
 								}
 								else
 								{
 									if (c == 1)
 									{
 										menuTalking.SendMessage("Set", "Just be sure to put your items in the Storage Chest.\nEven if you get killed out there, other cadets will\nbe able to access anything you've stored.");
-										curC++;
+										curLine++;
 									}
 									else
 									{
@@ -499,7 +499,7 @@ public partial class GameScript : MonoBehaviour
 											if (GameScript.questline[1] == 0)
 											{
 												menuTalking.SendMessage("Set", "Here, have a Health Pack. Maybe it will save you\none day.");
-												curC++;
+												curLine++;
 											}
 											else
 											{
@@ -549,14 +549,14 @@ public partial class GameScript : MonoBehaviour
 										if (c == 0)
 										{
 											menuTalking.SendMessage("Set", "Greetings, true believer.");
-											curC++;
+											curLine++;
 										}
 										else
 										{
 											if (c == 1)
 											{
 												menuTalking.SendMessage("Set", "The Divine prophet himself seeks your audience.\nSearch for him in the Hollow Caverns system.");
-												curC++;
+												curLine++;
 											}
 											else
 											{
@@ -569,14 +569,14 @@ public partial class GameScript : MonoBehaviour
 										if (c == 0)
 										{
 											menuTalking.SendMessage("Set", "Oh you poor soul. You do not seem to be a follower of\nFaust.");
-											curC++;
+											curLine++;
 										}
 										else
 										{
 											if (c == 1)
 											{
 												menuTalking.SendMessage("Set", "He has seen them. We are closer now more than ever to\nthe Grand Ascension.");
-												curC++;
+												curLine++;
 											}
 											else
 											{
@@ -593,21 +593,21 @@ public partial class GameScript : MonoBehaviour
 										if (c == 0)
 										{
 											menuTalking.SendMessage("Set", "HOWDY HO, FELLOW TRAVELER. YOU SURE LOOK TASTY\nTODAY.");
-											curC++;
+											curLine++;
 										}
 										else
 										{
 											if (c == 1)
 											{
 												menuTalking.SendMessage("Set", "COME TRY YOUR LUCK AT SOME MYSTERY GIFTS AND OOH\nWOW I'D SURE LOVE TO EAT YOU UP.");
-												curC++;
+												curLine++;
 											}
 											else
 											{
 												if (c == 2)
 												{
 													menuTalking.SendMessage("Set", "THERE'S A 1/100 CHANCE YOU'LL GET THE MOST POWERFUL\nARMOR IN ALL OF THE GALAXY. THE FABLED 4TH AGE ARMOR!");
-													curC++;
+													curLine++;
 												}
 												else
 												{

@@ -711,7 +711,7 @@ public partial class GameScript : MonoBehaviour{
 								case "talking": if(MenuTalking.isWriting){
 													menuTalking.SendMessage("Click");
 												}else{
-													Talk(curA,curB,curC);
+													Talk(curNpc,curTopic,curLine);
 												}
 										   break;
 							}

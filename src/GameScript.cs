@@ -100,9 +100,9 @@ public partial class GameScript : MonoBehaviour
 	bool shiftclicking;
 	bool shifting;
 	bool quickCrafting;
-	int curA;
-	int curB;
-	int curC;
+	int curNpc;
+	int curTopic;
+	int curLine;
 	bool exitTalking;
 	bool writing;
 	public GameObject menuTalking;
