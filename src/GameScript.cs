@@ -380,8 +380,7 @@ public partial class GameScript : MonoBehaviour
 	
 	Item EmptyItem ()
 	{
-		Item emptyItem = new Item (0, 0, 0, 0, 0, new int[3]);
-		return emptyItem;
+		return new Item (0, 0, 0, 0, 0, new int[3]);
 	}
 	
 	void InitializePlayerStats ()
