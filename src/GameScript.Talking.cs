@@ -259,91 +259,91 @@ public partial class GameScript : MonoBehaviour
 		}
 	}
 
-	public void	Talk(int a, int b, int c)
+	public void	Talk(int npc, int topic, int line)
 	{
-		if (inventoryOpen && a != -1)
+		if (inventoryOpen && npc != -1)
 		{
 			inventoryMain.SetActive(false);
 			inventoryOpen = false;
 		}
-		talkingPortrait.GetComponent<Renderer>().material = ((Material) Resources.Load(("mat/por/portrait" + a)));
-		curNpc = a;
-		curTopic = b;
-		curLine = c;
-		print(("Talking " + a + "  " + b + "  " + c));
-		if (a == 99)
+		talkingPortrait.GetComponent<Renderer>().material = ((Material) Resources.Load(("mat/por/portrait" + npc)));
+		curNpc = npc;
+		curTopic = topic;
+		curLine = line;
+		print(("Talking " + npc + "  " + topic + "  " + line));
+		if (npc == 99)
 		{
 			txtTalkingName[0].text = "Lenny";
-			if (c == 0)
+			if (line == 0)
 			{
 				curLine++;
-				if (b == 0)
+				if (topic == 0)
 				{
 					menuTalking.SendMessage("Set", "LOOK OUT! Urugorak is heading your way and he looks\nhungry!!!");
 				}
 				else
 				{
-					if (b == 1)
+					if (topic == 1)
 					{
 						menuTalking.SendMessage("Set", "I'd be careful touching those vines if I were you.");
 					}
 					else
 					{
-						if (b == 2)
+						if (topic == 2)
 						{
 							menuTalking.SendMessage("Set", "I'm picking up a massive heat source in the area. Be\ncareful.");
 						}
 						else
 						{
-							if (b == 3)
+							if (topic == 3)
 							{
 								menuTalking.SendMessage("Set", "Oh no, it's a Hivemind! RUN TO THE PORTALS!!!");
 							}
 							else
 							{
-								if (b == 4)
+								if (topic == 4)
 								{
 									menuTalking.SendMessage("Set", "Some say these caverns are home to Rock Scarabs.");
 								}
 								else
 								{
-									if (b == 5)
+									if (topic == 5)
 									{
 										menuTalking.SendMessage("Set", "Don't mine all the way through the ore deposits. Rock\nScarabs don't like that.");
 									}
 									else
 									{
-										if (b == 6)
+										if (topic == 6)
 										{
 											menuTalking.SendMessage("Set", "A Rock Scarab! GET OUTTA THERE!!!");
 										}
 										else
 										{
-											if (b == 7)
+											if (topic == 7)
 											{
 												menuTalking.SendMessage("Set", "Shroomys may seem nice, but I wouldn't get too close.\nCan you believe some folks keep em as pets?");
 											}
 											else
 											{
-												if (b == 8)
+												if (topic == 8)
 												{
 													menuTalking.SendMessage("Set", "Oh no... Report's coming in now about a Bully Shroom in\nthe area. Quit killing his friends!");
 												}
 												else
 												{
-													if (b == 9)
+													if (topic == 9)
 													{
 														menuTalking.SendMessage("Set", "YOU'RE DONE FOR!!! GET TO THE PORTALS NOW!");
 													}
 													else
 													{
-														if (b == 10)
+														if (topic == 10)
 														{
 															menuTalking.SendMessage("Set", ("Hey " + Menuu.curName + ", something doesn't feel right..."));
 														}
 														else
 														{
-															if (b == 11)
+															if (topic == 11)
 															{
 																menuTalking.SendMessage("Set", "Space Pirates! They've come to steal your loot!!!");
 															}
@@ -366,24 +366,24 @@ public partial class GameScript : MonoBehaviour
 		}
 		else
 		{
-			if (a == 0)
+			if (npc == 0)
 			{
 				txtTalkingName[0].text = "HelpBot XVII";
-				if (c == 0)
+				if (line == 0)
 				{
 					menuTalking.SendMessage("Set", "GOOD EVENING, MASTER. HELPBOT IS HERE TO HELP.");
 					curLine++;
 				}
 				else
 				{
-					if (c == 1)
+					if (line == 1)
 					{
 						menuTalking.SendMessage("Set", "YOU CAN OPEN YOUR INVENTORY WITH THE (TAB) KEY. TO\nACCESS THE MENU AND VIEW OTHER CONTROLS, JUST HIT\nTHE (ESC) KEY.");
 						curLine++;
 					}
 					else
 					{
-						if (c == 2)
+						if (line == 2)
 						{
 							menuTalking.SendMessage("Set", "PLZ DON'T DIE LIKE THE OTHERS, MASTER.");
 							curLine++;
@@ -397,12 +397,12 @@ public partial class GameScript : MonoBehaviour
 			}
 			else
 			{
-				if (a == 1)
+				if (npc == 1)
 				{
 					txtTalkingName[0].text = "Captain Atlas";
-					if (b == 0)
+					if (topic == 0)
 					{
-						if (c == 0)
+						if (line == 0)
 						{
 							menuTalking.SendMessage("Set", "This damn Aether Reactor ain't workin' anymore. Looks\nlike I'll need a brand new Aether Crystal to get this\nup and running again.");
 							curLine++;
@@ -415,24 +415,24 @@ public partial class GameScript : MonoBehaviour
 				}
 				else
 				{
-					if (a == 2)
+					if (npc == 2)
 					{
 						txtTalkingName[0].text = "WorkBot MMXII";
-						if (c == 0)
+						if (line == 0)
 						{
 							menuTalking.SendMessage("Set", "HELLO, MASTER. WORKBOT IS HERE TO WORK.");
 							curLine++;
 						}
 						else
 						{
-							if (c == 1)
+							if (line == 1)
 							{
 								menuTalking.SendMessage("Set", "TIP: YOU CAN VIEW YOUR UNLOCKED RECIPES BY CLICKING\nON THE BUTTON IN THE TOP RIGHT CORNER OF THE CRAFTING\nMENU.");
 								curLine++;
 							}
 							else
 							{
-								if (c == 2)
+								if (line == 2)
 								{
 									menuTalking.SendMessage("Set", "ALSO, YOU CAN QUICK CRAFT ITEMS AND GEAR THAT YOU'VE\nALREADY UNLOCKED BY CLICKING ON THEIR RECIPES.");
 									curLine++;
@@ -446,24 +446,24 @@ public partial class GameScript : MonoBehaviour
 					}
 					else
 					{
-						if (a == 3)
+						if (npc == 3)
 						{
 							txtTalkingName[0].text = "Gafgard";
-							if (c == 0)
+							if (line == 0)
 							{
 								menuTalking.SendMessage("Set", "So you wanna be a Galactic Cadet, huh?");
 								curLine++;
 							}
 							else
 							{
-								if (c == 1)
+								if (line == 1)
 								{
 									menuTalking.SendMessage("Set", "Here's a tip for ya, newbie. Jump with SPACE and\ndash with E or Q. Jump Dashing is a lot faster than \nwalkin' around everywhere.");
 									curLine++;
 								}
 								else
 								{
-									if (c == 2)
+									if (line == 2)
 									{
 										menuTalking.SendMessage("Set", "And don't forget to enter combat mode. Right click\nto pull out your weapon, and hit the 1-5 keys to use your\nCombat Chips.");
 										curLine++;
@@ -477,24 +477,24 @@ public partial class GameScript : MonoBehaviour
 						}
 						else
 						{
-							if (a == 4)
+							if (npc == 4)
 							{
 								txtTalkingName[0].text = "Flora";
-								if (c == 0)
+								if (line == 0)
 								{
 									menuTalking.SendMessage("Set", "Being a Cadet is tough work, are you sure this is\nthe life for you?");
 									curLine++;
 								}
 								else
 								{
-									if (c == 1)
+									if (line == 1)
 									{
 										menuTalking.SendMessage("Set", "Just be sure to put your items in the Storage Chest.\nEven if you get killed out there, other cadets will\nbe able to access anything you've stored.");
 										curLine++;
 									}
 									else
 									{
-										if (c == 2)
+										if (line == 2)
 										{
 											if (GameScript.questline[1] == 0)
 											{
@@ -508,7 +508,7 @@ public partial class GameScript : MonoBehaviour
 										}
 										else
 										{
-											if (c == 3)
+											if (line == 3)
 											{
 												if (GameScript.questline[1] == 0)
 												{
@@ -541,19 +541,19 @@ public partial class GameScript : MonoBehaviour
 							}
 							else
 							{
-								if (a == 5)
+								if (npc == 5)
 								{
 									txtTalkingName[0].text = "Minister Odin";
 									if (Menuu.curAllegiance == 1)
 									{
-										if (c == 0)
+										if (line == 0)
 										{
 											menuTalking.SendMessage("Set", "Greetings, true believer.");
 											curLine++;
 										}
 										else
 										{
-											if (c == 1)
+											if (line == 1)
 											{
 												menuTalking.SendMessage("Set", "The Divine prophet himself seeks your audience.\nSearch for him in the Hollow Caverns system.");
 												curLine++;
@@ -566,14 +566,14 @@ public partial class GameScript : MonoBehaviour
 									}
 									else
 									{
-										if (c == 0)
+										if (line == 0)
 										{
 											menuTalking.SendMessage("Set", "Oh you poor soul. You do not seem to be a follower of\nFaust.");
 											curLine++;
 										}
 										else
 										{
-											if (c == 1)
+											if (line == 1)
 											{
 												menuTalking.SendMessage("Set", "He has seen them. We are closer now more than ever to\nthe Grand Ascension.");
 												curLine++;
@@ -587,24 +587,24 @@ public partial class GameScript : MonoBehaviour
 								}
 								else
 								{
-									if (a == 6)
+									if (npc == 6)
 									{
 										txtTalkingName[0].text = "Kylocke";
-										if (c == 0)
+										if (line == 0)
 										{
 											menuTalking.SendMessage("Set", "HOWDY HO, FELLOW TRAVELER. YOU SURE LOOK TASTY\nTODAY.");
 											curLine++;
 										}
 										else
 										{
-											if (c == 1)
+											if (line == 1)
 											{
 												menuTalking.SendMessage("Set", "COME TRY YOUR LUCK AT SOME MYSTERY GIFTS AND OOH\nWOW I'D SURE LOVE TO EAT YOU UP.");
 												curLine++;
 											}
 											else
 											{
-												if (c == 2)
+												if (line == 2)
 												{
 													menuTalking.SendMessage("Set", "THERE'S A 1/100 CHANCE YOU'LL GET THE MOST POWERFUL\nARMOR IN ALL OF THE GALAXY. THE FABLED 4TH AGE ARMOR!");
 													curLine++;
