@@ -197,7 +197,7 @@ public partial class GameScript : MonoBehaviour
 		Talk(0, 0, 0);
 	}
 
-	public void	NPCHelpBot2()
+	public void	NPCWorkBot()
 	{
 		StartCoroutine(EnterTalking());
 		Talk(2, 0, 0);

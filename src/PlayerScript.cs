@@ -883,7 +883,7 @@ public class PlayerScript : MonoBehaviour {
 			gameScript.NPCAtlas();
 			break;
 		case 22:
-			gameScript.NPCHelpBot2();
+			gameScript.NPCWorkBot();
 			break;
 		case 23:
 			gameScript.NPCGafgard();
