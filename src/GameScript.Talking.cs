@@ -215,7 +215,7 @@ public partial class GameScript : MonoBehaviour
 		Talk(4, 0, 0);
 	}
 
-	public void	NPCHedwig()
+	public void	NPCOdin()
 	{
 		StartCoroutine(EnterTalking());
 		Talk(5, 0, 0);

@@ -892,7 +892,7 @@ public class PlayerScript : MonoBehaviour {
 			gameScript.NPCFlora();
 			break;
 		case 25:
-			gameScript.NPCHedwig();
+			gameScript.NPCOdin();
 			break;
 		case 26:
 			gameScript.NPCKylocke();
