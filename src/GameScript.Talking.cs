@@ -514,16 +514,16 @@ public partial class GameScript : MonoBehaviour
 												{
 													GameScript.questline[1] = 1;
 													PlayerPrefs.SetInt("quest1", 1);
-													Item a0 = new Item(60, 1, 0, GetRandomTier(), 0, new int[] { Random.Range(0, 5), Random.Range(0, 5), Random.Range(0, 5) });
-													int[] b0 = new int[] { a0.id, a0.q, a0.exp, a0.tier, a0.corrupted, a0.aspect[0], a0.aspect[1], a0.aspect[2] };
+													Item healthPack = new Item(60, 1, 0, GetRandomTier(), 0, new int[] { Random.Range(0, 5), Random.Range(0, 5), Random.Range(0, 5) });
+													int[] itemData = new int[] { healthPack.id, healthPack.q, healthPack.exp, healthPack.tier, healthPack.corrupted, healthPack.aspect[0], healthPack.aspect[1], healthPack.aspect[2] };
 													if (Network.isServer)
 													{
-														GameObject x = (GameObject) Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position, Quaternion.identity, 0);
-														x.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, new object[] { b0 });
+														GameObject go = (GameObject) Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position, Quaternion.identity, 0);
+														go.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, new object[] { itemData });
 													}
 													else
 													{
-														GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, new object[] { b0, MenuScript.player.transform.position });
+														GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, new object[] { itemData, MenuScript.player.transform.position });
 													}
 													StartCoroutine(ExitTalking());
 												}
