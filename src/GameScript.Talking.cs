@@ -115,18 +115,18 @@ public partial class GameScript : MonoBehaviour
 					}
 				}
 				int b = 0;
-				int[] d = GetGearBaseStats(this.inventory[slot].id);
-				int[] e = GetGearBaseStats(this.holdingItem.id);
+				int[] placedBaseStats = GetGearBaseStats(this.inventory[slot].id);
+				int[] removedBaseStats = GetGearBaseStats(this.holdingItem.id);
 				for (b = 0; b < 6; b++)
 				{
-					if (d[b] > 0)
+					if (placedBaseStats[b] > 0)
 					{
-						GameScript.GEARSTAT[b] += (((GetItemLevel(this.inventory[slot].exp) - 1) + (((this.inventory[slot].tier * 3) + d[b]))));
+						GameScript.GEARSTAT[b] += (((GetItemLevel(this.inventory[slot].exp) - 1) + (((this.inventory[slot].tier * 3) + placedBaseStats[b]))));
 						this.txtPlayerStat[b].GetComponent<Animation>().Play();
 					}
-					if (e[b] > 0)
+					if (removedBaseStats[b] > 0)
 					{
-						GameScript.GEARSTAT[b] -= (((GetItemLevel(this.holdingItem.exp) - 1) + (((this.holdingItem.tier * 3) + e[b]))));
+						GameScript.GEARSTAT[b] -= (((GetItemLevel(this.holdingItem.exp) - 1) + (((this.holdingItem.tier * 3) + removedBaseStats[b]))));
 						this.txtPlayerStat[b].GetComponent<Animation>().Play();
 					}
 				}
