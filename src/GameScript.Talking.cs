@@ -19,10 +19,10 @@ public partial class GameScript : MonoBehaviour
 	void	SwapItemStorage(int slot)
 	{
 		GetComponent<AudioSource>().PlayOneShot((AudioClip) Resources.Load("Au/CLICK1"), Menuu.soundLevel/10f);
-		int slot2 = (slot + ((this.curStoragePage * 30)));
+		int trueI = (slot + ((this.curStoragePage * 30)));
 		Item a = this.holdingItem;
-		this.holdingItem = this.storage[slot2];
-		this.storage[slot2] = a;
+		this.holdingItem = this.storage[trueI];
+		this.storage[trueI] = a;
 		RefreshSlotStorage(slot);
 		RefreshHoldingSlot();
 	}
