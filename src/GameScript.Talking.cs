@@ -832,12 +832,12 @@ public partial class GameScript : MonoBehaviour
 
 	public void	UpdateEnergy()
 	{
-		int getFinalStat = GetFinalStat(2);
-		if (getFinalStat < GetFinalStat(3))
+		int bestStat = GetFinalStat(2);
+		if (bestStat < GetFinalStat(3))
 		{
-			getFinalStat = GetFinalStat(3);
+			bestStat = GetFinalStat(3);
 		}
-		GameScript.maxenergy = ((5 + GameScript.playerLevel) + getFinalStat);
+		GameScript.maxenergy = ((5 + GameScript.playerLevel) + bestStat);
 		if (GameScript.energy > GameScript.maxenergy)
 		{
 			GameScript.energy = GameScript.maxenergy;
@@ -850,12 +850,12 @@ public partial class GameScript : MonoBehaviour
 
 	public void	UpdateMana()
 	{
-		int getFinalStat = GetFinalStat(4);
-		if (getFinalStat < GetFinalStat(5))
+		int bestStat = GetFinalStat(4);
+		if (bestStat < GetFinalStat(5))
 		{
-			getFinalStat = GetFinalStat(5);
+			bestStat = GetFinalStat(5);
 		}
-		GameScript.maxmana = ((3 + GameScript.playerLevel) + getFinalStat);
+		GameScript.maxmana = ((3 + GameScript.playerLevel) + bestStat);
 		if (GameScript.mana > GameScript.maxmana)
 		{
 			GameScript.mana = GameScript.maxmana;
