@@ -817,8 +817,8 @@ public partial class GameScript : MonoBehaviour
 
 	public void	UpdateHP()
 	{
-		int a = GetFinalStat(0);
-		GameScript.maxhp = ((2 + GameScript.playerLevel) + a);
+		int vitality = GetFinalStat(0);
+		GameScript.maxhp = ((2 + GameScript.playerLevel) + vitality);
 		int hp = GameScript.hp;
 		if (GameScript.hp > GameScript.maxhp)
 		{
