@@ -886,10 +886,8 @@ public partial class GameScript : MonoBehaviour
 	void	Quit3()
 	{
 		Debug.Log("quit3");
-		int a = (int) Menuu.musicLevel;
-		int b = (int) Menuu.soundLevel;
-		PlayerPrefs.SetInt("musicLevel", a);
-		PlayerPrefs.SetInt("soundLevel", b);
+		PlayerPrefs.SetInt("musicLevel", (int) Menuu.musicLevel);
+		PlayerPrefs.SetInt("soundLevel", (int) Menuu.soundLevel);
 		Time.timeScale = 1;
 		if (GameScript.dead)
 		{
