@@ -143,8 +143,8 @@ public partial class GameScript : MonoBehaviour{
 				Item i = new Item(57, 234, UnityEngine.Random.Range(0,8000), GetRandomTier(), 0, new int[]{UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5)});
 				int[] recieve = new int[]{i.id,i.q,i.exp,i.tier,i.corrupted,i.aspect[0],i.aspect[1],i.aspect[2]};
 				if(Network.isServer){
-					GameObject magor = (GameObject)Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position,Quaternion.identity, 0);
-					magor.GetComponent<NetworkView>().RPC("Init",RPCMode.AllBuffered, recieve);
+					GameObject go = (GameObject)Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position,Quaternion.identity, 0);
+					go.GetComponent<NetworkView>().RPC("Init",RPCMode.AllBuffered, recieve);
 				}else{
 					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, recieve, MenuScript.player.transform.position);
 				}
