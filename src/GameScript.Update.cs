@@ -141,82 +141,82 @@ public partial class GameScript : MonoBehaviour{
 			}
 			if(Input.GetKeyDown(KeyCode.I) && capped < 1 && debugMode){
 				Item i = new Item(57, 234, UnityEngine.Random.Range(0,8000), GetRandomTier(), 0, new int[]{UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5)});
-				int[] recieve = new int[]{i.id,i.q,i.exp,i.tier,i.corrupted,i.aspect[0],i.aspect[1],i.aspect[2]};
+				int[] itemData = new int[]{i.id,i.q,i.exp,i.tier,i.corrupted,i.aspect[0],i.aspect[1],i.aspect[2]};
 				if(Network.isServer){
 					GameObject go = (GameObject)Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position,Quaternion.identity, 0);
-					go.GetComponent<NetworkView>().RPC("Init",RPCMode.AllBuffered, recieve);
+					go.GetComponent<NetworkView>().RPC("Init",RPCMode.AllBuffered, itemData);
 				}else{
-					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, recieve, MenuScript.player.transform.position);
+					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, itemData, MenuScript.player.transform.position);
 				}
 				
 				if(Network.isServer){
 					GameObject go = (GameObject)Network.Instantiate(Resources.Load("i"), transform.position,Quaternion.identity, 0);
 					go.GetComponent<NetworkView>().RPC("Chip",RPCMode.AllBuffered, 16);
 				}else{
-					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, recieve, MenuScript.player.transform.position);
+					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, itemData, MenuScript.player.transform.position);
 				}
 				i = new Item(52, 9999, 0, 3, 0, new int[]{UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5)});
-				recieve = new int[]{i.id,i.q,i.exp,i.tier,i.corrupted,i.aspect[0],i.aspect[1],i.aspect[2]};
+				itemData = new int[]{i.id,i.q,i.exp,i.tier,i.corrupted,i.aspect[0],i.aspect[1],i.aspect[2]};
 				if(Network.isServer){
 					GameObject go = (GameObject)Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position,Quaternion.identity, 0);
-					go.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, recieve);
+					go.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, itemData);
 				}else{
-					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, recieve, MenuScript.player.transform.position);
+					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, itemData, MenuScript.player.transform.position);
 				}
 				
 				i = new Item(UnityEngine.Random.Range(2100,2108), 13, 0, 3, 0, new int[]{UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5)});
-				recieve = new int[]{i.id,i.q,i.exp,i.tier,i.corrupted,i.aspect[0],i.aspect[1],i.aspect[2]};
+				itemData = new int[]{i.id,i.q,i.exp,i.tier,i.corrupted,i.aspect[0],i.aspect[1],i.aspect[2]};
 				if(Network.isServer){
 					GameObject go = (GameObject)Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position,Quaternion.identity, 0);
-					go.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, recieve);
+					go.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, itemData);
 				}else{
-					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, recieve, MenuScript.player.transform.position);
+					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, itemData, MenuScript.player.transform.position);
 				}
 				
 				i = new Item(UnityEngine.Random.Range(2100,2108), 13, 0, 3, 0, new int[]{UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5)});
-				recieve = new int[]{i.id,i.q,i.exp,i.tier,i.corrupted,i.aspect[0],i.aspect[1],i.aspect[2]};
+				itemData = new int[]{i.id,i.q,i.exp,i.tier,i.corrupted,i.aspect[0],i.aspect[1],i.aspect[2]};
 				if(Network.isServer){
 					GameObject go = (GameObject)Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position,Quaternion.identity, 0);
-					go.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, recieve);
+					go.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, itemData);
 				}else{
-					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, recieve, MenuScript.player.transform.position);
+					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, itemData, MenuScript.player.transform.position);
 				}
 				
 				i = new Item(UnityEngine.Random.Range(2000,2003), 15, UnityEngine.Random.Range(0,8000), GetRandomTier(), 0, new int[]{UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5)});
-				recieve = new int[]{i.id,i.q,i.exp,i.tier,i.corrupted,i.aspect[0],i.aspect[1],i.aspect[2]};
+				itemData = new int[]{i.id,i.q,i.exp,i.tier,i.corrupted,i.aspect[0],i.aspect[1],i.aspect[2]};
 				if(Network.isServer){
 					GameObject go = (GameObject)Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position,Quaternion.identity, 0);
-					go.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, recieve);
+					go.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, itemData);
 				}else{
-					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, recieve, MenuScript.player.transform.position);
+					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, itemData, MenuScript.player.transform.position);
 				}
 				
 				i = new Item(UnityEngine.Random.Range(2200,2201), 35, UnityEngine.Random.Range(0,8000), GetRandomTier(), 0, new int[]{UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5),UnityEngine.Random.Range(0,5)});
-				recieve = new int[]{i.id,i.q,i.exp,i.tier,i.corrupted,i.aspect[0],i.aspect[1],i.aspect[2]};
+				itemData = new int[]{i.id,i.q,i.exp,i.tier,i.corrupted,i.aspect[0],i.aspect[1],i.aspect[2]};
 				if(Network.isServer){
 					GameObject go = (GameObject)Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position,Quaternion.identity, 0);
-					go.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, recieve);
+					go.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, itemData);
 				}else{
-					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, recieve, MenuScript.player.transform.position);
+					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, itemData, MenuScript.player.transform.position);
 				}
 
 				if(Network.isServer){
 					GameObject go = (GameObject)Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position,Quaternion.identity, 0);
 					go.GetComponent<NetworkView>().RPC("Chip",RPCMode.AllBuffered, 2);
 				}else{
-					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, recieve, MenuScript.player.transform.position);
+					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, itemData, MenuScript.player.transform.position);
 				}
 				if(Network.isServer){
 					GameObject go = (GameObject)Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position,Quaternion.identity, 0);
 					go.GetComponent<NetworkView>().RPC("Chip",RPCMode.AllBuffered, UnityEngine.Random.Range(16,18));
 				}else{
-					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, recieve, MenuScript.player.transform.position);
+					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, itemData, MenuScript.player.transform.position);
 				}
 				if(Network.isServer){
 					GameObject go = (GameObject)Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position,Quaternion.identity, 0);
 					go.GetComponent<NetworkView>().RPC("Chip",RPCMode.AllBuffered, UnityEngine.Random.Range(10,16));
 				}else{
-					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, recieve, MenuScript.player.transform.position);
+					GetComponent<NetworkView>().RPC("SpawnItem", RPCMode.Server, itemData, MenuScript.player.transform.position);
 				}
 			}
 			
