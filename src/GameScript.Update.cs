@@ -615,11 +615,11 @@ public partial class GameScript : MonoBehaviour{
 						if(inventory[curBlockSlot].q > 0){
 							int nX = (int)hoverBuild.transform.position.x;
 							int nY = (int)hoverBuild.transform.position.y;
-							int nXX = (nX+62)/4;
-							int nYY = (nY+62)/4;
-							if(nXX < 64 && nXX >= 0 && nYY < 64 && nYY >= 0){
+							int cellX = (nX+62)/4;
+							int cellY = (nY+62)/4;
+							if(cellX < 64 && cellX >= 0 && cellY < 64 && cellY >= 0){
 								if(curBlockID >= 2200 && curBlockID < 2300){
-									if(chunkWorldWall.grid[nXX,nYY] == 0){
+									if(chunkWorldWall.grid[cellX,cellY] == 0){
 										int[] message = new int[3]{nX, nY, curBlockID};
 										WallManager.SendMessage("PlaceTile", message);
 										hoverBuild.SendMessage("Refresh");
@@ -634,7 +634,7 @@ public partial class GameScript : MonoBehaviour{
 									}else{
 									}
 								}else if(curBlockID >= 2100 || curBlockID >= 2400){
-									if(chunkWorld.gridSpecial[nXX,nYY] == 0 && chunkWorld.grid[nXX,nYY] == 0){
+									if(chunkWorld.gridSpecial[cellX,cellY] == 0 && chunkWorld.grid[cellX,cellY] == 0){
 										int[] message = new int[3]{nX, nY, curBlockID};
 										TileManager.SendMessage("PlaceTileSpecial", message);
 										hoverBuild.SendMessage("Refresh");
@@ -649,7 +649,7 @@ public partial class GameScript : MonoBehaviour{
 									}else{
 									}
 								}else if(curBlockID >= 2000){
-									if(chunkWorld.grid[nXX,nYY] == 0 && chunkWorld.gridSpecial[nXX,nYY] == 0){
+									if(chunkWorld.grid[cellX,cellY] == 0 && chunkWorld.gridSpecial[cellX,cellY] == 0){
 										int[] message = new int[3]{nX, nY, curBlockID};
 										TileManager.SendMessage("PlaceTile", message);
 										hoverBuild.SendMessage("Refresh");
@@ -725,20 +725,20 @@ public partial class GameScript : MonoBehaviour{
 						if(buildMode){
 							int nX = (int)hoverBuild.transform.position.x;
 							int nY = (int)hoverBuild.transform.position.y;
-							int nXX = (nX+62)/4;
-							int nYY = (nY+62)/4;
-							if(nXX < 64 && nXX >= 0 && nYY < 64 && nYY >= 0){
-								if(chunkWorld.grid[nXX,nYY] != 0){
+							int cellX = (nX+62)/4;
+							int cellY = (nY+62)/4;
+							if(cellX < 64 && cellX >= 0 && cellY < 64 && cellY >= 0){
+								if(chunkWorld.grid[cellX,cellY] != 0){
 									int[] message = new int[2]{nX,nY};
 									TileManager.SendMessage("DestroyTile", message);
 									hoverBuild.SendMessage("Refresh");
 									GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/emblem"), Menuu.soundLevel/10f);
-								}else if(chunkWorld.gridSpecial[nXX,nYY] != 0){
+								}else if(chunkWorld.gridSpecial[cellX,cellY] != 0){
 									int[] message = new int[2]{nX,nY};
 									TileManager.SendMessage("DestroyTileSpecial", message);
 									hoverBuild.SendMessage("Refresh");
 									GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/emblem"), Menuu.soundLevel/10f);
-								}else if(chunkWorldWall.grid[nXX,nYY] != 0){
+								}else if(chunkWorldWall.grid[cellX,cellY] != 0){
 									int[] message = new int[2]{nX,nY};
 									WallManager.SendMessage("DestroyTile", message);
 									hoverBuild.SendMessage("Refresh");
