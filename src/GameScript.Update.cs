@@ -27,9 +27,8 @@ public partial class GameScript : MonoBehaviour{
 			
 			if(activateWaiting){
 
-				float amt = immobile / 1f;
 
-				halfBarImmobile.transform.localScale = new Vector3(amt, halfBarImmobile.transform.localScale.y, halfBarImmobile.transform.localScale.z);
+				halfBarImmobile.transform.localScale = new Vector3(immobile, halfBarImmobile.transform.localScale.y, halfBarImmobile.transform.localScale.z);
 				
 				if(immobile >= 2f){
 					activateWaiting = false;
