@@ -29,7 +29,7 @@ public partial class GameScript : MonoBehaviour {
 	}
 	
 	public IEnumerator AddItemGather(int id){
-		Item package = new Item(id,1,0,0,0,new int[] {0,0,0});
+		Item item = new Item(id,1,0,0,0,new int[] {0,0,0});
 		
 		int i = 0;
 		bool stack = false;
@@ -50,7 +50,7 @@ public partial class GameScript : MonoBehaviour {
 		if(!stack){
 			for(i=0;i<9;i++){
 				if(gatherStorage[i].id == 0){
-					gatherStorage[i] = package;
+					gatherStorage[i] = item;
 					if(menuGather.activeSelf)RefreshSlotGather(i);
 					added = true;
 					break;
@@ -146,8 +146,8 @@ public partial class GameScript : MonoBehaviour {
 	}
 
 	public void SpawnDroppedItem(int id, Vector3 pos){
-		Item package = new Item(id,1,0,0,0,new int[] {0,0,0});
-		int[] st = new int[] {package.id,package.q,package.exp,package.tier,package.corrupted,package.aspect[0],package.aspect[1],package.aspect[2]};
+		Item item = new Item(id,1,0,0,0,new int[] {0,0,0});
+		int[] st = new int[] {item.id,item.q,item.exp,item.tier,item.corrupted,item.aspect[0],item.aspect[1],item.aspect[2]};
 		if(Network.isServer){
 			GameObject spawn = (GameObject) Network.Instantiate(Resources.Load("i"),pos,Quaternion.identity,0);
 			spawn.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, new object[] {st});
