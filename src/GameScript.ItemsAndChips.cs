@@ -102,10 +102,10 @@ public partial class GameScript : MonoBehaviour {
 				if(inventory[i].id == package.item.id && inventory[i].q < 9999){
 					inventory[i].q += package.item.q;
 					if(inventory[i].q > 9999){
-						Item package2 = new Item(package.item.id,inventory[i].q-9999,0,0,0,new int[3] {0,0,0});
+						Item overflowItem = new Item(package.item.id,inventory[i].q-9999,0,0,0,new int[3] {0,0,0});
 						inventory[i].q = 9999;
-						Package package3 = new Package(package2,package.obj);
-						AddItem(package3);
+						Package overflowPackage = new Package(overflowItem,package.obj);
+						AddItem(overflowPackage);
 					}
 					
 					RefreshSlot(i);
