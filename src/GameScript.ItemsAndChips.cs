@@ -79,9 +79,9 @@ public partial class GameScript : MonoBehaviour {
 			GameObject txt = (GameObject) Instantiate(Resources.Load("txtGet"),new Vector3(playerPos.x,playerPos.y+1f,-3.2f),Quaternion.identity);
 			txt.SendMessage("InitChip",GetChipName(p.id));
 			if(Network.isServer){
-				p.obj.SendMessage("FinalReply",(bool)added);
+				p.obj.SendMessage("FinalReply",added);
 			}else{
-				p.obj.GetComponent<NetworkView>().RPC("FinalReply",RPCMode.Server, (bool)added);
+				p.obj.GetComponent<NetworkView>().RPC("FinalReply",RPCMode.Server, added);
 			}
 			UpdateHP();
 			UpdateMana();
@@ -138,9 +138,9 @@ public partial class GameScript : MonoBehaviour {
 			txt.SendMessage("Init",package1);
 		}
 		if(Network.isServer){
-			package.obj.SendMessage("FinalReply",(bool)added);
+			package.obj.SendMessage("FinalReply",added);
 		}else{
-			package.obj.GetComponent<NetworkView>().RPC("FinalReply",RPCMode.Server, (bool)added);
+			package.obj.GetComponent<NetworkView>().RPC("FinalReply",RPCMode.Server, added);
 		}
 		return null;
 	}
