@@ -403,8 +403,7 @@ public partial class GameScript : MonoBehaviour {
 	}
 	
 	int GetEmblemID(int id){
-		int data = id+100;
-		return data;
+		return id+100;
 	}
 	
 	string GetChipName(int id){
