@@ -335,7 +335,7 @@ public partial class GameScript : MonoBehaviour {
         hoverItem.GetComponent<Renderer>().material = hoverStat2Material;
         txtHoverStat[0].text = string.Empty + GetStatInfo(slot);
         txtHoverStat[1].text = txtHoverStat[0].text;
-        txtHoverStatInfo.text = string.Empty + GetStatInfo2(slot);
+        txtHoverStatInfo.text = string.Empty + GetStatDesc(slot);
         hoverDroid.SetActive(false);
         itemName.text = string.Empty;
         itemLevel.text = string.Empty;

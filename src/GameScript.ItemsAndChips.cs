@@ -250,7 +250,7 @@ public partial class GameScript : MonoBehaviour {
 		return info;
 	}
 	
-	string GetStatInfo2(int id){
+	string GetStatDesc(int id){
 		string info = "";
 		switch(id){
 		case 1: info = "Bonus Hitpoints"; break;
