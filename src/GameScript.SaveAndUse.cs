@@ -58,12 +58,12 @@ public partial class GameScript : MonoBehaviour {
 			
 			for (int a = 0; a < 10; a++) {
 				for (int i = 0; i < 12; i++) {
-					PlayerPrefs.SetInt("0p" + (int)a + "r" + (int)i, recipeUnlocked0[a, i]);
+					PlayerPrefs.SetInt("0p" + a + "r" + i, recipeUnlocked0[a, i]);
 				}
 			}
 			for (int a = 0; a < 2; a++) {
 				for (int i = 0; i < 12; i++) {
-					PlayerPrefs.SetInt("1p" + (int)a + "r" + (int)i, recipeUnlocked1[a, i]);
+					PlayerPrefs.SetInt("1p" + a + "r" + i, recipeUnlocked1[a, i]);
 				}
 			}
             
@@ -139,12 +139,12 @@ public partial class GameScript : MonoBehaviour {
 		}
 		for (int a = 0; a < 10; a++) {
 			for (int i = 0; i < 12; i++) {
-				recipeUnlocked0[a, i] = PlayerPrefs.GetInt("0p" + (int)a + "r" + (int)i);
+				recipeUnlocked0[a, i] = PlayerPrefs.GetInt("0p" + a + "r" + i);
 			}
 		}
 		for (int a = 0; a < 2; a++) {
 			for (int i = 0; i < 12; i++) {
-				recipeUnlocked1[a, i] = PlayerPrefs.GetInt("1p" + (int)a + "r" + (int)i);
+				recipeUnlocked1[a, i] = PlayerPrefs.GetInt("1p" + a + "r" + i);
 			}
 		}
 		for (int i = 0; i < 20; i++) {
