@@ -391,7 +391,7 @@ public partial class GameScript : MonoBehaviour {
         usingItem = false;
     }
     [RPC]
-    void MysteryBox(Vector3 pp) {
+    void MysteryBox(Vector3 pos) {
         int chance = Random.Range(0, 100);
         int fID = 0;
         int fq = 1;
@@ -453,7 +453,7 @@ public partial class GameScript : MonoBehaviour {
         int type = 0;
         if (fID > 1000) {
             fID = fID - 1000;
-            GameObject antiqueDrop = (GameObject)Network.Instantiate(Resources.Load("i"), pp, Quaternion.identity, 0);
+            GameObject antiqueDrop = (GameObject)Network.Instantiate(Resources.Load("i"), pos, Quaternion.identity, 0);
             antiqueDrop.GetComponent<NetworkView>().RPC("Chip", RPCMode.AllBuffered, fID);
         }
         else {
@@ -461,7 +461,7 @@ public partial class GameScript : MonoBehaviour {
                 type = 3;
             }
             int[] tempa = new int[8] { fID, fq, 0, type, 0, 0, 0, 0 };
-            GameObject mysteryDrop = (GameObject)Network.Instantiate(Resources.Load("i"), pp, Quaternion.identity, 0);
+            GameObject mysteryDrop = (GameObject)Network.Instantiate(Resources.Load("i"), pos, Quaternion.identity, 0);
             mysteryDrop.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, tempa);
         }
     }
