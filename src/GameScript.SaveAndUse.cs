@@ -397,17 +397,17 @@ public partial class GameScript : MonoBehaviour {
         int fq = 1;
         #region random generator
         if (chance == 0) {
-            int randTier = Random.Range(0, 4);
-            if (randTier == 0) {
+            int randGear = Random.Range(0, 4);
+            if (randGear == 0) {
                 fID = 712;
             }
-            else if (randTier == 1) {
+            else if (randGear == 1) {
                 fID = 713;
             }
-            else if (randTier == 2) {
+            else if (randGear == 2) {
                 fID = 714;
             }
-            else if (randTier == 3) {
+            else if (randGear == 3) {
                 fID = 812;
             }
         }
