@@ -450,19 +450,19 @@ public partial class GameScript : MonoBehaviour {
             fq = Random.Range(3, 8);
         }
         #endregion
-        int type = 0;
+        int tier = 0;
         if (fID > 1000) {
             fID = fID - 1000;
-            GameObject antiqueDrop = (GameObject)Network.Instantiate(Resources.Load("i"), pos, Quaternion.identity, 0);
-            antiqueDrop.GetComponent<NetworkView>().RPC("Chip", RPCMode.AllBuffered, fID);
+            GameObject chipDrop = (GameObject)Network.Instantiate(Resources.Load("i"), pos, Quaternion.identity, 0);
+            chipDrop.GetComponent<NetworkView>().RPC("Chip", RPCMode.AllBuffered, fID);
         }
         else {
             if (fID > 700) {
-                type = 3;
+                tier = 3;
             }
-            int[] tempa = new int[8] { fID, fq, 0, type, 0, 0, 0, 0 };
+            int[] itemData = new int[8] { fID, fq, 0, tier, 0, 0, 0, 0 };
             GameObject mysteryDrop = (GameObject)Network.Instantiate(Resources.Load("i"), pos, Quaternion.identity, 0);
-            mysteryDrop.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, tempa);
+            mysteryDrop.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, itemData);
         }
     }
     void GlobAether() {
