@@ -580,8 +580,8 @@ public partial class GameScript : MonoBehaviour {
             if (craft[i].id > 0) {
                 int[] newItems = new int[8] { craft[i].id, craft[i].q, craft[i].exp, craft[i].tier, craft[i].corrupted, craft[i].aspect[0], craft[i].aspect[1], craft[i].aspect[2] };
                 craft[i] = EmptyItem();
-                GameObject ttt = (GameObject)Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position, Quaternion.identity, 0);
-                ttt.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, newItems);
+                GameObject itemDrop = (GameObject)Network.Instantiate(Resources.Load("i"), MenuScript.player.transform.position, Quaternion.identity, 0);
+                itemDrop.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, newItems);
                 RefreshSlotCraft(i);
             }
         }
@@ -592,16 +592,16 @@ public partial class GameScript : MonoBehaviour {
         print("DROPPING ITEM COMBAT: " + holdingCombatChip);
         if (holdingCombatChip) {
             Vector3 xy = new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y, 0);
-            GameObject combattt = (GameObject)Network.Instantiate(Resources.Load("i"), xy, Quaternion.identity, 0);
-            combattt.GetComponent<NetworkView>().RPC("Chip", RPCMode.AllBuffered, tempItem.id);
+            GameObject chipDrop = (GameObject)Network.Instantiate(Resources.Load("i"), xy, Quaternion.identity, 0);
+            chipDrop.GetComponent<NetworkView>().RPC("Chip", RPCMode.AllBuffered, tempItem.id);
             droppingItem = false;
             holdingCombatChip = false;
         }
         else {
             int[] newItems = new int[8] { tempItem.id, tempItem.q, tempItem.exp, tempItem.tier, tempItem.corrupted, tempItem.aspect[0], tempItem.aspect[1], tempItem.aspect[2] };
             Vector3 xy = new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y, 0);
-            GameObject ttt = (GameObject)Network.Instantiate(Resources.Load("i"), xy, Quaternion.identity, 0);
-            ttt.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, newItems);
+            GameObject itemDrop = (GameObject)Network.Instantiate(Resources.Load("i"), xy, Quaternion.identity, 0);
+            itemDrop.GetComponent<NetworkView>().RPC("Init", RPCMode.AllBuffered, newItems);
             droppingItem = false;
         }
         RefreshHoldingSlot();
