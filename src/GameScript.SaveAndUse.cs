@@ -564,8 +564,7 @@ public partial class GameScript : MonoBehaviour {
     }
     int[] GetDroidStats(int id) {
         int[] a = new int[5];
-        int type = id;
-        switch (type) {
+        switch (id) {
             case 1000:
                 a = new int[5] { 1, 1, 1, 1, 1 };
                 break;
