@@ -988,161 +988,161 @@ public partial class GameScript : MonoBehaviour {
 	}
 	private string GetRaceName(int a)
 	{
-		string returnID = "";
+		string raceName = "";
 
 		switch (a) {
 		case 0:
-			returnID = "Wanderer";
+			raceName = "Wanderer";
 			break;
 		case 1:
-			returnID = "Royalite";
+			raceName = "Royalite";
 			break;
 		case 2:
-			returnID = "Centurion";
+			raceName = "Centurion";
 			break;
 		case 3:
-			returnID = "Illuminate";
+			raceName = "Illuminate";
 			break;
 		case 4:
-			returnID = "Shlaami";
+			raceName = "Shlaami";
 			break;
 		case 5:
-			returnID = "Fishfolk";
+			raceName = "Fishfolk";
 			break;
 		case 6:
-			returnID = "Gekko";
+			raceName = "Gekko";
 			break;
 		case 7:
-			returnID = "Nomad";
+			raceName = "Nomad";
 			break;
 		case 8:
-			returnID = "Deathrazor";
+			raceName = "Deathrazor";
 			break;
 		case 9:
-			returnID = "Hiveling";
+			raceName = "Hiveling";
 			break;
 		case 10:
-			returnID = "Ancient";
+			raceName = "Ancient";
 			break;
 		case 11:
-			returnID = "Lightsworn";
+			raceName = "Lightsworn";
 			break;
 		case 12:
-			returnID = "";
+			raceName = "";
 			break;
 		case 13:
-			returnID = "";
+			raceName = "";
 			break;
 		case 14:
-			returnID = "";
+			raceName = "";
 			break;
 		case 15:
-			returnID = "";
+			raceName = "";
 			break;
 		case 16:
-			returnID = "";
+			raceName = "";
 			break;
 		case 17:
-			returnID = "";
+			raceName = "";
 			break;
 		case 18:
-			returnID = "";
+			raceName = "";
 			break;
 		case 19:
-			returnID = "";
+			raceName = "";
 			break;
 		case 20:
-			returnID = "";
+			raceName = "";
 			break;
 		case 21:
-			returnID = "";
+			raceName = "";
 			break;
 		case 22:
-			returnID = "";
+			raceName = "";
 			break;
 		case 23:
-			returnID = "";
+			raceName = "";
 			break;
 		case 24:
-			returnID = "";
+			raceName = "";
 			break;
 		case 25:
-			returnID = "";
+			raceName = "";
 			break;
 		case 26:
-			returnID = "";
+			raceName = "";
 			break;
 		case 27:
-			returnID = "";
+			raceName = "";
 			break;
 		case 28:
-			returnID = "";
+			raceName = "";
 			break;
 		case 29:
-			returnID = "";
+			raceName = "";
 			break;
 		case 30:
-			returnID = "";
+			raceName = "";
 			break;
 		case 31:
-			returnID = "";
+			raceName = "";
 			break;
 		case 32:
-			returnID = "";
+			raceName = "";
 			break;
 		case 33:
-			returnID = "";
+			raceName = "";
 			break;
 		case 34:
-			returnID = "";
+			raceName = "";
 			break;
 		case 35:
-			returnID = "";
+			raceName = "";
 			break;
 		case 36:
-			returnID = "";
+			raceName = "";
 			break;
 		case 37:
-			returnID = "";
+			raceName = "";
 			break;
 		case 38:
-			returnID = "";
+			raceName = "";
 			break;
 		case 39:
-			returnID = "";
+			raceName = "";
 			break;
 		case 40:
-			returnID = "";
+			raceName = "";
 			break;
 		case 41:
-			returnID = "";
+			raceName = "";
 			break;
 		case 42:
-			returnID = "";
+			raceName = "";
 			break;
 		case 43:
-			returnID = "";
+			raceName = "";
 			break;
 		case 44:
-			returnID = "";
+			raceName = "";
 			break;
 		case 45:
-			returnID = "";
+			raceName = "";
 			break;
 		case 46:
-			returnID = "";
+			raceName = "";
 			break;
 		case 47:
-			returnID = "";
+			raceName = "";
 			break;
 		case 48:
-			returnID = "";
+			raceName = "";
 			break;
 		default:
-			returnID = "???";
+			raceName = "???";
 			break;
 		}	
 
-		return returnID;
+		return raceName;
 	}
 }
