@@ -429,11 +429,11 @@ public partial class GameScript : MonoBehaviour {
 			int id = inventory[slot].id;
 			bool foundStack = false;
 			int foundSlot = 0;
-			int dd = curStoragePage * 30;
-			int limit = dd + 30;
+			int pageStart = curStoragePage * 30;
+			int limit = pageStart + 30;
 			if(!(id >= 300 && id < 2000)){
 			
-				for(int i = dd; i < limit; i ++){
+				for(int i = pageStart; i < limit; i ++){
 					if(storage[i].id == id){
 						if(storage[i].q + inventory[slot].q <= 9999){
 							foundStack = true;
@@ -450,7 +450,7 @@ public partial class GameScript : MonoBehaviour {
 					RefreshSlot(slot);
 					StartCoroutine(RefreshStoragePage(curStoragePage));
 				}else{
-					for(int i = dd; i < limit; i ++){
+					for(int i = pageStart; i < limit; i ++){
 						if(storage[i].id == 0){
 							GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/CLICK3"), Menuu.soundLevel/10f);
 							storage[i] = inventory[slot];
@@ -462,7 +462,7 @@ public partial class GameScript : MonoBehaviour {
 					}
 				}
 			}else{
-				for(int i = dd; i < limit; i ++){
+				for(int i = pageStart; i < limit; i ++){
 					if(storage[i].id == 0){
 						
 						if(slot > 35){
