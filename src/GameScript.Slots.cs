@@ -799,8 +799,7 @@ public partial class GameScript : MonoBehaviour {
 
 	public int GetFinalStat(int a){
 		RefreshChipStats();
-		int finalStat = playerBaseStat [a] + GEARSTAT [a] + Menuu.raceStat [a] + CHIPSTAT[a];
-		return finalStat;
+		return playerBaseStat [a] + GEARSTAT [a] + Menuu.raceStat [a] + CHIPSTAT[a];
 	}
 
 	private void CombineItem(int slot){
