@@ -1074,10 +1074,8 @@ else
 Menuu.soundLevel = 0;
 }
 }
-int x = (int)Menuu.musicLevel;
-int y = (int)Menuu.soundLevel;
-PlayerPrefs.SetInt("musicLevel", x);
-PlayerPrefs.SetInt("soundLevel", y);
+PlayerPrefs.SetInt("musicLevel", (int)Menuu.musicLevel);
+PlayerPrefs.SetInt("soundLevel", (int)Menuu.soundLevel);
 loopBox.SendMessage("UpdateVolume");
 RefreshAudio();
 }
