@@ -258,44 +258,44 @@ public partial class GameScript : MonoBehaviour
 
     string GetCharacterStatName(int a)
     {
-        string thebest = string.Empty;
+        string statName = string.Empty;
         switch (a)
         {
             case 0:
-                thebest = "Enemies Defeated";
+                statName = "Enemies Defeated";
                 break;
             case 1:
-                thebest = "Credits Collected";
+                statName = "Credits Collected";
                 break;
             case 2:
-                thebest = "EXP Acquired";
+                statName = "EXP Acquired";
                 break;
             case 3:
-                thebest = "Objectives Complete";
+                statName = "Objectives Complete";
                 break;
             case 4:
-                thebest = "Trees Chopped";
+                statName = "Trees Chopped";
                 break;
             case 5:
-                thebest = "Ores Mined";
+                statName = "Ores Mined";
                 break;
             case 6:
-                thebest = "Bugspots Harvested";
+                statName = "Bugspots Harvested";
                 break;
             case 7:
-                thebest = "Foods Eaten";
+                statName = "Foods Eaten";
                 break;
             case 8:
-                thebest = "Chests Opened";
+                statName = "Chests Opened";
                 break;
             case 9:
-                thebest = "Bosses Defeated";
+                statName = "Bosses Defeated";
                 break;
             case 10:
-                thebest = "Items Bought";
+                statName = "Items Bought";
                 break;
         }//sw
-        return thebest;
+        return statName;
     }//fun
 
     void EraseCharacter(int a)
