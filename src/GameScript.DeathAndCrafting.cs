@@ -364,28 +364,28 @@ public partial class GameScript : MonoBehaviour
     bool CanPlaceCraft(int a)
     {
         int i;
-        bool boo = true;
+        bool canPlace = true;
         for (i = 0; i < 3; i++)
         {
             if (craft[i].id == a)
             {
-                boo = false;
+                canPlace = false;
                 Error(4);
                 break;
             }
             else if (craft[i].id > 0)
             {
-                int ids = craft[i].id % 10;
-                int id2 = a % 10;
-                if (ids != id2)
+                int placedTier = craft[i].id % 10;
+                int newTier = a % 10;
+                if (placedTier != newTier)
                 {
-                    boo = false;
+                    canPlace = false;
                     Error(5);
                     break;
                 }
             }
         }
-        return boo;
+        return canPlace;
     }//canplace
 
     public void Error(int a)
