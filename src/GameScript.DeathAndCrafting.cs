@@ -216,8 +216,8 @@ public partial class GameScript : MonoBehaviour
         yield return new WaitForSeconds(2.0f);
         txtDeathName[0].text = Menuu.curName + " has died.";
         txtDeathName[1].text = txtDeathName[0].text;
-        int ddd = (int)age;
-        txtAge[0].text = "Age: " + ddd + " Minutes.";
+        int minutes = (int)age;
+        txtAge[0].text = "Age: " + minutes + " Minutes.";
         txtAge[1].text = txtAge[0].text;
 
         menuDeath.SetActive(true);
