@@ -171,19 +171,18 @@ public partial class GameScript : MonoBehaviour
 
     int GetScore()
     {
-        int score = 0;
+        int total = 0;
         int i = 0;
 
         for (i = 0; i < 11; i++)
         {
             if (i != 1)
             {
-                score += (tempCharacterStat[i] * 5);
+                total += (tempCharacterStat[i] * 5);
             }
         }
-        int a = GetPlayerLevel();
-        score += a * 25;
-        return score;
+        total += GetPlayerLevel() * 25;
+        return total;
     }
 
     [RPC]
