@@ -4,7 +4,7 @@ using System.Collections;
 public class Chunk : MonoBehaviour {
 
 	public GameObject[] sides;
-	int temp;
+	int stuffCount;
 	public GameObject[] objectiveSpawn = new GameObject[2];
 	GameObject[] networkStuff = new GameObject[40];
 	public GameObject[] spawnSpot = new GameObject[20];
@@ -12,7 +12,7 @@ public class Chunk : MonoBehaviour {
 	int[] sidesOpen = new int[4];
 
 	void Awake () {
-		temp = 0;
+		stuffCount = 0;
 	}
 
 	void Start () {
@@ -52,8 +52,8 @@ public class Chunk : MonoBehaviour {
 
 	public void SetObjective () {
 		int a = Random.Range(0,2);
-		networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("objective/objective1"), objectiveSpawn[a].transform.position, Quaternion.identity, 0);
-		temp++;
+		networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("objective/objective1"), objectiveSpawn[a].transform.position, Quaternion.identity, 0);
+		stuffCount++;
 	}
 
 	void MidChunk (GameObject[] g) {
@@ -118,64 +118,64 @@ public class Chunk : MonoBehaviour {
 				if (a < 40) {
 					int ss = Random.Range(0, 5);
 					if (ss == 0) {
-						networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chipStand"), n.position, Quaternion.identity, 0);
-						temp++;
+						networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chipStand"), n.position, Quaternion.identity, 0);
+						stuffCount++;
 					} else {
-						networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/itemStand"), n.position, Quaternion.identity, 0);
-						temp++;
+						networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/itemStand"), n.position, Quaternion.identity, 0);
+						stuffCount++;
 					}
 				} else if (a < 60) {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/shmoo"), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/shmoo"), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				} else if (a < 65) {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				}
 			break;
 			case 1:	// sandy biome
 				if (a < 40) {
 					int ss = Random.Range(0, 5);
 					if (ss == 0) {
-						networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chipStand"), n.position, Quaternion.identity, 0);
-						temp++;
+						networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chipStand"), n.position, Quaternion.identity, 0);
+						stuffCount++;
 					} else {
-						networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/itemStand"), n.position, Quaternion.identity, 0);
-						temp++;
+						networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/itemStand"), n.position, Quaternion.identity, 0);
+						stuffCount++;
 					}
 				} else if (a < 60) {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/chamcham"), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/chamcham"), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				} else if (a < 65) {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				}
 			break;
 			case 2:	// swamp biome
 				if (a < 40) {
 					int ss = Random.Range(0, 5);
 					if (ss == 0) {
-						networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chipStand"), n.position, Quaternion.identity, 0);
-						temp++;
+						networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chipStand"), n.position, Quaternion.identity, 0);
+						stuffCount++;
 					} else {
-						networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/itemStand"), n.position, Quaternion.identity, 0);
-						temp++;
+						networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/itemStand"), n.position, Quaternion.identity, 0);
+						stuffCount++;
 					}
 				} else if (a < 60) {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/glibglob"), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/glibglob"), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				} else if (a < 65) {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				}
 			break;
 			default:	// magical biome
 				if (a < 40) {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/itemStand"), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/itemStand"), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				} else if (a < 60) {
 				} else if (a < 65) {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				}
 			break;
 		}
@@ -194,54 +194,54 @@ public class Chunk : MonoBehaviour {
 						if (ss < 75) {
 							int sss = Random.Range(0,100);
 							if (sss < 35) {
-								networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/wasp"), n.position, Quaternion.identity, 0);
-								temp++;
+								networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/wasp"), n.position, Quaternion.identity, 0);
+								stuffCount++;
 							} else if (sss < 75) {
-								networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/spider"), n.position, Quaternion.identity, 0);
-								temp++;
+								networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/spider"), n.position, Quaternion.identity, 0);
+								stuffCount++;
 							} else {
-								networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/shmoo"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);
-								temp++;
+								networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/shmoo"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);
+								stuffCount++;
 							}
 						} else {
-							networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/shmoo"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);
-							temp++;
+							networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/shmoo"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);
+							stuffCount++;
 						}
 					
 				} else if (a < 31) { // treasure
 					int tt = Random.Range(0,15);
 					if (tt < 14) {
-						networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
+						networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
 					} else {
-						networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chestGold"), n.position, Quaternion.identity, 0);
+						networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chestGold"), n.position, Quaternion.identity, 0);
 					}
-					temp++;
+					stuffCount++;
 				} else if (a < 40) {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("haz/haz" + biome), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("haz/haz" + biome), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				} else if (a < 60) { // egg
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/wormEgg" + Random.Range(1,3)), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/wormEgg" + Random.Range(1,3)), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				} else if (a < 70) { // tree. not sure how well networking these will work.
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/tree" + SpawnerScript.curBiome), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/tree" + SpawnerScript.curBiome), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				} else if (a < 80) { // ore
 					int aa = Random.Range(0,10);
 					if (aa == 0) {
-						networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/ore1"), n.position, Quaternion.identity, 0);
+						networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/ore1"), n.position, Quaternion.identity, 0);
 					} else {
-						networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/ore0"), n.position, Quaternion.identity, 0);
+						networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/ore0"), n.position, Quaternion.identity, 0);
 					}
-					temp++;
+					stuffCount++;
 				} else if (a < 90) { // monster egg.
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/bugspot0"), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/bugspot0"), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				} else if (a < 99) { // plant
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/plant0"), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/plant0"), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				} else { // relic
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/relic"), n.position, Quaternion.identity, 0);
-					temp++;
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/relic"), n.position, Quaternion.identity, 0);
+					stuffCount++;
 				}
 			break;
 			case 1:	// sandy biome
@@ -251,57 +251,57 @@ public class Chunk : MonoBehaviour {
 					if (ss < 75) {
 						int sss = Random.Range(0,100);
 						if (sss < 35) {
-							networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/sluglord"), n.position, Quaternion.identity, 0);
-							temp++;
+							networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/sluglord"), n.position, Quaternion.identity, 0);
+							stuffCount++;
 						} else if (sss < 75) {
-							networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/slugmother"), n.position, Quaternion.identity, 0);
-							temp++;
+							networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/slugmother"), n.position, Quaternion.identity, 0);
+							stuffCount++;
 						} else {
 							int ssss = Random.Range(0,3);
 							if (ssss == 0) {
-								networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/chamcham"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);
+								networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/chamcham"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);
 							} else {
-								networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/blastbug"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);
+								networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/blastbug"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);
 							}
-							temp++;
+							stuffCount++;
 						}
 					} else {
 					int ssss = Random.Range(0,2);
 						if (ssss == 0) {
-							networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/blastbug"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);
-							temp++;
+							networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/blastbug"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);
+							stuffCount++;
 						}
 					}
 				
 			} else if (a < 31) { // treasure
 				int tt = Random.Range(0,15);
 				if (tt < 14) {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
 				} else {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chestGold"), n.position, Quaternion.identity, 0);
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chestGold"), n.position, Quaternion.identity, 0);
 				}
-				temp++;
+				stuffCount++;
 			} else if (a < 40) {
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("haz/haz" + biome), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("haz/haz" + biome), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			} else if (a < 50) {
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("haz/haz" + biome), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("haz/haz" + biome), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			} else if (a < 75) { // tree. not sure how well networking these will work.
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/tree" + SpawnerScript.curBiome), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/tree" + SpawnerScript.curBiome), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			} else if (a < 89) { // ore
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/ore0"), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/ore0"), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			} else if (a < 96) { // plant
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/plant" + SpawnerScript.curBiome), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/plant" + SpawnerScript.curBiome), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			} else if (a < 99) {
 			} else if (!GameScript.spawnedRelic) {
 				GameScript.spawnedRelic = true;
 				print("spawned relic");
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/relic"), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/relic"), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			}
 			break;
 			case 2:	// swamp biome
@@ -313,54 +313,54 @@ public class Chunk : MonoBehaviour {
 						int sss = Random.Range(0,100);
 						if (sss < 35) {
 							int tt = Random.Range(0,3);
-							if (tt == 0) { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/sploopy"), n.position, Quaternion.identity, 0);
-							temp++;
-							} else { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/rockspider"), n.position, Quaternion.identity, 0); temp++; }
+							if (tt == 0) { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/sploopy"), n.position, Quaternion.identity, 0);
+							stuffCount++;
+							} else { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/rockspider"), n.position, Quaternion.identity, 0); stuffCount++; }
 
 						} else if (sss < 75) {
 							int tt = Random.Range(0,2);
-							if (tt == 0) { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/slimey"), n.position, Quaternion.identity, 0); temp++;
-							} else { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/rockspider"), n.position, Quaternion.identity, 0); temp++; }
+							if (tt == 0) { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/slimey"), n.position, Quaternion.identity, 0); stuffCount++;
+							} else { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/rockspider"), n.position, Quaternion.identity, 0); stuffCount++; }
 						} else {
 							int tt = Random.Range(0,3);
-							if (tt == 0) { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/glibglob"), n.position, Quaternion.identity, 0); temp++;
-							} else { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/slimey"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);	temp++;	}
+							if (tt == 0) { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/glibglob"), n.position, Quaternion.identity, 0); stuffCount++;
+							} else { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/slimey"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);	stuffCount++;	}
 							
 						}
 					} else {
-						networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/glibglob"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0); temp++;
-						networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/glibglob2"), new Vector3(n.position.x + 3, n.position.y + 2, n.position.z), Quaternion.identity, 0); temp++;
+						networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/glibglob"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0); stuffCount++;
+						networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/glibglob2"), new Vector3(n.position.x + 3, n.position.y + 2, n.position.z), Quaternion.identity, 0); stuffCount++;
 					}
 				
 			} else if (a < 31) { // treasure
 				int tt = Random.Range(0,15);
 				if (tt < 14) {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
 				} else {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chestGold"), n.position, Quaternion.identity, 0);
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chestGold"), n.position, Quaternion.identity, 0);
 				}
-				temp++;
+				stuffCount++;
 			} else if (a < 40) {
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("haz/haz" + biome), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("haz/haz" + biome), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			} else if (a < 60) {
 			} else if (a < 70) { // tree. not sure how well networking these will work.
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/tree" + SpawnerScript.curBiome), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/tree" + SpawnerScript.curBiome), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			} else if (a < 90) { // ore
 				int tt = Random.Range(0,2);
-				if (tt == 0) { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/ore1"), n.position, Quaternion.identity, 0); }
-				else { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/oreBig0"), n.position, Quaternion.identity, 0); }
-				temp++;
+				if (tt == 0) { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/ore1"), n.position, Quaternion.identity, 0); }
+				else { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/oreBig0"), n.position, Quaternion.identity, 0); }
+				stuffCount++;
 			} else if (a < 95) {
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/bugspot0"), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/bugspot0"), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			} else if (a < 99) {
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/oreBig0"), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/oreBig0"), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			} else {
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/relic"), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/relic"), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			}
 			break;
 			case 3:	// magical biome
@@ -371,55 +371,55 @@ public class Chunk : MonoBehaviour {
 						int sss = Random.Range(0,100);
 						if (sss < 35) {
 							int tt = Random.Range(0,3);
-							if (tt == 0) { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy2"), n.position, Quaternion.identity, 0); temp++;
-							} else { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy"), n.position, Quaternion.identity, 0); temp++; }
+							if (tt == 0) { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy2"), n.position, Quaternion.identity, 0); stuffCount++;
+							} else { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy"), n.position, Quaternion.identity, 0); stuffCount++; }
 
 						} else if (sss < 75) {
 							int tt = Random.Range(0,2);
-							if (tt == 0) { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy2"), n.position, Quaternion.identity, 0); temp++;
-							} else { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy"), n.position, Quaternion.identity, 0); temp++; }
+							if (tt == 0) { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy2"), n.position, Quaternion.identity, 0); stuffCount++;
+							} else { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy"), n.position, Quaternion.identity, 0); stuffCount++; }
 						} else {
 							int tt = Random.Range(0,3);
-							if (tt == 0) { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy2"), n.position, Quaternion.identity, 0); temp++;
-							} else { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);  temp++; }
+							if (tt == 0) { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy2"), n.position, Quaternion.identity, 0); stuffCount++;
+							} else { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy"), new Vector3(n.position.x, n.position.y + 2, n.position.z), Quaternion.identity, 0);  stuffCount++; }
 							
 						}
 					} else {
 						int tt = Random.Range(0,3);
-						if (tt == 0) { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
-						temp++;
-						} else { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/tree3"), new Vector3(n.position.x, n.position.y, n.position.z), Quaternion.identity, 0);
-						temp++; }
+						if (tt == 0) { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
+						stuffCount++;
+						} else { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/tree3"), new Vector3(n.position.x, n.position.y, n.position.z), Quaternion.identity, 0);
+						stuffCount++; }
 					}
 				
 			} else if (a < 31) { // treasure
 				int tt = Random.Range(0,15);
 				if (tt < 14) {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chest"), n.position, Quaternion.identity, 0);
 				} else {
-					networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/chestGold"), n.position, Quaternion.identity, 0);
+					networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/chestGold"), n.position, Quaternion.identity, 0);
 				}
-				temp++;
+				stuffCount++;
 			} else if (a < 40) {
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy2"), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("e/shroomy2"), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			} else if (a < 60) {
 			} else if (a < 70) { // tree. not sure how well networking these will work.
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/tree" + SpawnerScript.curBiome), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/tree" + SpawnerScript.curBiome), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			} else if (a < 90) { // ore
 				int tt = Random.Range(0,2);
-				if (tt == 0) { networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/bugspot3"), n.position, Quaternion.identity, 0); }
-				temp++;
+				if (tt == 0) { networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/bugspot3"), n.position, Quaternion.identity, 0); }
+				stuffCount++;
 			} else if (a < 95) {
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/bugspot3"), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/bugspot3"), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			} else if (a < 99) {
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/bugspot3"), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/bugspot3"), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			} else {
-				networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("obj/relic"), n.position, Quaternion.identity, 0);
-				temp++;
+				networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("obj/relic"), n.position, Quaternion.identity, 0);
+				stuffCount++;
 			}
 			break;
 		}
@@ -457,10 +457,10 @@ public class Chunk : MonoBehaviour {
 
 	IEnumerator GenerateInsideTown () {
 		yield return new WaitForSeconds(0.2f);
-		networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("npcStorage"), new Vector3(237,-6.118f,0), Quaternion.identity, 0);
-		temp++;
-		networkStuff[temp] = (GameObject)Network.Instantiate(Resources.Load("npcStorage"), new Vector3(362,-6.118f,0), Quaternion.identity, 0);
-		temp++;
+		networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("npcStorage"), new Vector3(237,-6.118f,0), Quaternion.identity, 0);
+		stuffCount++;
+		networkStuff[stuffCount] = (GameObject)Network.Instantiate(Resources.Load("npcStorage"), new Vector3(362,-6.118f,0), Quaternion.identity, 0);
+		stuffCount++;
 		for (int i = 0; i < 8; i++) { // generate main 8 points
 			SpawnTownSlot(SpawnerScript.curBiome,i,0); // 0 is regular chunk
 		}
