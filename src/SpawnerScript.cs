@@ -171,13 +171,13 @@ public class SpawnerScript : MonoBehaviour {
 		
 		seed = new int[gridWidth*gridHeight+1];
 		
-		int buh = 0;
-		seed[buh] = GameScript.nextBiome;
-		buh++;
+		int seedIndex = 0;
+		seed[seedIndex] = GameScript.nextBiome;
+		seedIndex++;
 		for(int c = 0;c<gridWidth;c++){
 			for(int p = 0;p<gridHeight;p++){
-				seed[buh] = grid[c,p];
-				buh++;
+				seed[seedIndex] = grid[c,p];
+				seedIndex++;
 			}
 		}
 		GetComponent<NetworkView>().RPC("CreateWorld", RPCMode.AllBuffered, seed);
@@ -251,13 +251,13 @@ public class SpawnerScript : MonoBehaviour {
 		int xPos = 300;
 		int yPos = -64*(gridHeight/2);
 		int counter = 0;
-		int temp = 1;
+		int seedIndex = 1;
 		int midCounter = 0;
 		
 		for(int i=0;i<gridWidth;i++){
 			for(int j=0;j<gridHeight;j++){
-				grid[i,j] = s[temp];
-				temp++;
+				grid[i,j] = s[seedIndex];
+				seedIndex++;
 			}
 		}
 		
