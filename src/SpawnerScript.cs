@@ -375,7 +375,7 @@ public class SpawnerScript : MonoBehaviour {
 		GameScript.inInstance = false;
 		ship.SetActive (false);
 		curBiome = s[0];
-		int dood = s[1];
+		int midChunkVariant = s[1];
 		bg[0].GetComponent<Renderer>().material = (Material) Resources.Load("bg/b"+curBiome+"bg0");
 		bg[1].GetComponent<Renderer>().material = (Material) Resources.Load("bg/b"+curBiome+"bg1");
 		bg[2].GetComponent<Renderer>().material = (Material) Resources.Load("bg/b"+curBiome+"bg2");
@@ -410,7 +410,7 @@ public class SpawnerScript : MonoBehaviour {
 		chunks[counter].SendMessage("InitializeSides", sides);
 		counter++;
 
-		if(dood == 0){
+		if(midChunkVariant == 0){
 			midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk0"), new Vector3(300+i*128, 0, 5), Quaternion.Euler(0, 180, 180));
 			midChunks[midCounter].gameObject.SendMessage("Init", chunks[counter-1]);
 			midCounter++;
