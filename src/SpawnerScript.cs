@@ -160,10 +160,10 @@ public class SpawnerScript : MonoBehaviour {
 		
 		
 		////generate exit
-		int target = Random.Range(0, 9);
+		int target = Random.Range(0, gridHeight);
 		while(grid[x,target]==0){
 			target++;
-			if(target>8){
+			if(target>gridHeight-1){
 				target = 0;
 			}
 		}
