@@ -267,7 +267,7 @@ public class SpawnerScript : MonoBehaviour {
 		for(int i=0;i<gridWidth;i++){
 			for(int j=0;j<gridHeight;j++){
 				if(grid[i,j]>0){
-					chunks[counter] = (GameObject)Instantiate(Resources.Load("z/chunk"), new Vector3(300+i*128, yPos+j*64, 5), Quaternion.Euler(0, 180, 180));
+					chunks[counter] = (GameObject)Instantiate(Resources.Load("z/chunk"), new Vector3(xPos+i*128, yPos+j*64, 5), Quaternion.Euler(0, 180, 180));
 
 					int[] sides = new int[4];
 
@@ -297,11 +297,11 @@ public class SpawnerScript : MonoBehaviour {
 
 
 					if(grid[i,j] > 3){
-						midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk0"), new Vector3(300+i*128, yPos+j*64, 5), Quaternion.Euler(0, 180, 180));
+						midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk0"), new Vector3(xPos+i*128, yPos+j*64, 5), Quaternion.Euler(0, 180, 180));
 						midChunks[midCounter].gameObject.SendMessage("Init", chunks[counter-1]);
 						midCounter++;
 					}else if(grid[i,j] > 0){
-						midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk1"), new Vector3(300+i*128, yPos+j*64, 5), Quaternion.Euler(0, 180, 180));
+						midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk1"), new Vector3(xPos+i*128, yPos+j*64, 5), Quaternion.Euler(0, 180, 180));
 						midChunks[midCounter].gameObject.SendMessage("Init", chunks[counter-1]);
 						midCounter++;
 					}
@@ -402,7 +402,7 @@ public class SpawnerScript : MonoBehaviour {
 		
 		int j = 0;
 		int i = 0;
-		chunks[counter] = (GameObject)Instantiate(Resources.Load("z/chunk"), new Vector3(300+i*128, 0, 5), Quaternion.Euler(0, 180, 180));
+		chunks[counter] = (GameObject)Instantiate(Resources.Load("z/chunk"), new Vector3(xPos+i*128, 0, 5), Quaternion.Euler(0, 180, 180));
 		int[] sides = new int[4];
 		sides[1] = 1;
 		sides[3] = 1;
@@ -411,11 +411,11 @@ public class SpawnerScript : MonoBehaviour {
 		counter++;
 
 		if(midChunkVariant == 0){
-			midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk0"), new Vector3(300+i*128, 0, 5), Quaternion.Euler(0, 180, 180));
+			midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk0"), new Vector3(xPos+i*128, 0, 5), Quaternion.Euler(0, 180, 180));
 			midChunks[midCounter].gameObject.SendMessage("Init", chunks[counter-1]);
 			midCounter++;
 		}else{
-			midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk1"), new Vector3(300+i*128, 0, 5), Quaternion.Euler(0, 180, 180));
+			midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk1"), new Vector3(xPos+i*128, 0, 5), Quaternion.Euler(0, 180, 180));
 			midChunks[midCounter].gameObject.SendMessage("Init", chunks[counter-1]);
 			midCounter++;
 		}
