@@ -82,15 +82,15 @@ public class ItemStandScript : MonoBehaviour {
 					GetComponent<AudioSource>().PlayOneShot(Resources.Load("Au/purchase") as AudioClip,Menuu.soundLevel/10f);
 					gameScript.RemoveCredits(cost);
 					Menuu.characterStat[10]++;
-					GameObject ii;
+					GameObject itemObj;
 					if(isChipStand){
-						ii=Network.Instantiate(Resources.Load("i"),transform.position,Quaternion.identity,0) as GameObject;
-						ii.GetComponent<NetworkView>().RPC("Chip",RPCMode.AllBuffered,itemID);
+						itemObj=Network.Instantiate(Resources.Load("i"),transform.position,Quaternion.identity,0) as GameObject;
+						itemObj.GetComponent<NetworkView>().RPC("Chip",RPCMode.AllBuffered,itemID);
 					}else{
-						Item i=new Item(itemID,1,0,0,0,new int[]{Random.Range(0,5),Random.Range(0,5),Random.Range(0,5)});
-						int[] p=new int[]{i.id, i.q, i.exp, i.tier, i.corrupted, i.aspect[0],i.aspect[1],i.aspect[2]};
-						ii=Network.Instantiate(Resources.Load("i"),transform.position,Quaternion.identity,0) as GameObject;
-						ii.GetComponent<NetworkView>().RPC("Init",RPCMode.AllBuffered,p);
+						Item newItem=new Item(itemID,1,0,0,0,new int[]{Random.Range(0,5),Random.Range(0,5),Random.Range(0,5)});
+						int[] p=new int[]{newItem.id, newItem.q, newItem.exp, newItem.tier, newItem.corrupted, newItem.aspect[0],newItem.aspect[1],newItem.aspect[2]};
+						itemObj=Network.Instantiate(Resources.Load("i"),transform.position,Quaternion.identity,0) as GameObject;
+						itemObj.GetComponent<NetworkView>().RPC("Init",RPCMode.AllBuffered,p);
 					}
 					GetComponent<NetworkView>().RPC("Deactivate",RPCMode.AllBuffered);
 				}
@@ -106,15 +106,15 @@ public class ItemStandScript : MonoBehaviour {
 	void RequestN(NetworkPlayer p){
 		if(!purchased){
 			purchased=true;
-			GameObject ii;
+			GameObject itemObj;
 			if(isChipStand){
-				ii=Network.Instantiate(Resources.Load("i"),transform.position,Quaternion.identity,0) as GameObject;
-				ii.GetComponent<NetworkView>().RPC("Chip",RPCMode.AllBuffered,itemID);
+				itemObj=Network.Instantiate(Resources.Load("i"),transform.position,Quaternion.identity,0) as GameObject;
+				itemObj.GetComponent<NetworkView>().RPC("Chip",RPCMode.AllBuffered,itemID);
 			}else{
-				Item i=new Item(itemID,1,0,0,0,new int[]{Random.Range(0,5),Random.Range(0,5),Random.Range(0,5)});
-				int[] pp=new int[]{i.id, i.q, i.exp, i.tier, i.corrupted, i.aspect[0],i.aspect[1],i.aspect[2]};
-				ii=Network.Instantiate(Resources.Load("i"),transform.position,Quaternion.identity,0) as GameObject;
-				ii.GetComponent<NetworkView>().RPC("Init",RPCMode.AllBuffered,pp);
+				Item newItem=new Item(itemID,1,0,0,0,new int[]{Random.Range(0,5),Random.Range(0,5),Random.Range(0,5)});
+				int[] itemData=new int[]{newItem.id, newItem.q, newItem.exp, newItem.tier, newItem.corrupted, newItem.aspect[0],newItem.aspect[1],newItem.aspect[2]};
+				itemObj=Network.Instantiate(Resources.Load("i"),transform.position,Quaternion.identity,0) as GameObject;
+				itemObj.GetComponent<NetworkView>().RPC("Init",RPCMode.AllBuffered,itemData);
 			}
 			GetComponent<NetworkView>().RPC("Deactivate",RPCMode.AllBuffered);
 			GetComponent<NetworkView>().RPC("Success",p);
