@@ -64,15 +64,15 @@ public class KylockeStand : MonoBehaviour {
 
 	private void Request(){
 		if(!gameScript){gameScript = Camera.main.GetComponent("GameScript") as GameScript;}
-		int credit = 0;
+		int funds = 0;
 		if(isBuild){
-			credit = gameScript.GetScraps();
+			funds = gameScript.GetScraps();
 		}else{
-			credit = gameScript.GetFragments();
+			funds = gameScript.GetFragments();
 		}
 
-		print("your credits:" + credit + " and the cost:" + cost);
-		if(credit >= cost){
+		print("your credits:" + funds + " and the cost:" + cost);
+		if(funds >= cost){
 			print("You CAN purchase this.");
 			if(Network.isServer){
 				if(!purchased){
