@@ -4,7 +4,7 @@ using System.Collections;
 public class Cinematic : MonoBehaviour {
 
 	public TextMesh mainText;
-	private int scene = 0, temp;
+	private int scene = 0, caption;
 	private bool writing;
 public GameObject soldier, planet, flamethrower, targetCube, human, sword, lighting;
 	private string[] txt = new string[]
@@ -27,21 +27,21 @@ public GameObject soldier, planet, flamethrower, targetCube, human, sword, light
 	// Update is called once per frame
 	void Update () {
 		if (Input.GetKeyDown (KeyCode.Space) && !writing) {
-			StartCoroutine(WriteCode());
+			StartCoroutine(WriteCaption());
 		}
 	}
 
-	IEnumerator WriteCode()
+	IEnumerator WriteCaption()
 	{
 		writing = true;
 		mainText.text = string.Empty;
 		yield return new WaitForSeconds(1f);
 		StartCoroutine(SceneText());
-		for (var i = 0; i < txt[temp].Length; i++) {
-			mainText.text += string.Empty + txt[temp][i];
+		for (var i = 0; i < txt[caption].Length; i++) {
+			mainText.text += string.Empty + txt[caption][i];
 			yield return new WaitForSeconds(0.01f);
 		}	
-		temp = (temp + 1) % txt.Length;
+		caption = (caption + 1) % txt.Length;
 		writing = false;
 	}
 
