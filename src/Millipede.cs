@@ -17,7 +17,7 @@ public class Millipede : MonoBehaviour {
 	private Vector3 pos;
 	private Vector3 dir;
 	private float angle;
-	private Quaternion dood;
+	private Quaternion targetRotation;
 	private bool boosting = false;
 	private float speed = 15;
 	private int hp = 300;
@@ -62,7 +62,7 @@ public class Millipede : MonoBehaviour {
 			}
 
 			angle = Mathf.Atan2 (dir.y,dir.x) * Mathf.Rad2Deg;
-			dood = Quaternion.AngleAxis(angle, Vector3.forward);
+			targetRotation = Quaternion.AngleAxis(angle, Vector3.forward);
 
 			turnValue = Random.Range(2,6);
 			yield return new WaitForSeconds(w);
@@ -80,7 +80,7 @@ public class Millipede : MonoBehaviour {
 				
 				// set rotation
 				if(! boosting) {
-					transform.rotation = Quaternion.Lerp(transform.rotation,dood,turnValue*Time.deltaTime);
+					transform.rotation = Quaternion.Lerp(transform.rotation,targetRotation,turnValue*Time.deltaTime);
 				}
 
 				// movement
@@ -96,7 +96,7 @@ public class Millipede : MonoBehaviour {
 					
 					// set rotation
 					if(! boosting) {
-						transform.rotation = Quaternion.Lerp(transform.rotation,dood,turnValue*Time.deltaTime);
+						transform.rotation = Quaternion.Lerp(transform.rotation,targetRotation,turnValue*Time.deltaTime);
 					}
 					
 					// movement

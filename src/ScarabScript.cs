@@ -17,7 +17,7 @@ public class ScarabScript : MonoBehaviour {
 	private Vector3 pos;
 	private Vector3 dir;
 	private float angle;
-	private Quaternion dood;
+	private Quaternion targetRotation;
 	private bool boosting = false;
 	private float speed = 15;
 	private int hp = 500;
@@ -72,7 +72,7 @@ public class ScarabScript : MonoBehaviour {
 			}
 			
 			angle = Mathf.Atan2 (dir.y,dir.x) * Mathf.Rad2Deg;
-			dood = Quaternion.AngleAxis(angle, Vector3.forward);
+			targetRotation = Quaternion.AngleAxis(angle, Vector3.forward);
 			
 			turnValue = Random.Range(2,6);
 			yield return new WaitForSeconds(w);
@@ -90,7 +90,7 @@ public class ScarabScript : MonoBehaviour {
 				
 				// set rotation
 				if(! boosting) {
-					transform.rotation = Quaternion.Lerp(transform.rotation,dood,turnValue*Time.deltaTime);
+					transform.rotation = Quaternion.Lerp(transform.rotation,targetRotation,turnValue*Time.deltaTime);
 				}
 
 				// movement
@@ -105,7 +105,7 @@ public class ScarabScript : MonoBehaviour {
 				if(Network.isServer) {
 					// set rotation
 					if(! boosting) {
-						transform.rotation = Quaternion.Lerp(transform.rotation,dood,turnValue*Time.deltaTime);
+						transform.rotation = Quaternion.Lerp(transform.rotation,targetRotation,turnValue*Time.deltaTime);
 					}
 					
 					// movement

@@ -8,7 +8,7 @@ public class ShipScript : MonoBehaviour {
 	private Vector3 pos;
 	private Vector3 dir;
 	private float angle;
-	private Quaternion dood;
+	private Quaternion targetRotation;
 	private float speed = 15;
 	private bool boosting = false;
 	private Coroutine boost;
@@ -36,7 +36,7 @@ public class ShipScript : MonoBehaviour {
 			}
 			
 			angle = Mathf.Atan2 (dir.y,dir.x) * Mathf.Rad2Deg;
-			dood = Quaternion.AngleAxis(angle, Vector3.forward);
+			targetRotation = Quaternion.AngleAxis(angle, Vector3.forward);
 			yield return new WaitForSeconds(w);
 		}
 	}
@@ -55,8 +55,8 @@ public class ShipScript : MonoBehaviour {
 				}
 				
 				angle = Mathf.Atan2 (dir.y,dir.x) * Mathf.Rad2Deg;
-				dood = Quaternion.AngleAxis(angle, Vector3.forward);
-				transform.rotation = Quaternion.Lerp(transform.rotation,dood,5f*Time.deltaTime);
+				targetRotation = Quaternion.AngleAxis(angle, Vector3.forward);
+				transform.rotation = Quaternion.Lerp(transform.rotation,targetRotation,5f*Time.deltaTime);
 			}
 			
 			// movement
