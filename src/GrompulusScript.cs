@@ -7,14 +7,13 @@ public class GrompulusScript : EnemyScript {
 	Vector3 dir;
 	bool moving;
 	float spd;
-	NetworkR2 nnetworkR2;
 	bool atking;
 	GameObject p;
 	void Awake()
 	{
 		drops = new int[3] { 21,21,22 };
 		Initialize(21,2,7,drops,5);
-		nnetworkR2 = (NetworkR2) gameObject.GetComponent("NetworkR2");
+		networkR2 = (NetworkR2) gameObject.GetComponent("NetworkR2");
 		if(Network.isServer)
 		{
 			StartCoroutine(Shoot());
@@ -35,7 +34,7 @@ public class GrompulusScript : EnemyScript {
 				{
 					atking = true;
 					r.velocity = new Vector3(0,0,0);
-					nnetworkR2.mode = 1;
+					networkR2.mode = 1;
 					Vector3 targetPos = target.transform.position;
 					yield return new WaitForSeconds(0.5f);
 					GetComponent<NetworkView>().RPC("Au",RPCMode.All);
