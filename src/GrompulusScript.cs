@@ -7,7 +7,7 @@ public class GrompulusScript : EnemyScript {
 	Vector3 dir;
 	bool moving;
 	float spd;
-	bool atking;
+	bool shooting;
 	GameObject p;
 	void Awake()
 	{
@@ -32,7 +32,7 @@ public class GrompulusScript : EnemyScript {
 			{
 				if(Mathf.Abs(target.transform.position.x - t.position.x) <= 10 && Mathf.Abs(target.transform.position.y - t.position.y) <= 10)
 				{
-					atking = true;
+					shooting = true;
 					r.velocity = new Vector3(0,0,0);
 					networkR2.mode = 1;
 					Vector3 targetPos = target.transform.position;
@@ -41,7 +41,7 @@ public class GrompulusScript : EnemyScript {
 					p = (GameObject) Network.Instantiate(egg,t.position,Quaternion.identity,0);
 					p.SendMessage("EnemySet",targetPos,SendMessageOptions.DontRequireReceiver);
 					yield return new WaitForSeconds(0.5f);
-					atking = false;
+					shooting = false;
 				}
 			}
 			
@@ -66,11 +66,11 @@ public class GrompulusScript : EnemyScript {
 			r.velocity = new Vector3(0,0,0);
 		}
 		}
-		if(moving && !knocking  && !atking)
+		if(moving && !knocking  && !shooting)
 		{
 			r.velocity = dir * spd;
 		}
-		else if(atking && target&& !knocking)
+		else if(shooting && target&& !knocking)
 		{
 			Vector3 dir2 = t.position - target.transform.position;
 			dir2.z = 0;
