@@ -6,10 +6,10 @@ public class Shroomy2 : EnemyScript {
 	public GameObject face;
 	public Material s2;
 	public Material s1;
-	private Renderer rr;
+	private Renderer faceRenderer;
 	private bool charging;
 	void Awake () {
-		rr = face.GetComponent<Renderer>();
+		faceRenderer = face.GetComponent<Renderer>();
 
 		b.GetComponent<Animation>()["i"].speed = 1;
 		if(Network.isServer) {
@@ -25,16 +25,16 @@ public class Shroomy2 : EnemyScript {
 	}
 	[RPC]
 	void MakeFace(){
-		StartCoroutine(M());
+		StartCoroutine(PuffFace());
 	}
 	
-	IEnumerator M(){
+	IEnumerator PuffFace(){
 		knocking = true;
 		GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/shroomBreath"), Menuu.soundLevel / 10f);
-		rr.material = s2;
+		faceRenderer.material = s2;
 		yield return new WaitForSeconds(1);
 		GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/shroom"), Menuu.soundLevel / 10f);
-		rr.material = s1;
+		faceRenderer.material = s1;
 		knocking = false;
 		
 	}
