@@ -26,10 +26,10 @@ public class OozeScript : EnemyScript {
 
 	IEnumerator Blink () {
 		while(true) {
-			int r = Random.Range(0,5);
-			eye[r].GetComponent<Renderer>().material = eyeClosed;
+			int i = Random.Range(0,5);
+			eye[i].GetComponent<Renderer>().material = eyeClosed;
 			yield return new WaitForSeconds(0.2f);
-			eye[r].GetComponent<Renderer>().material = eyeOpened;
+			eye[i].GetComponent<Renderer>().material = eyeOpened;
 			yield return new WaitForSeconds(0.5f);
 		}
 	}
