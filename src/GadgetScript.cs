@@ -16,12 +16,12 @@ public class GadgetScript : MonoBehaviour
         for (int i = 0; i < 3; i++)
         {
             yield return new WaitForSeconds(0.5f);
-            Vector3 vector = new Vector3(Random.Range(-10, 21), Random.Range(-10, 21), 0f);
-            vector = vector.normalized;
-            Package5 package = new Package5(5, vector);
-            GameObject gameObject = (GameObject)Object.Instantiate(Resources.Load("proj/gadgetShot"), base.transform.position, Quaternion.identity);
-            gameObject.SendMessage("Set5", package);
-            GetComponent<NetworkView>().RPC("ShootProjectile", RPCMode.Others, 5, vector);
+            Vector3 dir = new Vector3(Random.Range(-10, 21), Random.Range(-10, 21), 0f);
+            dir = dir.normalized;
+            Package5 package = new Package5(5, dir);
+            GameObject shot = (GameObject)Object.Instantiate(Resources.Load("proj/gadgetShot"), base.transform.position, Quaternion.identity);
+            shot.SendMessage("Set5", package);
+            GetComponent<NetworkView>().RPC("ShootProjectile", RPCMode.Others, 5, dir);
         }
 
         base.transform.position = new Vector3(500f, 500f, 500f);
@@ -33,7 +33,6 @@ public class GadgetScript : MonoBehaviour
     private void ShootProjectile(int dmg, Vector3 dir)
     {
         GameObject obj = (GameObject)Object.Instantiate(Resources.Load("proj/gadgetShot"), base.transform.position, Quaternion.identity);
-        Package5 package = new Package5(dmg, dir);
-        obj.SendMessage("Set5", package);
+        obj.SendMessage("Set5", new Package5(dmg, dir));
     }
 }
