@@ -6,17 +6,17 @@ public class TargetArrowScript : MonoBehaviour {
 	GameObject ar;
 
 	Vector3 object_pos;
-	Vector3 mouse_pos;
+	Vector3 toTarget;
 	float angle;
 
 	void Update () {
 		if(PlayerScript.missionTarget){
-			mouse_pos = PlayerScript.missionTarget.position;
+			toTarget = PlayerScript.missionTarget.position;
 			object_pos = transform.position;
-			mouse_pos.z = -20;
-			mouse_pos.x = mouse_pos.x - object_pos.x;
-			mouse_pos.y = mouse_pos.y - object_pos.y;
-			angle = Mathf.Atan2(mouse_pos.y, mouse_pos.x) * Mathf.Rad2Deg;
+			toTarget.z = -20;
+			toTarget.x = toTarget.x - object_pos.x;
+			toTarget.y = toTarget.y - object_pos.y;
+			angle = Mathf.Atan2(toTarget.y, toTarget.x) * Mathf.Rad2Deg;
 			transform.rotation = Quaternion.Euler(0, 0, angle);
 		}
 	}
