@@ -11,7 +11,7 @@ public class ScarabScript : MonoBehaviour {
 	public bool isSpider;
 	public int exp = 250;
 	public GameObject[] wormPart = new GameObject[5];
-	private GameObject[] egg = new GameObject[8];
+	private GameObject[] orb = new GameObject[8];
 	private Vector3 startingPos;
 	private Transform target;
 	private Vector3 pos;
@@ -132,7 +132,7 @@ public class ScarabScript : MonoBehaviour {
 		}
 	}
 
-	IEnumerator Kn () {
+	IEnumerator Knocked () {
 		knocking = true;
 		yield return new WaitForSeconds(1);
 		knocking = false;
@@ -142,7 +142,7 @@ public class ScarabScript : MonoBehaviour {
 	void TD(float[] pack) {
 		int i = (int)pack[0];
 		if(isSpider) {
-			StartCoroutine(Kn());
+			StartCoroutine(Knocked());
 		}
 		if(isMainHead) {
 			GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/acube"),Menuu.soundLevel/10f); // once a hit: a part passes its hits on to here
@@ -188,18 +188,18 @@ public class ScarabScript : MonoBehaviour {
 			}
 		}
 
-		for(int i = 0; i < 8; i++) {
-			if(egg[i] != null) {
-				egg[i].transform.position = new Vector3(-500,-500,-500);
+		for(int i = 0; i < orb.Length; i++) {
+			if(orb[i] != null) {
+				orb[i].transform.position = new Vector3(-500,-500,-500);
 			}
 		}
 
 		yield return new WaitForSeconds(2);
 
-		for(int i = 0; i < 8; i++) {
-			if(egg[i]) {
-				Network.RemoveRPCs(egg[i].GetComponent<NetworkView>().viewID);
-				Network.Destroy(egg[i].gameObject);
+		for(int i = 0; i < orb.Length; i++) {
+			if(orb[i]) {
+				Network.RemoveRPCs(orb[i].GetComponent<NetworkView>().viewID);
+				Network.Destroy(orb[i].gameObject);
 			}
 		}
 
@@ -214,10 +214,10 @@ public class ScarabScript : MonoBehaviour {
 					Network.Destroy(wormPart[i].gameObject);
 				}
 			}
-			for(int i = 0; i < 8; i++) {
-				if(egg[i]) {
-					Network.RemoveRPCs(egg[i].GetComponent<NetworkView>().viewID);
-					Network.Destroy(egg[i].gameObject);
+			for(int i = 0; i < orb.Length; i++) {
+				if(orb[i]) {
+					Network.RemoveRPCs(orb[i].GetComponent<NetworkView>().viewID);
+					Network.Destroy(orb[i].gameObject);
 				}
 			}
 		}
@@ -228,15 +228,15 @@ public class ScarabScript : MonoBehaviour {
 	IEnumerator Boost () {
 		while(true) {
 			yield return new WaitForSeconds(4);
-			if(orbs < 8) {
-				egg[orbs] = (GameObject)Network.Instantiate(Resources.Load("haz/scarabOrb"),transform.position,Quaternion.identity,0);
+			if(orbs < orb.Length) {
+				orb[orbs] = (GameObject)Network.Instantiate(Resources.Load("haz/scarabOrb"),transform.position,Quaternion.identity,0);
 				orbs+=1;
 			}
 
 			speed = 20;
 			yield return new WaitForSeconds(1);
-			if(orbs < 8) {
-				egg[orbs] = (GameObject)Network.Instantiate(Resources.Load("haz/scarabOrb"),transform.position,Quaternion.identity,0);
+			if(orbs < orb.Length) {
+				orb[orbs] = (GameObject)Network.Instantiate(Resources.Load("haz/scarabOrb"),transform.position,Quaternion.identity,0);
 				orbs+=1;
 			}
 			speed = 15;
