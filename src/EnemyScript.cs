@@ -227,10 +227,10 @@ public class EnemyScript : MonoBehaviour {
 	private IEnumerator Knockback(float tx) {
 		knocking = true;
 		observing = false;
-		bool f = false;
+		bool wasKinematic = false;
 		if (r.isKinematic) {
 			r.isKinematic = false;
-			f = true;
+			wasKinematic = true;
 		}
 		r.velocity = new Vector3(0, 0, 0);
 		if (tx > t.position.x) {
@@ -246,7 +246,7 @@ public class EnemyScript : MonoBehaviour {
 		}
 		yield return new WaitForSeconds (0.1f);
 			observing = true;
-		if (f) {
+		if (wasKinematic) {
 			r.isKinematic = true;
 		}
 		yield return null;
