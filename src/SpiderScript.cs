@@ -27,7 +27,7 @@ public class SpiderScript : EnemyScript {
 					if(t.position.y < target.transform.position.y){
 						r.velocity = new Vector3(r.velocity.x, yPower, 0);
 					}
-					if((float)target.transform.position.x > t.position.x){
+					if(target.transform.position.x > t.position.x){
 						dir = 1;
 					}else{
 						dir = 0;
