@@ -132,9 +132,9 @@ public class PlayerScript : MonoBehaviour {
 			if (jumping){
 				r.velocity = (new Vector3(0.0f,r.velocity.y,0.0f));
 			}
-			Vector3 forward = t.TransformDirection(Vector3.down);
+			Vector3 down = t.TransformDirection(Vector3.down);
 			Debug.DrawRay(transform.position, Vector3.down, Color.green);
-			if (Physics.Raycast(t.position, forward, out hit, (1.0f),8391168)){
+			if (Physics.Raycast(t.position, down, out hit, (1.0f),8391168)){
 				if (hit.transform.gameObject.layer == (11) || hit.transform.gameObject.layer == (9) || hit.transform.gameObject.layer == (23)){
 						if (r.velocity.y < 5.0f){
 						jumps = 0;grounded = (true);Animate(0);
@@ -163,7 +163,7 @@ public class PlayerScript : MonoBehaviour {
 				wallLeft = false;
 			}
 			Vector3 pos = new Vector3(t.position.x,t.position.y+1.3f,0.0f);
-			if (Physics.Raycast(pos,forward,out hit,(1.0f),(1 << 11))){
+			if (Physics.Raycast(pos,down,out hit,(1.0f),(1 << 11))){
 				if (!phasing){
 				trickFlipping = (true);StartCoroutine(TrickFlip());
 				}
