@@ -299,11 +299,11 @@ public class PlayerScript : MonoBehaviour {
 		GetComponent<NetworkView>().RPC("AnimE",RPCMode.All,0);
 		GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/shock"), Menuu.soundLevel/(10.0f));
 		int d = gameScript.GetFinalStat(4);
-		Vector3 mospos = transform.position;
-		Package2 pal = new Package2 (mospos,d,GameScript.equippedIDs[0]);
+		Vector3 pos = transform.position;
+		Package2 pal = new Package2 (pos,d,GameScript.equippedIDs[0]);
 		GameObject gg = (GameObject)Instantiate(Resources.Load("proj/shock"),transform.position,Quaternion.identity);
 		gg.SendMessage("Set",pal);
-		GetComponent<NetworkView>().RPC("Shock2",RPCMode.Others,mospos,d,GameScript.equippedIDs[0]);
+		GetComponent<NetworkView>().RPC("Shock2",RPCMode.Others,pos,d,GameScript.equippedIDs[0]);
 	}
 	[RPC]
 	void Shock2(Vector3 pos,int d,int id){
