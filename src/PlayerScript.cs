@@ -480,12 +480,12 @@ public class PlayerScript : MonoBehaviour {
 			break;
 		case 351:
 				yield return new WaitForSeconds(0.3f);
-				Vector3 bu = new Vector3((float)(Random.Range(-1,2)*5),(float)(Random.Range(-1,2)*5),0.0f);
+				Vector3 burst = new Vector3((float)(Random.Range(-1,2)*5),(float)(Random.Range(-1,2)*5),0.0f);
 				Vector3 targ = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-				Package3 pack = new Package3 (targ,bu,3+Random.Range(0,5));
+				Package3 pack = new Package3 (targ,burst,3+Random.Range(0,5));
 				GameObject proj = (GameObject)Instantiate(Resources.Load ("proj/runelance"),shot.transform.position,Quaternion.identity);
 				proj.SendMessage("Set2",pack);
-				GetComponent<NetworkView>().RPC("ShootProjectile2",RPCMode.Others,id,targ,gameScript.GetFinalStat(1)+Random.Range(-2,5),bu);
+				GetComponent<NetworkView>().RPC("ShootProjectile2",RPCMode.Others,id,targ,gameScript.GetFinalStat(1)+Random.Range(-2,5),burst);
 			break;
 		default:break;
 		}
