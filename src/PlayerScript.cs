@@ -317,11 +317,11 @@ public class PlayerScript : MonoBehaviour {
 	void Blaze(){
 		GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/blaze"), Menuu.soundLevel/(10.0f));
 		int d = gameScript.GetFinalStat(4);
-		Vector3 mospos = (Camera.main.ScreenToWorldPoint(Input.mousePosition) - t.position);
-		Package2 pal = new Package2 (mospos,d,GameScript.equippedIDs[0]);
+		Vector3 dir = (Camera.main.ScreenToWorldPoint(Input.mousePosition) - t.position);
+		Package2 pal = new Package2 (dir,d,GameScript.equippedIDs[0]);
 		GameObject gg = (GameObject)Instantiate(Resources.Load("proj/blaze"),shot.transform.position,Quaternion.identity);
 		gg.SendMessage("Set",pal);
-		GetComponent<NetworkView>().RPC("ShootProjectile",RPCMode.Others,1002,mospos,d);
+		GetComponent<NetworkView>().RPC("ShootProjectile",RPCMode.Others,1002,dir,d);
 	}
 	[RPC]
 	void Photon(){
@@ -442,14 +442,14 @@ public class PlayerScript : MonoBehaviour {
 	IEnumerator SwordEffects(int id){
 		switch (id){
 		case 301:
-			Vector3 mospos = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
+			Vector3 dir = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
 			Package4 pala = new Package4(id,gameScript.GetFinalStat(4),Network.player);
 			yield return new WaitForSeconds(0.2f);
 			if (Network.isServer){
-				NetworkedProjectile(id,gameScript.GetFinalStat(4),Network.player,mospos);
+				NetworkedProjectile(id,gameScript.GetFinalStat(4),Network.player,dir);
 			}
 			else {
-				GetComponent<NetworkView>().RPC("NetworkedProjectile",RPCMode.Server,id,gameScript.GetFinalStat(4),Network.player,mospos);
+				GetComponent<NetworkView>().RPC("NetworkedProjectile",RPCMode.Server,id,gameScript.GetFinalStat(4),Network.player,dir);
 			}
 			break;
 		case 304:
