@@ -994,9 +994,9 @@ public class PlayerScript : MonoBehaviour {
 	[RPC]
 	void LevelUp(){
 		GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/levelup"), Menuu.soundLevel/(10.0f));
-		StartCoroutine(Levelup());
+		StartCoroutine(ShowLevelUp());
 	}
-	IEnumerator Levelup(){
+	IEnumerator ShowLevelUp(){
 		levelup.SetActive(true);
 		yield return new WaitForSeconds(2.5f);
 		levelup.SetActive(false);
