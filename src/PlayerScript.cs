@@ -726,7 +726,7 @@ public class PlayerScript : MonoBehaviour {
 		if (!gameScript.combatMode){
 			GetComponent<NetworkView>().RPC("AnimE",RPCMode.All,0);
 		}
-		r.velocity = new Vector3(r.velocity.x,(float)20.0f,0.0f);
+		r.velocity = new Vector3(r.velocity.x,20.0f,0.0f);
 			yield return new WaitForSeconds(0.5f);
 		trickFlipping = false;
 		phasing = false;
