@@ -308,9 +308,7 @@ public class PlayerScript : MonoBehaviour {
 	[RPC]
 	void Shock2(Vector3 pos,int d,int id){
 		GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/shock"), Menuu.soundLevel/(10.0f));
-		int d2 = d;
-		Vector3 mospos2 = pos;
-		Package2 pal2 = new Package2 (mospos2,d2,id);
+		Package2 pal2 = new Package2 (pos,d,id);
 		GameObject gg2 = (GameObject)Instantiate(Resources.Load("proj/shock"),transform.position,Quaternion.identity);
 		gg2.SendMessage("Set",pal2);
 	}
