@@ -132,9 +132,9 @@ public class PlayerScript : MonoBehaviour {
 			if (jumping){
 				r.velocity = (new Vector3(0.0f,r.velocity.y,0.0f));
 			}
-			Vector3 forward = t.TransformDirection(Vector3.down);
+			Vector3 down = t.TransformDirection(Vector3.down);
 			Debug.DrawRay(transform.position, Vector3.down, Color.green);
-			if (Physics.Raycast(t.position, forward, out hit, (1.0f),8391168)){
+			if (Physics.Raycast(t.position, down, out hit, (1.0f),8391168)){
 				if (hit.transform.gameObject.layer == (11) || hit.transform.gameObject.layer == (9) || hit.transform.gameObject.layer == (23)){
 						if (r.velocity.y < 5.0f){
 						jumps = 0;grounded = (true);Animate(0);
@@ -163,7 +163,7 @@ public class PlayerScript : MonoBehaviour {
 				wallLeft = false;
 			}
 			Vector3 pos = new Vector3(t.position.x,t.position.y+1.3f,0.0f);
-			if (Physics.Raycast(pos,forward,out hit,(1.0f),(1 << 11))){
+			if (Physics.Raycast(pos,down,out hit,(1.0f),(1 << 11))){
 				if (!phasing){
 				trickFlipping = (true);StartCoroutine(TrickFlip());
 				}
@@ -299,29 +299,27 @@ public class PlayerScript : MonoBehaviour {
 		GetComponent<NetworkView>().RPC("AnimE",RPCMode.All,0);
 		GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/shock"), Menuu.soundLevel/(10.0f));
 		int d = gameScript.GetFinalStat(4);
-		Vector3 mospos = transform.position;
-		Package2 pal = new Package2 (mospos,d,GameScript.equippedIDs[0]);
+		Vector3 pos = transform.position;
+		Package2 pal = new Package2 (pos,d,GameScript.equippedIDs[0]);
 		GameObject gg = (GameObject)Instantiate(Resources.Load("proj/shock"),transform.position,Quaternion.identity);
 		gg.SendMessage("Set",pal);
-		GetComponent<NetworkView>().RPC("Shock2",RPCMode.Others,mospos,d,GameScript.equippedIDs[0]);
+		GetComponent<NetworkView>().RPC("Shock2",RPCMode.Others,pos,d,GameScript.equippedIDs[0]);
 	}
 	[RPC]
 	void Shock2(Vector3 pos,int d,int id){
 		GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/shock"), Menuu.soundLevel/(10.0f));
-		int d2 = d;
-		Vector3 mospos2 = pos;
-		Package2 pal2 = new Package2 (mospos2,d2,id);
+		Package2 pal2 = new Package2 (pos,d,id);
 		GameObject gg2 = (GameObject)Instantiate(Resources.Load("proj/shock"),transform.position,Quaternion.identity);
 		gg2.SendMessage("Set",pal2);
 	}
 	void Blaze(){
 		GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/blaze"), Menuu.soundLevel/(10.0f));
 		int d = gameScript.GetFinalStat(4);
-		Vector3 mospos = (Camera.main.ScreenToWorldPoint(Input.mousePosition) - t.position);
-		Package2 pal = new Package2 (mospos,d,GameScript.equippedIDs[0]);
+		Vector3 dir = (Camera.main.ScreenToWorldPoint(Input.mousePosition) - t.position);
+		Package2 pal = new Package2 (dir,d,GameScript.equippedIDs[0]);
 		GameObject gg = (GameObject)Instantiate(Resources.Load("proj/blaze"),shot.transform.position,Quaternion.identity);
 		gg.SendMessage("Set",pal);
-		GetComponent<NetworkView>().RPC("ShootProjectile",RPCMode.Others,1002,mospos,d);
+		GetComponent<NetworkView>().RPC("ShootProjectile",RPCMode.Others,1002,dir,d);
 	}
 	[RPC]
 	void Photon(){
@@ -442,14 +440,14 @@ public class PlayerScript : MonoBehaviour {
 	IEnumerator SwordEffects(int id){
 		switch (id){
 		case 301:
-			Vector3 mospos = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
+			Vector3 dir = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
 			Package4 pala = new Package4(id,gameScript.GetFinalStat(4),Network.player);
 			yield return new WaitForSeconds(0.2f);
 			if (Network.isServer){
-				NetworkedProjectile(id,gameScript.GetFinalStat(4),Network.player,mospos);
+				NetworkedProjectile(id,gameScript.GetFinalStat(4),Network.player,dir);
 			}
 			else {
-				GetComponent<NetworkView>().RPC("NetworkedProjectile",RPCMode.Server,id,gameScript.GetFinalStat(4),Network.player,mospos);
+				GetComponent<NetworkView>().RPC("NetworkedProjectile",RPCMode.Server,id,gameScript.GetFinalStat(4),Network.player,dir);
 			}
 			break;
 		case 304:
@@ -480,12 +478,12 @@ public class PlayerScript : MonoBehaviour {
 			break;
 		case 351:
 				yield return new WaitForSeconds(0.3f);
-				Vector3 bu = new Vector3((float)(Random.Range(-1,2)*5),(float)(Random.Range(-1,2)*5),0.0f);
+				Vector3 burst = new Vector3((float)(Random.Range(-1,2)*5),(float)(Random.Range(-1,2)*5),0.0f);
 				Vector3 targ = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-				Package3 pack = new Package3 (targ,bu,3+Random.Range(0,5));
+				Package3 pack = new Package3 (targ,burst,3+Random.Range(0,5));
 				GameObject proj = (GameObject)Instantiate(Resources.Load ("proj/runelance"),shot.transform.position,Quaternion.identity);
 				proj.SendMessage("Set2",pack);
-				GetComponent<NetworkView>().RPC("ShootProjectile2",RPCMode.Others,id,targ,gameScript.GetFinalStat(1)+Random.Range(-2,5),bu);
+				GetComponent<NetworkView>().RPC("ShootProjectile2",RPCMode.Others,id,targ,gameScript.GetFinalStat(1)+Random.Range(-2,5),burst);
 			break;
 		default:break;
 		}
@@ -726,7 +724,7 @@ public class PlayerScript : MonoBehaviour {
 		if (!gameScript.combatMode){
 			GetComponent<NetworkView>().RPC("AnimE",RPCMode.All,0);
 		}
-		r.velocity = new Vector3(r.velocity.x,(float)20.0f,0.0f);
+		r.velocity = new Vector3(r.velocity.x,20.0f,0.0f);
 			yield return new WaitForSeconds(0.5f);
 		trickFlipping = false;
 		phasing = false;
@@ -994,9 +992,9 @@ public class PlayerScript : MonoBehaviour {
 	[RPC]
 	void LevelUp(){
 		GetComponent<AudioSource>().PlayOneShot((AudioClip)Resources.Load("Au/levelup"), Menuu.soundLevel/(10.0f));
-		StartCoroutine(Levelup());
+		StartCoroutine(ShowLevelUp());
 	}
-	IEnumerator Levelup(){
+	IEnumerator ShowLevelUp(){
 		levelup.SetActive(true);
 		yield return new WaitForSeconds(2.5f);
 		levelup.SetActive(false);

@@ -160,10 +160,10 @@ public class SpawnerScript : MonoBehaviour {
 		
 		
 		////generate exit
-		int target = Random.Range(0, 9);
+		int target = Random.Range(0, gridHeight);
 		while(grid[x,target]==0){
 			target++;
-			if(target>8){
+			if(target>gridHeight-1){
 				target = 0;
 			}
 		}
@@ -171,13 +171,13 @@ public class SpawnerScript : MonoBehaviour {
 		
 		seed = new int[gridWidth*gridHeight+1];
 		
-		int buh = 0;
-		seed[buh] = GameScript.nextBiome;
-		buh++;
+		int seedIndex = 0;
+		seed[seedIndex] = GameScript.nextBiome;
+		seedIndex++;
 		for(int c = 0;c<gridWidth;c++){
 			for(int p = 0;p<gridHeight;p++){
-				seed[buh] = grid[c,p];
-				buh++;
+				seed[seedIndex] = grid[c,p];
+				seedIndex++;
 			}
 		}
 		GetComponent<NetworkView>().RPC("CreateWorld", RPCMode.AllBuffered, seed);
@@ -251,13 +251,13 @@ public class SpawnerScript : MonoBehaviour {
 		int xPos = 300;
 		int yPos = -64*(gridHeight/2);
 		int counter = 0;
-		int temp = 1;
+		int seedIndex = 1;
 		int midCounter = 0;
 		
 		for(int i=0;i<gridWidth;i++){
 			for(int j=0;j<gridHeight;j++){
-				grid[i,j] = s[temp];
-				temp++;
+				grid[i,j] = s[seedIndex];
+				seedIndex++;
 			}
 		}
 		
@@ -267,7 +267,7 @@ public class SpawnerScript : MonoBehaviour {
 		for(int i=0;i<gridWidth;i++){
 			for(int j=0;j<gridHeight;j++){
 				if(grid[i,j]>0){
-					chunks[counter] = (GameObject)Instantiate(Resources.Load("z/chunk"), new Vector3(300+i*128, yPos+j*64, 5), Quaternion.Euler(0, 180, 180));
+					chunks[counter] = (GameObject)Instantiate(Resources.Load("z/chunk"), new Vector3(xPos+i*128, yPos+j*64, 5), Quaternion.Euler(0, 180, 180));
 
 					int[] sides = new int[4];
 
@@ -297,11 +297,11 @@ public class SpawnerScript : MonoBehaviour {
 
 
 					if(grid[i,j] > 3){
-						midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk0"), new Vector3(300+i*128, yPos+j*64, 5), Quaternion.Euler(0, 180, 180));
+						midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk0"), new Vector3(xPos+i*128, yPos+j*64, 5), Quaternion.Euler(0, 180, 180));
 						midChunks[midCounter].gameObject.SendMessage("Init", chunks[counter-1]);
 						midCounter++;
 					}else if(grid[i,j] > 0){
-						midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk1"), new Vector3(300+i*128, yPos+j*64, 5), Quaternion.Euler(0, 180, 180));
+						midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk1"), new Vector3(xPos+i*128, yPos+j*64, 5), Quaternion.Euler(0, 180, 180));
 						midChunks[midCounter].gameObject.SendMessage("Init", chunks[counter-1]);
 						midCounter++;
 					}
@@ -375,7 +375,7 @@ public class SpawnerScript : MonoBehaviour {
 		GameScript.inInstance = false;
 		ship.SetActive (false);
 		curBiome = s[0];
-		int dood = s[1];
+		int midChunkVariant = s[1];
 		bg[0].GetComponent<Renderer>().material = (Material) Resources.Load("bg/b"+curBiome+"bg0");
 		bg[1].GetComponent<Renderer>().material = (Material) Resources.Load("bg/b"+curBiome+"bg1");
 		bg[2].GetComponent<Renderer>().material = (Material) Resources.Load("bg/b"+curBiome+"bg2");
@@ -402,7 +402,7 @@ public class SpawnerScript : MonoBehaviour {
 		
 		int j = 0;
 		int i = 0;
-		chunks[counter] = (GameObject)Instantiate(Resources.Load("z/chunk"), new Vector3(300+i*128, 0, 5), Quaternion.Euler(0, 180, 180));
+		chunks[counter] = (GameObject)Instantiate(Resources.Load("z/chunk"), new Vector3(xPos+i*128, 0, 5), Quaternion.Euler(0, 180, 180));
 		int[] sides = new int[4];
 		sides[1] = 1;
 		sides[3] = 1;
@@ -410,12 +410,12 @@ public class SpawnerScript : MonoBehaviour {
 		chunks[counter].SendMessage("InitializeSides", sides);
 		counter++;
 
-		if(dood == 0){
-			midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk0"), new Vector3(300+i*128, 0, 5), Quaternion.Euler(0, 180, 180));
+		if(midChunkVariant == 0){
+			midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk0"), new Vector3(xPos+i*128, 0, 5), Quaternion.Euler(0, 180, 180));
 			midChunks[midCounter].gameObject.SendMessage("Init", chunks[counter-1]);
 			midCounter++;
 		}else{
-			midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk1"), new Vector3(300+i*128, 0, 5), Quaternion.Euler(0, 180, 180));
+			midChunks[midCounter] = (GameObject)Instantiate(Resources.Load("z/midChunk1"), new Vector3(xPos+i*128, 0, 5), Quaternion.Euler(0, 180, 180));
 			midChunks[midCounter].gameObject.SendMessage("Init", chunks[counter-1]);
 			midCounter++;
 		}
